@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace OMH2
+{
+	/// <summary>
+	/// Drop the item at the given slot index on the sender's character.
+	/// </summary>
+	public  class wsProtoclGameDropItem : wsProtoclBase{
+		public wsProtoclGameDropItem(){;}
+		
+		public override byte[] GetRequest (params object[] args)
+		{
+			proGameDropItem pro = new proGameDropItem();
+			
+			pro.Uid = DataCenter.Save().GetUUID();
+			pro.Index = (int)args[0];
+			
+			byte[] data = GetByteArray<proGameDropItem> (pro,(int)Command.Type.GAME_DROP_ITEM);
+			
+			return data;
+		}
+		
+		public override bool SetRespone (byte[] data)
+		{
+			// Returns false if the game has started but GameLogic is not there yet. Before the
+			// game starts, the message is treated as handled.
+			if (GameLogic.Instance == null)
+			{
+				if(wsProtocalManager.Instance.isGameStart)
+				{
+					return false;
+				}else
+				{  
+					return true;
+				};
+			}
+			
+			proGameDropItem res = GetObject<proGameDropItem>(data);
+			
+			string Uid=res.Uid;
+			int Index=res.Index;
+			string uid=Uid;
+
+			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
+			{
+				Character c = GameLogic.Instance.allPlayer[uid];
+					c.DropItem(Index);
+			}
+			return true;
+		}
+		
+	}
+}

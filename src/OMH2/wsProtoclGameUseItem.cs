@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace OMH2
+{
+	/// <summary>
+	/// Use the item at the given slot index.
+	/// </summary>
+	public  class wsProtoclGameUseItem : wsProtoclBase{
+		public wsProtoclGameUseItem(){;}
+		
+		public override byte[] GetRequest (params object[] args)
+		{
+			proGameUseItem pro = new proGameUseItem();
+			
+			pro.Uid = DataCenter.Save().GetUUID();
+			pro.Index = (int)args[0];
+			
+			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GAME_USE_ITEM);
+			
+			return data;
+		}
+		
+		public override bool SetRespone (byte[] data)
+		{
+			// Returns false if the game has started but GameLogic is not there yet. Before the
+			// game starts, the message is treated as handled.
+			if (GameLogic.Instance == null)
+			{
+				if(wsProtocalManager.Instance.isGameStart)
+				{
+					return false;
+				}else
+				{  
+					return true;
+				};
+			}
+			
+			proGameUseItem res = GetObject<proGameUseItem>(data);
+			
+			string Uid=res.Uid;
+			int Index=res.Index;
+			string uid=Uid;
+
+			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
+			{
+					Character c = GameLogic.Instance.allPlayer[uid];
+						c.UseItem(Index);
+			}
+			return true;
+		}
+		
+	}
+}

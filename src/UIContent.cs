@@ -1,0 +1,51 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds a template child plus its clones so rows can be addressed by index.
+/// </summary>
+public class UIContent : MonoBehaviour {
+    private List<GameObject> prefabList = new List<GameObject>();
+    public GameObject obj;
+    public int Count {
+        get { return prefabList.Count; }
+    }
+    // Use this for initialization
+    void Start () {
+		
+    }
+	
+    // Update is called once per frame
+    void Update () {
+	}
+
+    public GameObject this[int index] {
+        get { return prefabList[index]; }
+    }
+
+    /// <summary>
+    /// 创建数量
+    /// </summary>
+    /// <param name="num">数量</param>
+    public void InstantiateNum(int num) {
+        // The template itself becomes entry 0, so num 3 yields the template plus two clones; num 0
+        // or less still adds the template.
+        prefabList.Add(obj);
+        for (int i = 0; i < num - 1; ++i) {
+            GameObject _obj = GameObject.Instantiate(obj, gameObject.transform);
+            prefabList.Add(_obj);
+        }
+    }
+
+    /// <summary>
+    /// 销毁生成物体
+    /// </summary>
+    public void DestoryObj() {
+        // Also destroys the template and never clears the list, so a later InstantiateNum reuses
+        // destroyed entries.
+        foreach (GameObject obj in prefabList) {
+            if (obj != null)
+                GameObject.Destroy(obj);
+        }
+    }
+}
