@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The player's hands and eyes: click, type, toggle, joystick, keyboard axes, wait, show, quit.
+/// </summary>
+public static class Commands
+{
+    public const string Help = "commands: click NAME | type NAME TEXT | toggle NAME on|off | joy NAME X Y | release NAME | key AXIS VALUE | wait SECONDS | show | quit";
+
+    /// <summary>
+    /// Carries out one typed line; run advances the frames for a wait. Returns what to tell the
+    /// player, or null.
+    /// </summary>
+    public static string Execute(string line, Action<float> run)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return null;
+        GameObject target = null;
+        if (words.Length > 1 && words[0] != "key" && words[0] != "wait")
+        {
+            target = Find(words[1]);
+            if (target == null)
+                return "nothing visible is named " + words[1];
+        }
+        switch (words[0])
+        {
+            case "click":
+                GameObject handler = Handler(target);
+                if (handler == null)
+                    return words[1] + " does not take clicks";
+                PointerEventData data = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
+                return null;
+            case "type":
+                InputField field = target.GetComponent<InputField>();
+                if (field == null)
+                    return words[1] + " is not a text field";
+                field.text = "";
+                foreach (char c in words.Length > 2 ? words[2] : "")
+                    field.text += c;
+                return null;
+            case "toggle":
+                Toggle toggle = target.GetComponent<Toggle>();
+                if (toggle == null)
+                    return words[1] + " is not a toggle";
+                toggle.isOn = words.Length < 3 || words[2] != "off";
+                return null;
+            case "joy":
+                string[] xy = words.Length > 2 ? words[2].Split(' ') : new string[0];
+                if (target.GetComponent<ETCJoystick>() == null || xy.Length != 2)
+                    return "joy NAME X Y, on a joystick";
+                target.GetComponent<ETCJoystick>().Move(Number(xy[0]), Number(xy[1]));
+                return null;
+            case "release":
+                if (target.GetComponent<ETCJoystick>() == null)
+                    return words[1] + " is not a joystick";
+                target.GetComponent<ETCJoystick>().Release();
+                return null;
+            case "key":
+                if (words.Length < 3)
+                    return "key AXIS VALUE";
+                Input.SetAxis(words[1], Number(words[2]));
+                return null;
+            case "wait":
+                run(words.Length > 1 ? Number(words[1]) : 1f);
+                return null;
+            case "show":
+                return null;
+            case "quit":
+                Application.Quit();
+                return null;
+        }
+        return Help;
+    }
+
+    static float Number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Shown: active, and no CanvasGroup above it hides it.
+    /// </summary>
+    public static bool Visible(GameObject go)
+    {
+        if (!go.activeInHierarchy)
+            return false;
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && (group.alpha <= 0 || !group.blocksRaycasts))
+                return false;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// A visible object by name, or by the end of its path ("Config_Menu/Button_Back").
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        foreach (GameObject root in EngineLoop.Roots())
+            foreach (Transform t in root.GetComponentsInChildren<Transform>())
+                if (Visible(t.gameObject) && ("/" + Path(t)).EndsWith("/" + name))
+                    return t.gameObject;
+        return null;
+    }
+
+    static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+
+    static GameObject Handler(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.GetComponents<IEventSystemHandler>().Length > 0)
+                return t.gameObject;
+        return null;
+    }
+
+    /// <summary>
+    /// Every visible panel with its texts, controls and fields, indented by nesting.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("== " + SceneManager.GetActiveScene().name + " ==");
+        foreach (GameObject root in EngineLoop.Roots())
+            Print(root, 0, sb);
+        return sb.ToString().TrimEnd();
+    }
+
+    static void Print(GameObject go, int depth, StringBuilder sb)
+    {
+        if (!go.activeSelf)
+            return;
+        CanvasGroup group = go.GetComponent<CanvasGroup>();
+        if (group != null && group.alpha <= 0)
+            return;
+        string line = Describe(go);
+        if (line != null)
+            sb.Append(' ', depth * 2).AppendLine(line);
+        if (line != null && line.StartsWith("<"))
+            return;
+        foreach (Transform child in go.transform)
+            Print(child.gameObject, line != null ? depth + 1 : depth, sb);
+    }
+
+    static string Describe(GameObject go)
+    {
+        if (go.GetComponent<CanvasGroup>() != null)
+            return "[" + go.name + "]";
+        if (go.GetComponents<IEventSystemHandler>().Length > 0 && go.GetComponent<Graphic>() == null)
+        {
+            Toggle toggle = go.GetComponent<Toggle>();
+            string texts = string.Join(" ", go.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
+            return "<" + go.name + ">" + (toggle != null ? (toggle.isOn ? " (on)" : " (off)") : "") + (texts != "" ? " " + texts : "");
+        }
+        if (go.GetComponent<InputField>() != null)
+            return go.name + ": [" + go.GetComponent<InputField>().text + "]";
+        if (go.GetComponent<Slider>() != null)
+            return go.name + ": " + go.GetComponent<Slider>().value.ToString("0") + "/" + go.GetComponent<Slider>().maxValue.ToString("0");
+        Text text = go.GetComponent<Text>();
+        if (text != null && text.text != "")
+            return go.name + ": " + text.text;
+        return null;
+    }
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The UIGameLogin scene.
+/// </summary>
+public static class LoginScene
+{
+    public static void Load()
+    {
+        Transform canvas = Build.Node("Canvas", null).transform;
+        Build.Label("Version", canvas).gameObject.AddComponent<VersionSet>().verKey = "login_version_0001";
+
+        // Config menu and the panels it opens.
+        GameObject config = Build.Panel<UIPanelControl>("Config_Menu", canvas).gameObject;
+        Build.Label("Title", config.transform, "options_0001");
+        GameObject developer = Developer(canvas);
+        GameObject help = Help(canvas);
+        GameObject account = Account<UIConfigAccountControl>("Config_AccountMenu", "options_boundaccount_0001", canvas, config);
+        GameObject guest = Account<UIConfigAccountGuestControl>("Config_AccountGuestMenu", "options_guestaccount_0001", canvas, config);
+        Build.SceneButton("Button_Help", config.transform, "options_0002", Build.Switch(config, help));
+        Build.SceneButton("Button_Developer", config.transform, "options_0003", Build.Switch(config, developer));
+        Build.SceneButton("Button_Account", config.transform, "options_0004", Build.Switch(config, account));
+        Build.SceneButton("Button_Guest", config.transform, "options_0005", Build.Switch(config, guest));
+        config.GetComponent<CanvasGroup>().alpha = 1;
+        config.GetComponent<CanvasGroup>().interactable = config.GetComponent<CanvasGroup>().blocksRaycasts = true;
+
+        // Popups.
+        MainPlayerInfoMenuControl info = Build.Panel<MainPlayerInfoMenuControl>("Main_PlayerInfoMenu", canvas);
+        Build.Label("Title", info.transform, "mainpage_playerinfo_0001");
+        info.m_goldText = Build.Label("GoldText", info.transform).gameObject;
+        info.m_killText = Build.Label("KillText", info.transform).gameObject;
+        Build.EventButton("Button_Back", info.transform, "common_back_0001");
+
+        UIChangeSkinErrorMenuControl error = Build.Panel<UIChangeSkinErrorMenuControl>("ChangeSkin_ErrorMenu", canvas);
+        error.m_text = Build.Label("Text", error.transform, "").gameObject;
+        Build.EventButton("Button_Back", error.transform, "common_back_0001");
+        error.m_buttonText = Build.Label("Text", Build.EventButton("Button_Ok", error.transform).transform, "").gameObject;
+        error.error0_text = "skin_error_0001";
+        error.error0_ButtonText = "common_ok_0001";
+        error.error1_text = "skin_error_0002";
+        error.error1_ButtonText = "common_ok_0001";
+
+        Frame<UIOneButtonFrame>("UIOneButtonFrame", canvas);
+        UITwoButtonFrame two = Frame<UITwoButtonFrame>("UITwoButtonFrame", canvas);
+        two.m_ButtonCancel = Build.EventButton("Button_Cancel", two.transform, "common_cancel_0001");
+
+        NoticeControl notice = Build.Node("NoticePopup", canvas, typeof(CanvasGroup)).AddComponent<NoticeControl>();
+        notice.title = Build.Label("Title", notice.transform);
+        notice.notice = Build.Label("Notice", notice.transform);
+        notice.buttonOk = Build.Node("Button_Ok", notice.transform, typeof(UIEventButton));
+        Build.Label("Text", notice.buttonOk.transform, "common_ok_0001");
+
+        GameObject waiting = Build.Node("Waiting", canvas, typeof(CanvasGroup), typeof(ConnectControl), typeof(UIGamePublicControl));
+        Build.Label("Text", waiting.transform, "common_waiting_0001");
+    }
+
+    static GameObject Developer(Transform canvas)
+    {
+        UIConfigDeveloperMenuControl developer = Build.Panel<UIConfigDeveloperMenuControl>("Config_DeveloperMenu", canvas);
+        Build.Label("Title", developer.transform, "options_developer_0001");
+        Build.Label("Text", developer.transform, "options_developer_0002");
+        Build.EventButton("Button_Back", developer.transform, "common_back_0001");
+        return developer.gameObject;
+    }
+
+    /// <summary>
+    /// The help panel: one toggle a tab, each showing its page while it is on.
+    /// </summary>
+    static GameObject Help(Transform canvas)
+    {
+        UIConfigHelpMenuControl help = Build.Panel<UIConfigHelpMenuControl>("Config_HelpMenu", canvas);
+        Build.Label("Title", help.transform, "options_help_0001");
+        help.m_toggle = Build.Node("Toggles", help.transform, typeof(ToggleGroup));
+        help.m_toggle_default = HelpTab("Toggle_Rule", "options_help_0002", "options_help_0003", help.transform);
+        HelpTab("Toggle_Operate", "options_help_0004", "options_help_0005", help.transform);
+        help.m_toggle_default.GetComponent<Toggle>().isOn = true;
+        Build.EventButton("Button_BackMainMenu", help.transform, "common_back_0001");
+        return help.gameObject;
+    }
+
+    static GameObject HelpTab(string name, string key, string pageKey, Transform help)
+    {
+        GameObject page = Build.Node(name.Replace("Toggle_", "Page_"), help);
+        Build.Label("Text", page.transform, pageKey);
+        page.SetActive(false);
+        GameObject tab = Build.Node(name, help.Find("Toggles"), typeof(Toggle));
+        Build.Label("Label", tab.transform, key);
+        tab.GetComponent<Toggle>().group = help.Find("Toggles").GetComponent<ToggleGroup>();
+        tab.AddComponent<UIToggleControl>().control = page;
+        return tab;
+    }
+
+    static GameObject Account<T>(string name, string key, Transform canvas, GameObject config) where T : UIPanelControl
+    {
+        T account = Build.Panel<T>(name, canvas);
+        Build.Label("Title", account.transform, key);
+        Build.SceneButton("Button_Back", account.transform, "common_back_0001", Build.Switch(account.gameObject, config));
+        return account.gameObject;
+    }
+
+    static T Frame<T>(string name, Transform canvas) where T : UIOneButtonFrame
+    {
+        T frame = Build.Panel<T>(name, canvas);
+        frame.m_TitleText = Build.Label("Title", frame.transform, "").gameObject;
+        frame.m_Text = Build.Label("Text", frame.transform, "").gameObject;
+        frame.m_ButtonOk = Build.EventButton("Button_Ok", frame.transform);
+        frame.m_ButtonOkText = Build.Label("Text", frame.m_ButtonOk.transform, "").gameObject;
+        frame.m_ButtonExit = Build.EventButton("Button_Exit", frame.transform, "common_close_0001");
+        return frame;
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public delegate void ButtonEvent(GameObject obj);
+
+public delegate void ItemEvent(GameObject obj);

@@ -1,0 +1,133 @@
+// Stand-ins for the plug-ins the scripts compile against: Spine's skeleton components (keep the
+// skin and animation names set, draw nothing), DOTween (only the namespace the scripts import),
+// EasyTouch's ETCJoystick (axes and the events the battle scene wires), Tapjoy ads (no ad to show),
+// and UnityEngine.Networking (only the namespace one script imports).
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Spine
+{
+    public class Skeleton
+    {
+        public string skinName = "default";
+        public int setupPoseCount;
+
+        public void SetSkin(string skinName) { this.skinName = skinName; }
+
+        public void SetToSetupPose() { setupPoseCount++; }
+    }
+
+    public class TrackEntry
+    {
+        public string animationName;
+        public bool loop;
+    }
+
+    public class AnimationState
+    {
+        public TrackEntry current;
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            current = new TrackEntry { animationName = animationName, loop = loop };
+            return current;
+        }
+    }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonGraphic : MonoBehaviour
+    {
+        public Skeleton Skeleton = new Skeleton();
+        public Spine.AnimationState AnimationState = new Spine.AnimationState();
+    }
+
+    public class SkeletonAnimation : MonoBehaviour
+    {
+        public Skeleton skeleton = new Skeleton();
+        public Spine.AnimationState state = new Spine.AnimationState();
+
+        public Skeleton Skeleton { get { return skeleton; } }
+    }
+}
+
+namespace DG.Tweening
+{
+    internal static class DOTween { }
+}
+
+namespace UnityEngine.Networking
+{
+    internal static class NetworkAnchor { }
+}
+
+public class ETCAxis
+{
+    public float axisValue;
+}
+
+/// <summary>
+/// The on-screen joystick: the start moves and releases it, the scene wires its events.
+/// </summary>
+public class ETCJoystick : MonoBehaviour
+{
+    public class OnMoveStartHandler : UnityEvent { }
+    public class OnMoveHandler : UnityEvent<Vector2> { }
+    public class OnMoveEndHandler : UnityEvent { }
+    public class OnTouchStartHandler : UnityEvent { }
+    public class OnTouchUpHandler : UnityEvent { }
+
+    public ETCAxis axisX = new ETCAxis();
+    public ETCAxis axisY = new ETCAxis();
+    public OnMoveStartHandler onMoveStart = new OnMoveStartHandler();
+    public OnMoveHandler onMove = new OnMoveHandler();
+    public OnMoveEndHandler onMoveEnd = new OnMoveEndHandler();
+    public OnTouchStartHandler onTouchStart = new OnTouchStartHandler();
+    public OnTouchUpHandler onTouchUp = new OnTouchUpHandler();
+    bool m_touched, m_moved;
+
+    /// <summary>
+    /// The finger at (x, y) on the stick, each from -1 to 1.
+    /// </summary>
+    public void Move(float x, float y)
+    {
+        if (!m_touched)
+        {
+            m_touched = true;
+            onTouchStart.Invoke();
+        }
+        axisX.axisValue = x;
+        axisY.axisValue = y;
+        if (!m_moved)
+        {
+            m_moved = true;
+            onMoveStart.Invoke();
+        }
+        onMove.Invoke(new Vector2(x, y));
+    }
+
+    public void Release()
+    {
+        axisX.axisValue = axisY.axisValue = 0;
+        if (m_moved)
+            onMoveEnd.Invoke();
+        if (m_touched)
+            onTouchUp.Invoke();
+        m_touched = m_moved = false;
+    }
+}
+
+public class TapjoyControl
+{
+    static TapjoyControl s_instance = new TapjoyControl();
+
+    public static TapjoyControl Instance { get { return s_instance; } }
+
+    /// <summary>
+    /// There is no ad network here, so no ad is ever ready.
+    /// </summary>
+    public bool GetAdEnable() { return false; }
+
+    public void ShowContent() { Debug.Log("Tapjoy: no ad to show"); }
+}
