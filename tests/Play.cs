@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,16 +14,48 @@ public static class Play
     public static void Load(string scene = "UIGameLogin")
     {
         EngineLoop.Reset();
+        // A new game socket for each test, as at the game's start.
+        FieldInfo socket = typeof(WebSocketInstance).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+        ((WebSocketInstance)socket.GetValue(null))?.Close();
+        socket.SetValue(null, null);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
         Program.Setup();
         SceneManager.LoadScene(scene);
         Frames(2);
     }
 
+    static bool s_servers;
+
+    /// <summary>
+    /// The stand-in servers, started once for the whole run.
+    /// </summary>
+    public static void StartServers()
+    {
+        if (!s_servers)
+            Servers.Start(1);
+        s_servers = true;
+    }
+
     public static void Frames(int count = 1)
     {
         for (int i = 0; i < count; i++)
             EngineLoop.Frame(1f / 30);
+    }
+
+    /// <summary>
+    /// Runs frames in real time until the condition holds; false after the timeout.
+    /// </summary>
+    public static bool Until(System.Func<bool> condition, float timeout = 5f)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (clock.Elapsed.TotalSeconds > timeout)
+                return false;
+            Frames();
+            System.Threading.Thread.Sleep(10);
+        }
+        return true;
     }
 
     public static void Seconds(float seconds)

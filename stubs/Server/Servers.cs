@@ -31,5 +31,8 @@ public static class Servers
     public static void Start(int players)
     {
         UnityEngine.Resources.root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        GameServer.Start(TAConfig.Instance.game_socket);
+        NoticeServer.Start(TAConfig.Instance.notice_url, Path.Combine(AppContext.BaseDirectory, "notices.json"));
     }
 }

@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace OMH2
+{
+    /// <summary>
+    /// Sends each command through its protocol and the game socket. Answers arrive on the socket's
+    /// thread: DoRespone queues them and Update applies them on the main thread, keeping an answer
+    /// whose protocol is not ready for the next frame.
+    /// </summary>
+    public class wsProtocalManager : MonoBehaviour
+    {
+        private static wsProtocalManager m_instance = null;
+
+        public static wsProtocalManager Instance
+        {
+            get
+            {
+                if (m_instance == null)
+                {
+                    GameObject temp = new GameObject("wsProtocalManager");
+                    m_instance = temp.AddComponent<wsProtocalManager>();
+                    DontDestroyOnLoad(temp);
+                }
+                return m_instance;
+            }
+        }
+
+        public bool isGameStart = false;
+
+        /// <summary>
+        /// The status byte of a refused frame; shown to the player as a notice.
+        /// </summary>
+        public int errorCode = 0;
+
+        private Dictionary<Command.Type, wsProtoclBase> m_protocols = new Dictionary<Command.Type, wsProtoclBase>();
+        private List<KeyValuePair<Command.Type, byte[]>> m_respones = new List<KeyValuePair<Command.Type, byte[]>>();
+        private bool m_waiting = false;
+        private bool m_answered = false;
+        private bool m_showDialog = false;
+
+        void Awake()
+        {
+            WebSocketInstance.url = TAConfig.Instance.game_socket;
+            m_protocols[Command.Type.Heartbeat] = new wsProtoclHeartbeat();
+        }
+
+        public void SendRequest(Command.Type type, params object[] args)
+        {
+            wsProtoclBase protocol;
+            if (!m_protocols.TryGetValue(type, out protocol))
+            {
+                Debug.LogError("No protocol for " + type);
+                return;
+            }
+            m_waiting = true;
+            WebSocketInstance.Instance.Send(protocol.GetRequest(args));
+        }
+
+        public void DoRespone(Command.Type type, byte[] data)
+        {
+            lock (m_respones)
+            {
+                m_respones.Add(new KeyValuePair<Command.Type, byte[]>(type, data));
+            }
+        }
+
+        /// <summary>
+        /// A message, an error or a close has come: the wait for an answer is over.
+        /// </summary>
+        public void DisableConnection()
+        {
+            if (m_waiting)
+            {
+                m_waiting = false;
+                m_answered = true;
+            }
+        }
+
+        /// <summary>
+        /// The connection broke during a game: the player is told and sent back to the login.
+        /// </summary>
+        public void ShowDialog()
+        {
+            m_showDialog = true;
+        }
+
+        void Update()
+        {
+            List<KeyValuePair<Command.Type, byte[]>> respones;
+            lock (m_respones)
+            {
+                respones = new List<KeyValuePair<Command.Type, byte[]>>(m_respones);
+                m_respones.Clear();
+            }
+            List<KeyValuePair<Command.Type, byte[]>> waiting = new List<KeyValuePair<Command.Type, byte[]>>();
+            foreach (KeyValuePair<Command.Type, byte[]> respone in respones)
+            {
+                wsProtoclBase protocol;
+                if (!m_protocols.TryGetValue(respone.Key, out protocol))
+                {
+                    Debug.LogError("No protocol for " + respone.Key);
+                }
+                else if (!protocol.SetRespone(respone.Value))
+                {
+                    waiting.Add(respone);
+                }
+            }
+            lock (m_respones)
+            {
+                m_respones.InsertRange(0, waiting);
+            }
+
+            if (m_answered)
+            {
+                m_answered = false;
+                UIGamePublicControl.Instance.ConcentClose();
+            }
+            if (errorCode != 0)
+            {
+                ShowNotice(StringFormat.LocalizationStringFormat("common_error_0001", errorCode).Text);
+                errorCode = 0;
+            }
+            if (m_showDialog)
+            {
+                m_showDialog = false;
+                ShowNotice(LocalizationT.Instance.GetText("common_disconnect_0001"));
+            }
+        }
+
+        private void ShowNotice(string text)
+        {
+            NoticeControl.Instance.SetData(LocalizationT.Instance.GetText("common_notice_0001"), text);
+            NoticeControl.Instance.Show();
+        }
+    }
+}
