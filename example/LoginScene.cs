@@ -10,6 +10,16 @@ public static class LoginScene
     {
         Transform canvas = Build.Node("Canvas", null).transform;
         Build.Label("Version", canvas).gameObject.AddComponent<VersionSet>().verKey = "login_version_0001";
+        Camera icons = LoginMenus.Icons();
+        UILoginLoadingControl loading = LoginMenus.Loading(canvas);
+        UIRandomText tip = LoginMenus.Tip(loading.transform);
+        LoginMenus.Login(canvas);
+        LoginMenus.InputName(canvas);
+        GameObject main = LoginMenus.Main(canvas);
+        GameObject iap = LoginMenus.Iap(canvas);
+        Build.SceneButton("Button_Coins", main.transform, "mainpage_0009", () => iap.GetComponent<UIPanelControl>().Open(-1));
+        LoginMenus.Skins(canvas, icons);
+        LoginMenus.Rewards(canvas);
 
         // Config menu and the panels it opens.
         GameObject config = Build.Panel<UIPanelControl>("Config_Menu", canvas).gameObject;
@@ -22,13 +32,15 @@ public static class LoginScene
         Build.SceneButton("Button_Developer", config.transform, "options_0003", Build.Switch(config, developer));
         Build.SceneButton("Button_Account", config.transform, "options_0004", Build.Switch(config, account));
         Build.SceneButton("Button_Guest", config.transform, "options_0005", Build.Switch(config, guest));
-        config.GetComponent<CanvasGroup>().alpha = 1;
-        config.GetComponent<CanvasGroup>().interactable = config.GetComponent<CanvasGroup>().blocksRaycasts = true;
+        Build.SceneButton("Button_Back", config.transform, "common_back_0001", Build.Switch(config, main));
 
         // Popups.
         MainPlayerInfoMenuControl info = Build.Panel<MainPlayerInfoMenuControl>("Main_PlayerInfoMenu", canvas);
         Build.Label("Title", info.transform, "mainpage_playerinfo_0001");
+        Build.Node("Icon", info.transform, typeof(Image), typeof(PlayerIconSet));
+        Build.Label("GoldTitle", info.transform, "mainpage_playerinfo_0002");
         info.m_goldText = Build.Label("GoldText", info.transform).gameObject;
+        Build.Label("CrystalTitle", info.transform, "mainpage_playerinfo_0003");
         info.m_killText = Build.Label("KillText", info.transform).gameObject;
         Build.EventButton("Button_Back", info.transform, "common_back_0001");
 
@@ -53,6 +65,10 @@ public static class LoginScene
 
         GameObject waiting = Build.Node("Waiting", canvas, typeof(CanvasGroup), typeof(ConnectControl), typeof(UIGamePublicControl));
         Build.Label("Text", waiting.transform, "common_waiting_0001");
+
+        UIMenuState state = Build.Node("UIMenuState", null).AddComponent<UIMenuState>();
+        state.loading = loading;
+        state.tip = tip;
     }
 
     static GameObject Developer(Transform canvas)
@@ -74,6 +90,8 @@ public static class LoginScene
         help.m_toggle = Build.Node("Toggles", help.transform, typeof(ToggleGroup));
         help.m_toggle_default = HelpTab("Toggle_Rule", "options_help_0002", "options_help_0003", help.transform);
         HelpTab("Toggle_Operate", "options_help_0004", "options_help_0005", help.transform);
+        ItemTab(help.transform);
+        WeaponTab(help.transform);
         help.m_toggle_default.GetComponent<Toggle>().isOn = true;
         Build.EventButton("Button_BackMainMenu", help.transform, "common_back_0001");
         return help.gameObject;
@@ -89,6 +107,55 @@ public static class LoginScene
         tab.GetComponent<Toggle>().group = help.Find("Toggles").GetComponent<ToggleGroup>();
         tab.AddComponent<UIToggleControl>().control = page;
         return tab;
+    }
+
+    static GameObject ListTab(string name, string key, Transform help, out GameObject scroll)
+    {
+        scroll = Build.Node(name.Replace("Toggle_", "Page_"), help, typeof(ScrollRect));
+        scroll.SetActive(false);
+        GameObject tab = Build.Node(name, help.Find("Toggles"), typeof(Toggle));
+        Build.Label("Label", tab.transform, key);
+        tab.GetComponent<Toggle>().group = help.Find("Toggles").GetComponent<ToggleGroup>();
+        return tab;
+    }
+
+    static void ItemTab(Transform help)
+    {
+        GameObject scroll;
+        UIToggleItem tab = ListTab("Toggle_Item", "options_help_0006", help, out scroll).AddComponent<UIToggleItem>();
+        tab.itemScroll = scroll;
+        tab.itemContent = Build.Node("Content", scroll.transform, typeof(UIContent));
+        UIItemData row = Build.Node("ItemRow", tab.itemContent.transform, typeof(UIItemData)).GetComponent<UIItemData>();
+        row.itemImage = Build.Node("Icon", row.transform, typeof(Image));
+        row.itemName = Build.Label("Name", row.transform, "").gameObject;
+        row.itemText = Build.Label("Text", row.transform, "").gameObject;
+        tab.itemContent.GetComponent<UIContent>().obj = row.gameObject;
+    }
+
+    static void WeaponTab(Transform help)
+    {
+        GameObject scroll;
+        UIToggleWeapon tab = ListTab("Toggle_Weapon", "options_help_0007", help, out scroll).AddComponent<UIToggleWeapon>();
+        tab.weaponScroll = scroll;
+        tab.weaponContent = Build.Node("Content", scroll.transform, typeof(UIContent));
+        UIWeaponData row = Build.Node("WeaponRow", tab.weaponContent.transform, typeof(UIWeaponData)).GetComponent<UIWeaponData>();
+        row.weaponImage = Build.Node("Icon", row.transform, typeof(Image));
+        row.weaponName = Build.Label("Name", row.transform, "").gameObject;
+        row.weaponAtk = Build.Label("Damage", row.transform, "").gameObject;
+        row.weaponArea = Build.Label("Range", row.transform, "").gameObject;
+        row.weaponAtkSpace = Build.Label("Cooldown", row.transform, "").gameObject;
+        row.weaponClip = Build.Label("Clip", row.transform, "").gameObject;
+        row.weaponSound = Build.Label("Noise", row.transform, "").gameObject;
+        row.weaponContinue = Build.Label("Rapid", row.transform, "").gameObject;
+        row.weaponAtkKey = "help_weapon_0001";
+        row.weaponAreaKey = "help_weapon_0002";
+        row.weaponAtkSpaceKey = "help_weapon_0003";
+        row.weaponClipKey = "help_weapon_0004";
+        row.weaponSoundKey = "help_weapon_0005";
+        row.weaponContinueKey = "help_weapon_0006";
+        row.weaponKeyYes = "common_yes_0001";
+        row.weaponKeyNo = "common_no_0001";
+        tab.weaponContent.GetComponent<UIContent>().obj = row.gameObject;
     }
 
     static GameObject Account<T>(string name, string key, Transform canvas, GameObject config) where T : UIPanelControl

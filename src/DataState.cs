@@ -46,6 +46,7 @@ public class DataState
     /// Seconds until the zone next shrinks; the battle HUD counts it down.
     /// </summary>
     public int survivalNextSpreadTime;
+    public OMH2.proGetLeaderboard leaderboard;
 
     public void RemoveAllLobbyPlayer()
     {

@@ -31,5 +31,6 @@ public class TAConfig
     public string game_socket;
     public string account_socket;
     public string notice_url;
+    public string qq_app_id;
     public WeChat wechat;
 }

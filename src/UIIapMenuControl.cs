@@ -118,6 +118,14 @@ public class UIIapMenuControl : UIPanelControl
         Debug.Log("CloseMenu");
     }
 
+    /// <summary>
+    /// Scrolls the offers back to the top.
+    /// </summary>
+    public void ResetScroll()
+    {
+        GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = 1;
+    }
+
     void ClickButton(GameObject obj)
     {
         var texcunt = obj.GetComponent<UIIapData>();

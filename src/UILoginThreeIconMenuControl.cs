@@ -253,7 +253,7 @@ public class UILoginThreeIconMenuControl : UILoginMenuControl
     {
         platform = SyrolorAccountManager.GetInstance().GetLastPlatform();
         Debug.Log("login PanelOpen " + platform);
-        if (LocalizationT.Instance.CurrentLanguage != Language.Chinese)
+        if (LocalizationT.Instance.CurrentLanguage != LocalizationT.GameLanguages.GameLanguages_zhCN)
         {
             loginObj.SetActive(false);
         }
@@ -277,7 +277,7 @@ public class UILoginThreeIconMenuControl : UILoginMenuControl
         }
         else
         {
-            if (LocalizationT.Instance.CurrentLanguage == Language.Chinese)
+            if (LocalizationT.Instance.CurrentLanguage == LocalizationT.GameLanguages.GameLanguages_zhCN)
             {
                 loginObj.SetActive(true);
             }

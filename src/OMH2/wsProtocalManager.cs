@@ -43,6 +43,13 @@ namespace OMH2
         {
             WebSocketInstance.url = TAConfig.Instance.game_socket;
             m_protocols[Command.Type.Heartbeat] = new wsProtoclHeartbeat();
+            m_protocols[Command.Type.Login] = new wsProtoclLogin();
+            m_protocols[Command.Type.SetUserName] = new wsProtoclSetUserName();
+            m_protocols[Command.Type.GetAvatarInfos] = new wsProtoclGetAvatarInfos();
+            m_protocols[Command.Type.SelectAvatar] = new wsProtoclSelectAvatar();
+            m_protocols[Command.Type.BuyAvatar] = new wsProtoclBuyAvatar();
+            m_protocols[Command.Type.DailyAward] = new wsProtoclDailyAward();
+            m_protocols[Command.Type.GetLeaderboard] = new wsProtoclGetLeaderboard();
         }
 
         public void SendRequest(Command.Type type, params object[] args)

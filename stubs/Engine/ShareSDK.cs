@@ -1,13 +1,14 @@
 // Stand-in for the ShareSDK sign-in and share plug-in (cn.sharesdk.unity3d) and its MiniJSON: every
 // client counts as valid; Authorize signs in one local user per platform and device and answers
-// Success through authHandler on the next frame; CancelAuthorize forgets that user.
+// Success through authHandler on the next frame; CancelAuthorize forgets that user. A share
+// answers Success through shareHandler.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace cn.sharesdk.unity3d
 {
-    public enum PlatformType { WeChat = 22, QQ = 24 }
+    public enum PlatformType { WeChat = 22, WeChatMoments = 23, QQ = 24 }
 
     public enum ResponseState { Begin, Success, Fail, Cancel }
 
@@ -48,6 +49,35 @@ namespace cn.sharesdk.unity3d
         }
 
         public void CancelAuthorize(PlatformType type) { s_authorized.Remove(type); }
+
+        /// <summary>
+        /// The share always goes through; the answer comes on the next frame.
+        /// </summary>
+        public int ShareContent(PlatformType type, ShareContent content)
+        {
+            StartCoroutine(AnswerShare(++m_reqID, type, content));
+            return m_reqID;
+        }
+
+        IEnumerator AnswerShare(int reqID, PlatformType type, ShareContent content)
+        {
+            yield return null;
+            Hashtable result = new Hashtable();
+            result["text"] = content.text;
+            result["image"] = content.image != null ? content.image.width + "x" + content.image.height : "";
+            if (shareHandler != null)
+                shareHandler(reqID, ResponseState.Success, type, result);
+        }
+    }
+
+    public class ShareContent
+    {
+        internal string text = "";
+        internal Texture2D image;
+
+        public void SetText(string text) { this.text = text; }
+
+        public void SetImage(Texture2D image) { this.image = image; }
     }
 }
 

@@ -176,6 +176,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
+        public Vector2 offsetMax;
 
         public Vector2 anchoredPosition
         {

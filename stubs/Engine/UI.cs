@@ -320,6 +320,7 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
+        public RectTransform viewport;
         public float verticalNormalizedPosition = 1f;
         public float horizontalNormalizedPosition;
     }
