@@ -27,7 +27,7 @@ public class InventEventHandler : BaseEventHandler
     public event OnGetFriendsListCallback Callback_GetFriedsLists;
     public event OnReciveFromServerCallback Callback_ReciveFromServer;
 
-    void OnResponseMessage(System.Object sender, String args)
+    void OnResponseMessage(System.Object source, String args)
     {
         logMgr.Log("OnResponseMessage ------------- " + args);
         if(isDebug)

@@ -66,9 +66,9 @@ public class SyrolorWebSocket
 
     private void InitWebSocket()
     {
-        logMgr.Log("InitWebSocket ws://203.0.113.13:6795/mwsanguo/dispatcher");
+        logMgr.Log("InitWebSocket " + TAConfig.Instance.account_socket);
 
-        socket = new WebSocket("ws://203.0.113.13:6795/mwsanguo/dispatcher");
+        socket = new WebSocket(TAConfig.Instance.account_socket);
 
         socket.OnOpen += OnOpen;
         socket.OnMessage += OnMessage;
