@@ -31,5 +31,6 @@ public static class Servers
     public static void Start(int players)
     {
         UnityEngine.Resources.root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        AccountServer.Start(TAConfig.Instance.account_socket, TAConfig.Instance.server_account_key);
     }
 }
