@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,6 +51,7 @@ namespace OMH2
             m_protocols[Command.Type.BuyAvatar] = new wsProtoclBuyAvatar();
             m_protocols[Command.Type.DailyAward] = new wsProtoclDailyAward();
             m_protocols[Command.Type.GetLeaderboard] = new wsProtoclGetLeaderboard();
+            m_protocols[Command.Type.VerifyIAP] = new wsProtoclVerifyIAP();
         }
 
         public void SendRequest(Command.Type type, params object[] args)
@@ -62,6 +64,29 @@ namespace OMH2
             }
             m_waiting = true;
             WebSocketInstance.Instance.Send(protocol.GetRequest(args));
+        }
+
+        /// <summary>
+        /// Buys a product from the store; the store answers on the next frame, and a paid
+        /// purchase's receipt goes to the server.
+        /// </summary>
+        public void StartBuyIap(string productId, float price)
+        {
+            StartCoroutine(BuyIap(productId, price));
+        }
+
+        private IEnumerator BuyIap(string productId, float price)
+        {
+            yield return null;
+            string receipt = Billing.Purchase(productId, price);
+            if (receipt == null)
+            {
+                UIGamePublicControl.Instance.ConcentClose();
+            }
+            else
+            {
+                SendRequest(Command.Type.VerifyIAP, receipt);
+            }
         }
 
         public void DoRespone(Command.Type type, byte[] data)

@@ -10,7 +10,7 @@ using ProtoBuf;
 using WebSocketSharp;
 using WebSocketSharp.Server;
 
-public class GameServer : WebSocketBehavior
+public class GameServer : OpeningBehavior
 {
     static readonly object s_lock = new object();
     static short s_frame = 0;
@@ -203,6 +203,18 @@ public class GameServer : WebSocketBehavior
                 a.dailyCollectAward--;
                 a.gold += DailyAwardGold;
                 Reply(cmd, new proDailyAward { getGold = DailyAwardGold, Gold = a.gold, Chicken = a.crystal, dailyCollectAward = a.dailyCollectAward });
+                break;
+            case Command.Type.VerifyIAP:
+                // The stand-in store's receipts name the product bought.
+                string receipt = Read<proVerifyIAP>(payload).verifyText ?? "";
+                proLogin.IapInfos pack = s_packs.FirstOrDefault(p => "receipt:" + p.Id == receipt);
+                if (pack == null)
+                {
+                    Refuse(6);
+                    break;
+                }
+                a.gold += pack.Gold;
+                Reply(cmd, new proVerifyIAP { getGold = pack.Gold, Gold = a.gold, Chicken = a.crystal, Uid = a.uid });
                 break;
             case Command.Type.GetLeaderboard:
                 List<Account> ranked = s_accounts.Values.OrderByDescending(x => x.wins).ThenByDescending(x => x.kills).ToList();
