@@ -106,13 +106,21 @@ public static class Commands
     }
 
     /// <summary>
-    /// A visible object by name, or by the end of its path ("Config_Menu/Button_Back").
+    /// A visible object by name, or by the end of its path ("Config_Menu/Button_Back"); NAME#N
+    /// is the N-th of several, in the order show prints them.
     /// </summary>
     public static GameObject Find(string name)
     {
+        int nth = 1, n;
+        int mark = name.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(name.Substring(mark + 1), out n))
+        {
+            nth = n;
+            name = name.Substring(0, mark);
+        }
         foreach (GameObject root in EngineLoop.Roots())
             foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                if (Visible(t.gameObject) && ("/" + Path(t)).EndsWith("/" + name))
+                if (Visible(t.gameObject) && ("/" + Path(t)).EndsWith("/" + name) && --nth == 0)
                     return t.gameObject;
         return null;
     }
@@ -152,21 +160,37 @@ public static class Commands
         string line = Describe(go);
         if (line != null)
             sb.Append(' ', depth * 2).AppendLine(line);
-        if (line != null && line.StartsWith("<"))
+        if (line != null && line.StartsWith("<") && !Nested(go))
             return;
         foreach (Transform child in go.transform)
             Print(child.gameObject, line != null ? depth + 1 : depth, sb);
     }
 
+    static bool Clickable(GameObject go)
+    {
+        return go.GetComponents<IEventSystemHandler>().Length > 0 && go.GetComponent<Graphic>() == null;
+    }
+
+    /// <summary>
+    /// Holds controls of its own, as a list row does.
+    /// </summary>
+    static bool Nested(GameObject go)
+    {
+        return go.GetComponentsInChildren<Transform>(true).Any(t => t.gameObject != go && Clickable(t.gameObject));
+    }
+
     static string Describe(GameObject go)
     {
-        if (go.GetComponent<CanvasGroup>() != null)
+        if (go.GetComponent<CanvasGroup>() != null && go.GetComponent<IEventSystemHandler>() == null)
             return "[" + go.name + "]";
-        if (go.GetComponents<IEventSystemHandler>().Length > 0 && go.GetComponent<Graphic>() == null)
+        if (Clickable(go))
         {
+            if (Nested(go))
+                return "<" + go.name + ">";
             Toggle toggle = go.GetComponent<Toggle>();
-            string texts = string.Join(" ", go.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
-            return "<" + go.name + ">" + (toggle != null ? (toggle.isOn ? " (on)" : " (off)") : "") + (texts != "" ? " " + texts : "");
+            string texts = string.Join(" ", go.GetComponentsInChildren<Text>().Where(t => Shown(t.gameObject) && t.text != "").Select(t => t.text));
+            return "<" + go.name + ">" + (toggle != null ? (toggle.isOn ? " (on)" : " (off)") : "")
+                + (go.GetComponent<Button>() != null && !go.GetComponent<Button>().isActiveAndEnabled ? " (off)" : "") + (texts != "" ? " " + texts : "");
         }
         if (go.GetComponent<InputField>() != null)
             return go.name + ": [" + go.GetComponent<InputField>().text + "]";
@@ -176,5 +200,18 @@ public static class Commands
         if (text != null && text.text != "")
             return go.name + ": " + text.text;
         return null;
+    }
+
+    /// <summary>
+    /// Active, and no CanvasGroup above it has faded it out.
+    /// </summary>
+    static bool Shown(GameObject go)
+    {
+        if (!go.activeInHierarchy)
+            return false;
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() != null && t.GetComponent<CanvasGroup>().alpha <= 0)
+                return false;
+        return true;
     }
 }

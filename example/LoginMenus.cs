@@ -124,16 +124,16 @@ public static class LoginMenus
 
         UISkinMoney money = row.AddComponent<UISkinMoney>();
         money.goldImage = Build.Node("GoldPrice", row.transform, typeof(Image));
-        money.goldText = Build.Label("Text", money.goldImage.transform).gameObject;
+        money.goldText = Build.Label("Gold", money.goldImage.transform).gameObject;
         money.killImage = Build.Node("CrystalPrice", row.transform, typeof(Image));
-        money.killText = Build.Label("Text", money.killImage.transform).gameObject;
+        money.killText = Build.Label("Crystal", money.killImage.transform).gameObject;
 
         UISkinSale sale = row.AddComponent<UISkinSale>();
         sale.saleImage = Build.Node("Sale", row.transform, typeof(Image));
         sale.saleGoldImage = Build.Node("SaleGold", sale.saleImage.transform, typeof(Image));
-        sale.saleGoldText = Build.Label("Text", sale.saleGoldImage.transform).gameObject;
+        sale.saleGoldText = Build.Label("Gold", sale.saleGoldImage.transform).gameObject;
         sale.saleKillImage = Build.Node("SaleCrystal", sale.saleImage.transform, typeof(Image));
-        sale.saleKillText = Build.Label("Text", sale.saleKillImage.transform).gameObject;
+        sale.saleKillText = Build.Label("Crystal", sale.saleKillImage.transform).gameObject;
 
         UISkinButtonInfo info = row.AddComponent<UISkinButtonInfo>();
         info.m_button = Build.Node("Button_Info", row.transform, typeof(UIEventButton));

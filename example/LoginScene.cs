@@ -1,3 +1,4 @@
+using cn.sharesdk.unity3d;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,7 +9,7 @@ public static class LoginScene
 {
     public static void Load()
     {
-        Transform canvas = Build.Node("Canvas", null).transform;
+        Transform canvas = Build.Node("Canvas", null, typeof(ShareSDK)).transform;
         Build.Label("Version", canvas).gameObject.AddComponent<VersionSet>().verKey = "login_version_0001";
         Camera icons = LoginMenus.Icons();
         UILoginLoadingControl loading = LoginMenus.Loading(canvas);

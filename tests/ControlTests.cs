@@ -169,8 +169,8 @@ public class ControlTests
     }
 
     [Theory]
-    [InlineData("zh", "设置")]
-    [InlineData("en", "Settings")]
+    [InlineData("zh", "加载中")]
+    [InlineData("en", "Loading")]
     public void TheStartShowsTheTableOfTheSystemLanguage(string lang, string title)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", "Example.dll --lang " + lang + " --data " + Path.Combine(Path.GetTempPath(), "game-tests-start"))
@@ -186,7 +186,7 @@ public class ControlTests
             process.StandardError.ReadToEndAsync();
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
-            Assert.Contains("Title: " + title, output);
+            Assert.Contains("LoadingText: " + title, output);
         }
     }
 }

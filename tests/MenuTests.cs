@@ -8,7 +8,8 @@ public class MenuTests
     public void ConfigMenuOpensItsPanelsAndTheirBackButtonsReturn()
     {
         Play.Load();
-        Assert.True(Play.Shown("Config_Menu"));
+        UIEventManger.Instance["Config_Menu"].GetComponent<UIPanelControl>().Open();
+        Play.Frames();
         Play.Do("click Button_Developer");
         Assert.False(Play.Shown("Config_Menu"));
         Assert.True(Play.Shown("Config_DeveloperMenu"));
@@ -25,6 +26,7 @@ public class MenuTests
     public void HelpTabsAreExclusiveAndBackRestoresTheDefaultTab()
     {
         Play.Load();
+        UIEventManger.Instance["Config_Menu"].GetComponent<UIPanelControl>().Open();
         Play.Do("click Button_Help");
         Assert.True(Play.Shown("Page_Rule"));
         Play.Do("click Toggle_Operate");
@@ -48,7 +50,7 @@ public class MenuTests
         Assert.Null(UIEventManger.Instance.GetUIEventPanel("No_Such_Menu"));
         UIEventManger.Instance.ResetPanel();
         Play.Frames();
-        Assert.False(Play.Shown("Config_Menu"));
+        Assert.False(Play.Shown("Loading_Menu"));
     }
 
     [Fact]
@@ -138,9 +140,9 @@ public class MenuTests
         NoticeControl.Instance.Show();
         Play.Do("click NoticePopup/Button_Ok");
         Assert.False(UIMenuState.m_islogin);
-        // The login scene is loaded again: the notice is hidden and the config menu fresh.
+        // The login scene is loaded again: the notice is hidden and the loading bar plays.
         Play.Frames(2);
         Assert.False(Play.Shown("NoticePopup"));
-        Assert.True(Play.Shown("Config_Menu"));
+        Assert.True(Play.Shown("Loading_Menu"));
     }
 }

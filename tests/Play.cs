@@ -11,14 +11,21 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public static void Load(string scene = "UIGameLogin")
+    /// <summary>
+    /// The scene on a new device (its own data folder, so its own account), in the language.
+    /// </summary>
+    public static void Load(string scene = "UIGameLogin", LocalizationT.GameLanguages language = LocalizationT.GameLanguages.GameLanguages_eng, bool newDevice = true)
     {
         EngineLoop.Reset();
+        LocalizationT.Instance.Init(language);
+        UIMenuState.m_islogin = false;
+        UIAfficeMenu.type = 0;
         // A new game socket for each test, as at the game's start.
         FieldInfo socket = typeof(WebSocketInstance).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
         ((WebSocketInstance)socket.GetValue(null))?.Close();
         socket.SetValue(null, null);
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
+        if (newDevice)
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
         Program.Setup();
         SceneManager.LoadScene(scene);
         Frames(2);
@@ -70,6 +77,25 @@ public static class Play
     {
         Assert.Null(Commands.Execute(line, Seconds));
         Frames(2);
+    }
+
+    /// <summary>
+    /// From the loading bar through the guest login English starts by itself and a new nickname
+    /// to the main menu.
+    /// </summary>
+    public static void LoginAsGuest(string name = "Ann")
+    {
+        StartServers();
+        Load();
+        Assert.True(Until(() => Shown("InputName_Menu")), Commands.Show());
+        Do("type NameField " + name);
+        Do("click InputName_Menu/Button_Ok");
+        Assert.True(Until(() => Shown("Main_Menu")));
+    }
+
+    public static string Text(string name)
+    {
+        return Commands.Find(name).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     public static bool Shown(string name)

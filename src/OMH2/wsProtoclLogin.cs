@@ -50,7 +50,7 @@ namespace OMH2
             UIMenuState.m_islogin = true;
             UIGamePublicControl.Instance.ConcentClose();
             UIEventManger.Instance[UIMenuState.m_panel_login].GetComponent<UIPanelControl>().Close(-1);
-            if (res.userName == string.Empty)
+            if (string.IsNullOrEmpty(res.userName))
             {
                 UIEventManger.Instance["InputName_Menu"].GetComponent<UIPanelControl>().Open(-1);
             }

@@ -237,8 +237,10 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in Roots())
-                DestroyNow(go);
+            // What an OnDestroy makes goes too.
+            for (GameObject[] roots = Roots(); roots.Length > 0; roots = Roots())
+                foreach (GameObject go in roots)
+                    DestroyNow(go);
             objects.Clear();
             destroyQueue.Clear();
             coroutines.Clear();

@@ -24,9 +24,11 @@ public class SyrolorAccountManager : MonoBehaviour
     private static string[] s_platformNames = { "guest", "qq", "weixin" };
 
     private PLATFORM m_platform;
-    private InventEventHandler m_account;
-    private string m_uid = string.Empty;
-    private Queue<string> m_logins = new Queue<string>();
+
+    // One account socket a process, so one handler and its answers for every manager.
+    private static InventEventHandler s_account;
+    private static string s_uid = string.Empty;
+    private static Queue<string> s_logins = new Queue<string>();
 
     public static SyrolorAccountManager GetInstance()
     {
@@ -99,23 +101,28 @@ public class SyrolorAccountManager : MonoBehaviour
             OnAccountLogin(0);
             return;
         }
-        if (m_account == null)
+        if (s_account == null)
         {
-            m_account = new InventEventHandler();
-            m_account.Callback_Login += OnAccountLogin;
+            s_account = new InventEventHandler();
+            s_account.Callback_Login += OnAccountLogin;
+            // The friends messages are not the game's; they are only logged.
+            s_account.Callback_GetFriedsLists += friends => logMgr.Log("friends " + friends);
+            s_account.Callback_InventFriends += url => logMgr.Log("invitation " + url);
+            s_account.Callback_ChangeFriendsInfo += (userId, online) => logMgr.Log("friend " + userId + " online " + online);
+            s_account.Callback_ReciveMessageFromFriends += (sender, content, time) => logMgr.Log("message from " + sender);
         }
-        m_uid = uid;
-        m_account.Login(uid);
+        s_uid = uid;
+        s_account.Login(uid);
     }
 
     /// <summary>
     /// On the account socket's thread: the answer waits for the main thread.
     /// </summary>
-    void OnAccountLogin(int success)
+    static void OnAccountLogin(int success)
     {
-        lock (m_logins)
+        lock (s_logins)
         {
-            m_logins.Enqueue(Answer(success == 1 ? 0 : 1, success == 1 ? m_uid : string.Empty));
+            s_logins.Enqueue(Answer(success == 1 ? 0 : 1, success == 1 ? s_uid : string.Empty));
         }
     }
 
@@ -132,13 +139,13 @@ public class SyrolorAccountManager : MonoBehaviour
         while (true)
         {
             string login;
-            lock (m_logins)
+            lock (s_logins)
             {
-                if (m_logins.Count == 0)
+                if (s_logins.Count == 0)
                 {
                     break;
                 }
-                login = m_logins.Dequeue();
+                login = s_logins.Dequeue();
             }
             if (JsonMapper.ToObject(login)["error"].ToString() == "0")
             {
