@@ -42,7 +42,7 @@ namespace OMH2
             // server, and the item is applied when the server answers.
             if (Util.s_offlineMode)
             {
-                if (activeObj.objectType == Defined.ObjectType.Player)
+                if (activeObj.objectType == Character.ObjectType.Player)
                 {
                     Player player = (Player)activeObj;
                     player.GetItem(gameItem);
@@ -50,7 +50,7 @@ namespace OMH2
             }
             else
             {
-                if (activeObj.objectType == Defined.ObjectType.Player)
+                if (activeObj.objectType == Character.ObjectType.Player)
                 {
                     Player player = (Player)activeObj;
                     if (player.isLocalPlayer)
@@ -126,7 +126,7 @@ namespace OMH2
             {
                 var obj = other.gameObject.GetComponent<OMH2BindObject>();
                 var characterObj = obj.GetObject() as OMH2ActiveObject;
-                if (characterObj.objectType == Defined.ObjectType.Player)
+                if (characterObj.objectType == Character.ObjectType.Player)
                 {
                     Player player = (Player)characterObj;
                     if (player.isLocalPlayer)

@@ -20,7 +20,7 @@ namespace OMH2
 		protected override void OnEnter()
 		{
 			// Only players switch animation on falling; enemies keep their current one.
-			if (m_character.objectType == Defined.OBJECT_TYPE.OBJECT_TYPE_PALYER)
+			if (m_character.objectType == Character.ObjectType.Player)
 			{
 				m_character.AnimationPlay("Idle", true, -1f);
 			}
@@ -53,7 +53,7 @@ namespace OMH2
 
 		protected override void OnEnter()
 		{
-			if (m_character.objectType == Defined.OBJECT_TYPE.OBJECT_TYPE_PALYER)
+			if (m_character.objectType == Character.ObjectType.Player)
 			{
 				m_character.AnimationPlay("Idle", true, -1f);
 			}
@@ -139,7 +139,7 @@ namespace OMH2
 				m_character.SkeletonAnimDown.AnimationPlay(animName, true, false, -1f);
 			}
 			// Player input priority is fire, then move, then aim; the first match wins.
-			if (m_character.objectType == Defined.OBJECT_TYPE.OBJECT_TYPE_PALYER)
+			if (m_character.objectType == Character.ObjectType.Player)
 			{
 				if (m_character.isFire)
 				{
@@ -170,7 +170,7 @@ namespace OMH2
 					}
 				}
 			}
-			else if (m_character.objectType == Defined.OBJECT_TYPE.OBJECT_TYPE_ENEMY)
+			else if (m_character.objectType == Character.ObjectType.Enemy)
 			{
 				// A live hatred target overrides everything and triggers a chase at once.
 				if (m_character.hatredTarget != null && m_character.hatredTarget.Alive())

@@ -27,7 +27,7 @@ namespace OMH2
 					pro.itemType=(int)args[4];
 				}
 			}
-			byte[] data = GetByteArray<proGameAddHp> (pro,(int)Command.Type.GAME_ADD_HP);
+			byte[] data = GetByteArray<proGameAddHp> (pro,(int)Command.Type.GameAddHp);
 			
 			return data;
 		}

@@ -17,7 +17,7 @@ namespace OMH2
 			pro.targetId = args[0].ToString();
 			pro.Value = (float)args[1];
 			
-			byte[] data = GetByteArray<proGameAddMp> (pro,(int)Command.Type.GAME_ADD_MP);
+			byte[] data = GetByteArray<proGameAddMp> (pro,(int)Command.Type.GameAddMp);
 			
 			return data;
 		}

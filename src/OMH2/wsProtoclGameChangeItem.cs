@@ -15,7 +15,7 @@ namespace OMH2
 			
 			pro.Uid = DataCenter.Save().GetUUID();
 			
-			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GAME_CHAGNE_ITEM);
+			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameChangeItem);
 			
 			return data;
 		}

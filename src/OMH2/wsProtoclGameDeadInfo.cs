@@ -24,7 +24,7 @@ namespace OMH2
 				pro.itemType=(int)args[3];
 			}
 			
-			byte[] data = GetByteArray<proGameDeadInfo> (pro,(int)Command.Type.GAME_DEAD_INFO);
+			byte[] data = GetByteArray<proGameDeadInfo> (pro,(int)Command.Type.GameDeadInfo);
 			
 			return data;
 		}

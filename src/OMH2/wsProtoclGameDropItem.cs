@@ -15,7 +15,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Index = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameDropItem> (pro,(int)Command.Type.GAME_DROP_ITEM);
+			byte[] data = GetByteArray<proGameDropItem> (pro,(int)Command.Type.GameDropItem);
 			
 			return data;
 		}

@@ -15,7 +15,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.itemId = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameGetItem> (pro,(int)Command.Type.GAME_GET_ITEM);
+			byte[] data = GetByteArray<proGameGetItem> (pro,(int)Command.Type.GameGetItem);
 			
 			return data;
 		}

@@ -20,7 +20,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsAiming> (pro,(int)Command.Type.GAME_IS_AIMING);
+			byte[] data = GetByteArray<proGameIsAiming> (pro,(int)Command.Type.GameIsAiming);
 			
 			return data;
 		}

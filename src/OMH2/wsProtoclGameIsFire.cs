@@ -15,7 +15,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.isFire = (bool)args[0];
 			
-			byte[] data = GetByteArray<proGameIsFire> (pro,(int)Command.Type.GAME_IS_FIRE);
+			byte[] data = GetByteArray<proGameIsFire> (pro,(int)Command.Type.GameIsFire);
 			
 			return data;
 		}

@@ -20,7 +20,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsMelee> (pro,(int)Command.Type.GAME_IS_MELEE);
+			byte[] data = GetByteArray<proGameIsMelee> (pro,(int)Command.Type.GameIsMelee);
 			
 			return data;
 		}

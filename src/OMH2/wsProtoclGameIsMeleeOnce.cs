@@ -19,7 +19,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameIsMeleeOnce> (pro,(int)Command.Type.GAME_IS_MELEE_ONCE);
+			byte[] data = GetByteArray<proGameIsMeleeOnce> (pro,(int)Command.Type.GameIsMeleeOnce);
 			
 			return data;
 		}

@@ -20,7 +20,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsShoot> (pro,(int)Command.Type.GAME_IS_SHOOT);
+			byte[] data = GetByteArray<proGameIsShoot> (pro,(int)Command.Type.GameIsShoot);
 			
 			return data;
 		}

@@ -19,7 +19,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameIsShootOnce> (pro,(int)Command.Type.GAME_IS_SHOOT_ONCE);
+			byte[] data = GetByteArray<proGameIsShootOnce> (pro,(int)Command.Type.GameIsShootOnce);
 			
 			return data;
 		}

@@ -19,7 +19,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameMove> (pro,(int)Command.Type.GAME_MOVE);
+			byte[] data = GetByteArray<proGameMove> (pro,(int)Command.Type.GameMove);
 			
 			return data;
 		}

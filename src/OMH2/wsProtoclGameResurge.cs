@@ -14,7 +14,7 @@ namespace OMH2
 			
 			pro.Uid = DataCenter.Save().GetUUID();
 			
-			byte[] data = GetByteArray<proGameResurge> (pro,(int)Command.Type.GAME_RESURGE);
+			byte[] data = GetByteArray<proGameResurge> (pro,(int)Command.Type.GameResurge);
 			
 			return data;
 		}

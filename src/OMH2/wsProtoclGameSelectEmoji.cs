@@ -15,7 +15,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Emoji = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameSelectEmoji> (pro,(int)Command.Type.GAME_SELACT_EMOJI);
+			byte[] data = GetByteArray<proGameSelectEmoji> (pro,(int)Command.Type.GameSelectEmoji);
 			
 			return data;
 		}

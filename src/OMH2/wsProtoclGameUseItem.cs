@@ -15,7 +15,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Index = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GAME_USE_ITEM);
+			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameUseItem);
 			
 			return data;
 		}
