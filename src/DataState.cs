@@ -18,6 +18,7 @@ public class DataState
     public class BattleStatistic
     {
         public int rank;
+        public int kill;
     }
 
     /// <summary>
@@ -47,6 +48,7 @@ public class DataState
     /// </summary>
     public int survivalNextSpreadTime;
     public OMH2.proGetLeaderboard leaderboard;
+    public OMH2.proStart startInfo;
 
     public void RemoveAllLobbyPlayer()
     {

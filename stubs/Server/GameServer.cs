@@ -58,6 +58,43 @@ public class GameServer : OpeningBehavior
     };
 
     Account m_account;
+    Room m_room;
+    public static int s_players = 1;
+
+    /// <summary>
+    /// The game commands a player sends to its room; the server relays them with the sender's uid.
+    /// </summary>
+    static readonly Dictionary<Command.Type, Type> s_relayed = new Dictionary<Command.Type, Type>
+    {
+        { Command.Type.GameMove, typeof(proGameMove) }, { Command.Type.GameIsFire, typeof(proGameIsFire) },
+        { Command.Type.GameIsMelee, typeof(proGameIsMelee) }, { Command.Type.GameIsMeleeOnce, typeof(proGameIsMeleeOnce) },
+        { Command.Type.GameIsShoot, typeof(proGameIsShoot) }, { Command.Type.GameIsShootOnce, typeof(proGameIsShootOnce) },
+        { Command.Type.GameIsAiming, typeof(proGameIsAiming) }, { Command.Type.GameUseItem, typeof(proGameUseItem) },
+        { Command.Type.GameGetItem, typeof(proGameGetItem) }, { Command.Type.GameDropItem, typeof(proGameDropItem) },
+        { Command.Type.GameChangeItem, typeof(proGameUseItem) }, { Command.Type.GameSelectEmoji, typeof(proGameSelectEmoji) },
+        { Command.Type.GameResurge, typeof(proGameResurge) }, { Command.Type.GameAddMp, typeof(proGameAddMp) },
+        { Command.Type.Property, typeof(proProperty) },
+    };
+
+    /// <summary>
+    /// A match: who plays, and each fighter's hp, shield and fate.
+    /// </summary>
+    public class Room
+    {
+        public List<GameServer> members = new List<GameServer>();
+        public Dictionary<string, Fighter> fighters = new Dictionary<string, Fighter>();
+        public bool started;
+        public int alive;
+        public DateTime spreadAt;
+    }
+
+    public class Fighter
+    {
+        public int hp = 100, hpMax = 100, def, defMax = 100, kills, rank;
+    }
+
+    static Room s_waiting;
+    const int StartCountdown = 3, SpreadSeconds = 60;
 
     public static WebSocketServer Start(string url)
     {
@@ -216,6 +253,33 @@ public class GameServer : OpeningBehavior
                 a.gold += pack.Gold;
                 Reply(cmd, new proVerifyIAP { getGold = pack.Gold, Gold = a.gold, Chicken = a.crystal, Uid = a.uid });
                 break;
+            case Command.Type.Search:
+                Search();
+                break;
+            case Command.Type.TellServerToEnterGame:
+                Reply(cmd, new proTellServerToEnterGame { Uid = a.uid, nextSpreadTime = m_room == null ? 0 : Math.Max(0, (int)(m_room.spreadAt - DateTime.Now).TotalSeconds) });
+                break;
+            case Command.Type.UpdateHp:
+            case Command.Type.UpdateDef:
+                Fighter me = MyFighter();
+                if (me == null || me.hp <= 0)
+                {
+                    Refuse(7);
+                    break;
+                }
+                int value = Read<proUpdateHp>(payload).Value;
+                if (cmd == Command.Type.UpdateHp)
+                    me.hp = Math.Max(0, Math.Min(me.hpMax, me.hp + value));
+                else
+                    me.def = Math.Max(0, Math.Min(me.defMax, me.def + value));
+                Broadcast(Record(cmd, new proUpdateHp { Value = value, Hp = me.hp, Def = me.def, Uid = a.uid }));
+                break;
+            case Command.Type.GameAddHp:
+                AddHp(Read<proGameAddHp>(payload));
+                break;
+            case Command.Type.GetBattleStatis:
+                BattleStatis();
+                break;
             case Command.Type.GetLeaderboard:
                 List<Account> ranked = s_accounts.Values.OrderByDescending(x => x.wins).ThenByDescending(x => x.kills).ToList();
                 Reply(cmd, new proGetLeaderboard
@@ -229,9 +293,171 @@ public class GameServer : OpeningBehavior
                 });
                 break;
             default:
-                Console.WriteLine("game server: no answer for " + cmd);
+                Type type;
+                if (m_room == null || !m_room.started || !s_relayed.TryGetValue(cmd, out type))
+                {
+                    Console.WriteLine("game server: no answer for " + cmd);
+                    break;
+                }
+                object pro = Serializer.Deserialize(type, new MemoryStream(payload));
+                type.GetProperty("Uid").SetValue(pro, a.uid);
+                MemoryStream relayed = new MemoryStream();
+                Serializer.Serialize(relayed, pro);
+                Broadcast(RawRecord(cmd, relayed.ToArray()));
                 break;
         }
+    }
+
+    /// <summary>
+    /// Puts the player in the room that is filling; once enough players wait, the countdown and
+    /// then the start go to all of them.
+    /// </summary>
+    void Search()
+    {
+        Leave();
+        if (s_waiting == null)
+            s_waiting = new Room();
+        m_room = s_waiting;
+        m_room.members.Add(this);
+        Reply(Command.Type.Search, new proSearch { Uid = m_account.uid });
+        Broadcast(Record(Command.Type.ListPlayers, new proListPlayers
+        {
+            Max = s_players,
+            atLeastPlayerCount = s_players,
+            allPlayers = m_room.members.Select(m => new proListPlayers.PlayerInfo { Uid = m.m_account.uid, userName = m.m_account.userName, curAvatar = m.m_account.curAvatar }).ToList(),
+        }));
+        if (m_room.members.Count < s_players)
+            return;
+        Room room = s_waiting;
+        s_waiting = null;
+        Broadcast(Record(Command.Type.CountdownGameStart, new proCountdownGameStart { Time = StartCountdown }));
+        System.Threading.Tasks.Task.Delay(StartCountdown * 1000).ContinueWith(t =>
+        {
+            lock (s_lock)
+            {
+                StartMatch(room);
+            }
+        });
+    }
+
+    static void StartMatch(Room room)
+    {
+        room.started = true;
+        room.alive = room.members.Count;
+        room.spreadAt = DateTime.Now.AddSeconds(SpreadSeconds);
+        proStart start = new proStart { Scene = "Battle", Mode = (int)Defined.GameMode.Survival, safeRange = 50, playerInfos = new List<proStart.PlayerStartInfo>() };
+        for (int i = 0; i < room.members.Count; i++)
+        {
+            Fighter f = new Fighter();
+            room.fighters[room.members[i].m_account.uid] = f;
+            double angle = 2 * Math.PI * i / room.members.Count;
+            start.playerInfos.Add(new proStart.PlayerStartInfo
+            {
+                Uid = room.members[i].m_account.uid,
+                X = (float)(5 * Math.Cos(angle)),
+                Z = (float)(5 * Math.Sin(angle)),
+                Hp = f.hp, hpMax = f.hpMax, Def = f.def, defMax = f.defMax,
+            });
+        }
+        byte[] frame = Frame(Record(Command.Type.Start, start));
+        foreach (GameServer member in room.members)
+            member.Send(frame);
+    }
+
+    Fighter MyFighter()
+    {
+        Fighter f = null;
+        if (m_room != null && m_room.started)
+            m_room.fighters.TryGetValue(m_account.uid, out f);
+        return f;
+    }
+
+    /// <summary>
+    /// Damage takes the shield first; the hp change goes to the room, and a fighter at 0 dies with
+    /// the alive count told.
+    /// </summary>
+    void AddHp(proGameAddHp request)
+    {
+        Fighter target;
+        if (m_room == null || !m_room.started || !m_room.fighters.TryGetValue(request.targetId ?? "", out target) || target.hp <= 0)
+            return;
+        int value = request.Value;
+        if (value < 0 && target.def > 0)
+        {
+            int absorbed = Math.Min(target.def, -value);
+            target.def -= absorbed;
+            value += absorbed;
+            Broadcast(Record(Command.Type.UpdateDef, new proUpdateHp { Value = -absorbed, Hp = target.hp, Def = target.def, Uid = request.targetId }));
+        }
+        value = Math.Max(-target.hp, Math.Min(target.hpMax - target.hp, value));
+        target.hp += value;
+        Broadcast(Record(Command.Type.GameAddHp, new proGameAddHp { targetId = request.targetId, Value = value, hurtType = request.hurtType, killerId = request.killerId, itemType = request.itemType, Uid = m_account.uid }));
+        if (target.hp > 0)
+            return;
+        target.rank = m_room.alive;
+        m_room.alive--;
+        Fighter killer;
+        if (request.hurtType == (int)Defined.HurtType.Killed && m_room.fighters.TryGetValue(request.killerId ?? "", out killer))
+        {
+            killer.kills++;
+            s_accounts[request.killerId].kills++;
+        }
+        if (m_room.alive == 1)
+        {
+            string winner = m_room.fighters.First(f => f.Value.hp > 0).Key;
+            m_room.fighters[winner].rank = 1;
+            s_accounts[winner].wins++;
+        }
+        Broadcast(Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = request.targetId, deadType = request.hurtType, killerId = request.killerId, itemType = request.itemType, Alive = m_room.alive }));
+    }
+
+    /// <summary>
+    /// The match's result for the player: rank and kills, and the gold and crystal they earn
+    /// within the daily limits.
+    /// </summary>
+    void BattleStatis()
+    {
+        Fighter me = MyFighter();
+        if (me == null || me.rank == 0)
+        {
+            Refuse(8);
+            return;
+        }
+        Account a = m_account;
+        int gold = Math.Min(MaxDailyGold - a.dailyGetGold, me.kills * 50 + (m_room.fighters.Count - me.rank + 1) * 20);
+        int crystal = Math.Min(MaxDailyCrystal - a.dailyGetChicken, me.rank == 1 ? 2 : 0);
+        a.gold += gold;
+        a.dailyGetGold += gold;
+        a.crystal += crystal;
+        a.dailyGetChicken += crystal;
+        Reply(Command.Type.GetBattleStatis, new proGetBattleStatis
+        {
+            Rank = me.rank, Kill = me.kills, Gold = a.gold, Chicken = a.crystal,
+            dailyGetGold = a.dailyGetGold, maxDailyGetGold = MaxDailyGold, dailyGetChicken = a.dailyGetChicken, maxDailyGetChicken = MaxDailyCrystal, Uid = a.uid,
+        });
+        Leave();
+    }
+
+    void Leave()
+    {
+        if (m_room != null)
+            m_room.members.Remove(this);
+        m_room = null;
+    }
+
+    protected override void OnClose(CloseEventArgs e)
+    {
+        lock (s_lock)
+        {
+            Leave();
+        }
+    }
+
+    void Broadcast(byte[] record)
+    {
+        byte[] frame = Frame(record);
+        foreach (GameServer member in m_room.members.ToArray())
+            member.Send(frame);
     }
 
     static T Read<T>(byte[] payload)
@@ -256,10 +482,15 @@ public class GameServer : OpeningBehavior
     {
         MemoryStream payload = new MemoryStream();
         Serializer.Serialize(payload, pro);
+        return RawRecord(cmd, payload.ToArray());
+    }
+
+    static byte[] RawRecord(Command.Type cmd, byte[] payload)
+    {
         MemoryStream record = new MemoryStream();
-        record.Write(BitConverter.GetBytes((int)payload.Length + 2), 0, 4);
+        record.Write(BitConverter.GetBytes(payload.Length + 2), 0, 4);
         record.Write(BitConverter.GetBytes((short)cmd), 0, 2);
-        payload.WriteTo(record);
+        record.Write(payload, 0, payload.Length);
         return record.ToArray();
     }
 

@@ -31,6 +31,7 @@ public static class Servers
     public static void Start(int players)
     {
         UnityEngine.Resources.root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        GameServer.s_players = players;
         AccountServer.Start(TAConfig.Instance.account_socket, TAConfig.Instance.server_account_key);
         GameServer.Start(TAConfig.Instance.game_socket);
         NoticeServer.Start(TAConfig.Instance.notice_url, Path.Combine(AppContext.BaseDirectory, "notices.json"));
