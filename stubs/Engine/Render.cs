@@ -1,6 +1,7 @@
 // Stand-in for Unity's renderer and devices: Camera (main, allCameras, depth, rect, screen to world
 // point), textures and render textures that keep their sizes and draw nothing, Graphics.Blit,
-// Sprite, Font, Material, SpriteRenderer, CanvasGroup, AudioSource keeping its play state, and
+// Sprite, Font, Material, SpriteRenderer, CanvasGroup, AudioSource keeping its play state,
+// AudioListener (hears nothing), and
 // AndroidJavaClass/Object as a device that is not there (calls do nothing, Call<T> answers default).
 using System.Linq;
 
@@ -149,6 +150,8 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
     }
+
+    public class AudioListener : Behaviour { }
 
     public class AndroidJavaObject
     {
