@@ -1,7 +1,8 @@
 // Stand-in for Unity's renderer and devices: Camera (main, allCameras, depth, rect, screen to world
 // point), textures and render textures that keep their sizes and draw nothing, Graphics.Blit,
-// Sprite, Font, Material, SpriteRenderer, CanvasGroup, AudioSource keeping its play state, and
-// AndroidJavaClass/Object as a device that is not there (calls do nothing, Call<T> answers default).
+// Sprite, Font, Material, Renderer (MeshRenderer, SpriteRenderer) keeping enabled, CanvasGroup,
+// AudioSource keeping its play state, AudioListener, and AndroidJavaClass/Object as a device that
+// is not there (calls do nothing, Call<T> answers default).
 using System.Linq;
 
 namespace UnityEngine
@@ -118,7 +119,14 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    public class SpriteRenderer : Behaviour
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
@@ -137,6 +145,8 @@ namespace UnityEngine
         public bool interactable = true;
         public bool blocksRaycasts = true;
     }
+
+    public class AudioListener : Behaviour { }
 
     public class AudioSource : Behaviour
     {
