@@ -1,8 +1,8 @@
 // Stand-in for Unity's renderer and devices: Camera (main, allCameras, depth, rect, screen to world
 // point), textures and render textures that keep their sizes and draw nothing, Graphics.Blit,
-// Sprite, Font, Material, SpriteRenderer, CanvasGroup, AudioSource keeping its play state,
-// AudioListener (hears nothing), and
-// AndroidJavaClass/Object as a device that is not there (calls do nothing, Call<T> answers default).
+// Sprite, Font, Material, Renderer (MeshRenderer, SpriteRenderer) keeping enabled, CanvasGroup,
+// AudioSource keeping its play state, AudioListener, and AndroidJavaClass/Object as a device that
+// is not there (calls do nothing, Call<T> answers default).
 using System.Linq;
 
 namespace UnityEngine
@@ -119,7 +119,14 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    public class SpriteRenderer : Behaviour
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
@@ -139,6 +146,8 @@ namespace UnityEngine
         public bool blocksRaycasts = true;
     }
 
+    public class AudioListener : Behaviour { }
+
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -150,8 +159,6 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
     }
-
-    public class AudioListener : Behaviour { }
 
     public class AndroidJavaObject
     {
