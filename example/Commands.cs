@@ -147,6 +147,17 @@ public static class Commands
         sb.AppendLine("== " + SceneManager.GetActiveScene().name + " ==");
         foreach (GameObject root in EngineLoop.Roots())
             Print(root, 0, sb);
+        if (OMH2.GameLogic.Instance != null)
+        {
+            sb.AppendLine("World:");
+            foreach (OMH2.Character c in OMH2.GameLogic.Instance.allPlayer.Values)
+                sb.AppendLine("  " + c.GetGameObject().name + (c.isLocalPlayer ? " (you)" : "") + " at " + c.GetTransform().position
+                    + " hp " + c.hp + "/" + c.hpMax + " shield " + c.shieldValue + (c.Alive() ? "" : " dead"));
+            foreach (Transform item in OMH2.BattleBufferManager.s_itemRoot.transform)
+                sb.AppendLine("  item " + item.name + " at " + item.position);
+            foreach (Transform item in OMH2.BattleBufferManager.s_objectRoot.transform)
+                sb.AppendLine("  weapon " + item.name + " at " + item.position);
+        }
         return sb.ToString().TrimEnd();
     }
 

@@ -67,6 +67,8 @@ public static class Program
     {
         Resources.root = Path.Combine(AppContext.BaseDirectory, "Resources");
         SceneManager.Register("UIGameLogin", LoginScene.Load);
+        SceneManager.Register("Battle", BattleScene.Load);
+        BattleScene.Prefabs();
     }
 
     /// <summary>

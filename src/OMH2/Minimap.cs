@@ -17,6 +17,11 @@ namespace OMH2
         /// Map units per world unit.
         /// </summary>
         [SerializeField] float scale = 1f;
+        /// <summary>
+        /// The marker of a shot heard, shown for shootShowTime seconds.
+        /// </summary>
+        [SerializeField] GameObject shootIndicate;
+        [SerializeField] float shootShowTime = 1f;
 
         public static Minimap Instance { get; private set; }
 
@@ -50,6 +55,23 @@ namespace OMH2
             }
             indicate.GetGameObject().SetActive(true);
             item.minimapIndicate = indicate;
+        }
+
+        /// <summary>
+        /// Where a shot the local player heard came from.
+        /// </summary>
+        public void ShowShootIndicate(Vector3 position)
+        {
+            shootIndicate.transform.localPosition = new Vector3(position.x * scale, position.z * scale, 0);
+            StopAllCoroutines();
+            StartCoroutine(ShowShoot());
+        }
+
+        System.Collections.IEnumerator ShowShoot()
+        {
+            shootIndicate.SetActive(true);
+            yield return new WaitForSeconds(shootShowTime);
+            shootIndicate.SetActive(false);
         }
     }
 }

@@ -21,6 +21,10 @@ namespace OMH2
         /// World units above the character's position where the bar floats.
         /// </summary>
         [SerializeField] float height = 2f;
+        /// <summary>
+        /// The local player's buff icons: one copy of the inactive template Image per buff.
+        /// </summary>
+        [SerializeField] Image buffIconTemplate;
 
         class HpBar
         {
@@ -62,6 +66,28 @@ namespace OMH2
             hpBar.bar.SetActive(true);
             m_bars.Add(hpBar);
             Follow(hpBar);
+        }
+
+        public void ShowBuffIcons(Character character, List<Sprite> icons)
+        {
+            if (!character.isLocalPlayer)
+            {
+                return;
+            }
+            foreach (Transform icon in buffIconTemplate.transform.parent)
+            {
+                if (icon != buffIconTemplate.transform)
+                {
+                    Destroy(icon.gameObject);
+                }
+            }
+            foreach (Sprite sprite in icons)
+            {
+                Image icon = Instantiate(buffIconTemplate, buffIconTemplate.transform.parent);
+                icon.name = sprite.name;
+                icon.sprite = sprite;
+                icon.gameObject.SetActive(true);
+            }
         }
 
         void LateUpdate()

@@ -39,6 +39,8 @@ namespace OMH2
         private bool m_waiting = false;
         private bool m_answered = false;
         private bool m_showDialog = false;
+        private Coroutine m_property;
+        private float m_propertyInterval = 0.2f;
 
         void Awake()
         {
@@ -52,6 +54,15 @@ namespace OMH2
             m_protocols[Command.Type.DailyAward] = new wsProtoclDailyAward();
             m_protocols[Command.Type.GetLeaderboard] = new wsProtoclGetLeaderboard();
             m_protocols[Command.Type.VerifyIAP] = new wsProtoclVerifyIAP();
+            m_protocols[Command.Type.Search] = new wsProtoclSearch();
+            m_protocols[Command.Type.ListPlayers] = new wsProtoclListPlayers();
+            m_protocols[Command.Type.CountdownGameStart] = new wsProtoclCountdownGameStart();
+            m_protocols[Command.Type.Start] = new wsProtoclStart();
+            m_protocols[Command.Type.TellServerToEnterGame] = new wsProtoclTellServerToEnterGame();
+            m_protocols[Command.Type.UpdateHp] = new wsProtoclUpdateHp(Command.Type.UpdateHp);
+            m_protocols[Command.Type.UpdateDef] = new wsProtoclUpdateHp(Command.Type.UpdateDef);
+            m_protocols[Command.Type.Property] = new wsProtoclProperty();
+            m_protocols[Command.Type.GetBattleStatis] = new wsProtoclGetBattleStatis();
         }
 
         public void SendRequest(Command.Type type, params object[] args)
@@ -64,6 +75,31 @@ namespace OMH2
             }
             m_waiting = true;
             WebSocketInstance.Instance.Send(protocol.GetRequest(args));
+        }
+
+        /// <summary>
+        /// While the local player lives in a match, its position goes to the server now and then.
+        /// </summary>
+        public void StartUpdateGameProperty()
+        {
+            StopUpdateGameProperty();
+            m_property = StartCoroutine(UpdateGameProperty());
+        }
+
+        public void StopUpdateGameProperty()
+        {
+            StopCoroutine(m_property);
+            m_property = null;
+        }
+
+        private IEnumerator UpdateGameProperty()
+        {
+            while (GameLogic.Instance != null && GameLogic.Instance.player != null && GameLogic.Instance.player.Alive())
+            {
+                SendRequest(Command.Type.Property, GameLogic.Instance.player.GetTransform().position);
+                yield return new WaitForSeconds(m_propertyInterval);
+            }
+            m_property = null;
         }
 
         /// <summary>
@@ -119,6 +155,11 @@ namespace OMH2
 
         void Update()
         {
+            if (m_answered)
+            {
+                m_answered = false;
+                UIGamePublicControl.Instance.ConcentClose();
+            }
             List<KeyValuePair<Command.Type, byte[]>> respones;
             lock (m_respones)
             {
@@ -143,11 +184,6 @@ namespace OMH2
                 m_respones.InsertRange(0, waiting);
             }
 
-            if (m_answered)
-            {
-                m_answered = false;
-                UIGamePublicControl.Instance.ConcentClose();
-            }
             if (errorCode != 0)
             {
                 ShowNotice(StringFormat.LocalizationStringFormat("common_error_0001", errorCode).Text);
