@@ -185,9 +185,19 @@ namespace DataConf
     }
 
     /// <summary>
-    /// One hero role; the scripts read none of its fields.
+    /// One hero role: its walk speed, its bare-hand attack (damage, seconds between two swings,
+    /// reach), how far it looks for a target, how long it stays invulnerable after spawning, and
+    /// the range of its hero skill.
     /// </summary>
     public class Conf_RoleData
     {
+        public float moveSpeed;
+        public float damage;
+        public float frequency;
+        public float attackRange;
+        public float lockTargetRange;
+        public float guardRange;
+        public float godTime;
+        public float range;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: sphere colliders, Physics.OverlapSphere by layer mask, and the
+// Stand-in for Unity's physics: sphere colliders, a rigidbody's gravity switch, Physics.OverlapSphere by layer mask, and the
 // OnTriggerEnter/Stay/Exit messages between overlapping colliders, one of them a trigger, each frame.
 using System;
 using System.Collections.Generic;
@@ -32,6 +32,14 @@ namespace UnityEngine
         }
 
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+    }
+
+    /// <summary>
+    /// Keeps the gravity switch a body is given; the stand-in moves nothing by itself.
+    /// </summary>
+    public class Rigidbody : Component
+    {
+        public bool useGravity = true;
     }
 
     public static class Physics

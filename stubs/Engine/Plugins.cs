@@ -1,5 +1,5 @@
 // Stand-ins for the plug-ins the scripts compile against: Spine's skeleton components (keep the
-// skin and animation names set, draw nothing), DOTween (only the namespace the scripts import),
+// skin and animation names set and run the animations' time, draw nothing), DOTween (only the namespace the scripts import),
 // EasyTouch's ETCJoystick (axes and the events the battle scene wires), Tapjoy ads (no ad to show),
 // and UnityEngine.Networking (only the namespace one script imports).
 using UnityEngine;
@@ -17,10 +17,18 @@ namespace Spine
         public void SetToSetupPose() { setupPoseCount++; }
     }
 
+    /// <summary>
+    /// The stand-in has no skeleton data: every animation lasts animationEnd seconds.
+    /// </summary>
     public class TrackEntry
     {
         public string animationName;
         public bool loop;
+        public float trackTime;
+        public float timeScale = 1f;
+        public float animationEnd = 0.5f;
+
+        public bool IsComplete { get { return trackTime >= animationEnd; } }
     }
 
     public class AnimationState
@@ -31,6 +39,17 @@ namespace Spine
         {
             current = new TrackEntry { animationName = animationName, loop = loop };
             return current;
+        }
+
+        public void SetEmptyAnimation(int trackIndex, float mixDuration)
+        {
+            current = null;
+        }
+
+        public void Update(float delta)
+        {
+            if (current != null)
+                current.trackTime += delta * current.timeScale;
         }
     }
 }
@@ -49,6 +68,11 @@ namespace Spine.Unity
         public Spine.AnimationState state = new Spine.AnimationState();
 
         public Skeleton Skeleton { get { return skeleton; } }
+
+        void Update()
+        {
+            state.Update(Time.deltaTime);
+        }
     }
 }
 
