@@ -33,6 +33,7 @@ public static class BattleScene
         Helpers(canvas);
         Joysticks(canvas, logic);
         Result(canvas, logic);
+        Dialogs(canvas);
         ItemPoints();
 
         NoticeControl notice = Build.Node("NoticePopup", canvas, typeof(CanvasGroup)).AddComponent<NoticeControl>();
@@ -67,8 +68,8 @@ public static class BattleScene
         // Item slots: a tap uses, a hold shows the tip, a drag swaps or drops.
         GameObject tips = Build.Node("ItemTip", hud.transform);
         Build.Label("Tip", tips.transform, "");
-        GameObject[] slots = new GameObject[3];
-        Image[] icons = new Image[3];
+        GameObject[] slots = new GameObject[2];
+        Image[] icons = new Image[2];
         for (int i = 0; i < slots.Length; i++)
         {
             slots[i] = Build.Node("ItemSlot" + (i + 1), hud.transform, typeof(Image));
@@ -139,6 +140,7 @@ public static class BattleScene
     /// </summary>
     public static void Prefabs()
     {
+        Resources.RegisterPrefab("Prefabs/Player", PlayerPrefab);
         foreach (DataConf.ItemData item in DataCenter.Conf().GetItemsData())
             ItemPrefab(item.fileName, item.type == Defined.ItemType.HealPoint);
         foreach (DataConf.WeaponData weapon in DataCenter.Conf().GetWeaponsData())
@@ -211,6 +213,61 @@ public static class BattleScene
         Build.SceneButton("Button_BackMenu", result.transform, "settlement_0002", logic.BackToMenu);
         logic.resultPanel = result;
         result.SetActive(false);
+    }
+
+    /// <summary>
+    /// The local player's dialogs: out of the match (to its result), and the last 8 and 3.
+    /// </summary>
+    static void Dialogs(Transform canvas)
+    {
+        Transform dialogs = Build.Node("Dialogs", canvas).transform;
+        GameObject failed = Build.Node("GameFailed", dialogs);
+        Build.Label("Text", failed.transform, "bat_failed_0001");
+        Build.SceneButton("Button_Result", failed.transform, "bat_failed_0002", () =>
+        {
+            failed.SetActive(false);
+            UIGamePublicControl.Instance.ConcentOpen();
+            wsProtocalManager.Instance.SendRequest(Command.Type.GetBattleStatis);
+        });
+        foreach (string warning in new[] { "PlayerCount8", "PlayerCount3" })
+        {
+            GameObject dialog = Build.Node(warning, dialogs);
+            Build.Label("Text", dialog.transform, warning == "PlayerCount8" ? "bat_screenwarning_0001" : "bat_screenwarning_0002");
+            Build.SceneButton("Button_Ok", dialog.transform, "common_ok_0001", () => dialog.SetActive(false));
+        }
+        foreach (Transform dialog in dialogs)
+            dialog.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// The player's body, as GameLogic instantiates it for every player of the match.
+    /// </summary>
+    public static GameObject PlayerPrefab()
+    {
+        GameObject body = new GameObject("Player", typeof(OMH2BindObject), typeof(Rigidbody), typeof(SphereCollider), typeof(DebugInfos),
+            typeof(CharacterInput), typeof(SyncPlayerPosition));
+        Transform model = new GameObject("model", typeof(FaceIndicate), typeof(ColorEffect)).transform;
+        model.SetParent(body.transform, false);
+        new GameObject("down", typeof(SkeletonAnimation)).transform.SetParent(model, false);
+        new GameObject("up", typeof(SkeletonAnimation)).transform.SetParent(model, false);
+        new GameObject("cheat").transform.SetParent(body.transform, false);
+        new GameObject("FirePoint").transform.SetParent(body.transform, false);
+        Group(body, "Effects", typeof(EffectBase), "God", "LightGreen", "LightBlue", "LightWhite", "LightYellow", "IndicateTarget", "Fire");
+        Group(body, "SkillIndicate", null, "Range", "Cover", "Cursor", "Direction", "Sctor", "Sctor90");
+        Group(body, "Emoji", null, "0", "1", "2", "3", "4", "5");
+        return body;
+    }
+
+    static void Group(GameObject body, string name, System.Type component, params string[] children)
+    {
+        Transform group = new GameObject(name).transform;
+        group.SetParent(body.transform, false);
+        foreach (string child in children)
+        {
+            GameObject go = component == null ? new GameObject(child) : new GameObject(child, component);
+            go.transform.SetParent(group, false);
+            go.SetActive(false);
+        }
     }
 
     /// <summary>

@@ -154,9 +154,11 @@ public static class Commands
                 sb.AppendLine("  " + c.GetGameObject().name + (c.isLocalPlayer ? " (you)" : "") + " at " + c.GetTransform().position
                     + " hp " + c.hp + "/" + c.hpMax + " shield " + c.shieldValue + (c.Alive() ? "" : " dead"));
             foreach (Transform item in OMH2.BattleBufferManager.s_itemRoot.transform)
-                sb.AppendLine("  item " + item.name + " at " + item.position);
+                if (item.gameObject.activeSelf)
+                    sb.AppendLine("  item " + item.name + " at " + item.position);
             foreach (Transform item in OMH2.BattleBufferManager.s_objectRoot.transform)
-                sb.AppendLine("  weapon " + item.name + " at " + item.position);
+                if (item.gameObject.activeSelf)
+                    sb.AppendLine("  weapon " + item.name + " at " + item.position);
         }
         return sb.ToString().TrimEnd();
     }
@@ -205,6 +207,8 @@ public static class Commands
         }
         if (go.GetComponent<InputField>() != null)
             return go.name + ": [" + go.GetComponent<InputField>().text + "]";
+        if (go.GetComponent<ETCJoystick>() != null)
+            return "<" + go.name + "> (joystick)";
         if (go.GetComponent<Slider>() != null)
             return go.name + ": " + go.GetComponent<Slider>().value.ToString("0") + "/" + go.GetComponent<Slider>().maxValue.ToString("0");
         Text text = go.GetComponent<Text>();

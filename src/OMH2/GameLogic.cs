@@ -52,10 +52,14 @@ namespace OMH2
             foreach (proStart.PlayerStartInfo info in start.playerInfos)
             {
                 proListPlayers.PlayerInfo lobby = DataCenter.State().lobbyPlayers.Find(p => p.Uid == info.Uid);
-                Player one = Instantiate(Resources.Load<GameObject>("Prefabs/Player")).GetComponent<Player>();
-                one.Init(info.Uid, lobby != null ? lobby.userName : info.Uid, lobby != null ? lobby.curAvatar : 0,
-                    info.Uid == DataCenter.Save().GetUUID());
-                one.GetTransform().position = new Vector3(info.X, 0, info.Z);
+                GameObject body = Instantiate(Resources.Load<GameObject>("Prefabs/Player"), new Vector3(info.X, 0, info.Z), Quaternion.identity);
+                Player one = new Player();
+                one.Initialize(body);
+                one.uid = info.Uid;
+                one.name = lobby != null ? lobby.userName : info.Uid;
+                body.name = one.name;
+                one.isLocalPlayer = info.Uid == DataCenter.Save().GetUUID();
+                one.avatarType = (Defined.AvatarType)(lobby != null ? lobby.curAvatar : 0);
                 one.hpMax = info.hpMax;
                 one.hp = info.Hp;
                 one.defMax = info.defMax;

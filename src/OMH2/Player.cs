@@ -97,15 +97,7 @@ namespace OMH2
             {
                 Weapon weapon = (Weapon)item;
                 itemManager.DeleteItem(item.Id);
-                item.minimapIndicate.GetGameObject().SetActive(false);
-                if (item.isMeleeWeapon)
-                {
-                    m_weaponManager.CurrentMeleeWeapon = weapon;
-                }
-                else
-                {
-                    m_weaponManager.CurrentRangedWeapon = weapon;
-                }
+                m_weaponManager.SetWeapon(weapon);
                 m_weaponManager.CurrentUseWeapon = weapon;
                 return;
             }

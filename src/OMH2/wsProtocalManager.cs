@@ -63,6 +63,22 @@ namespace OMH2
             m_protocols[Command.Type.UpdateDef] = new wsProtoclUpdateHp(Command.Type.UpdateDef);
             m_protocols[Command.Type.Property] = new wsProtoclProperty();
             m_protocols[Command.Type.GetBattleStatis] = new wsProtoclGetBattleStatis();
+            m_protocols[Command.Type.GameMove] = new wsProtoclGameMove();
+            m_protocols[Command.Type.GameIsFire] = new wsProtoclGameIsFire();
+            m_protocols[Command.Type.GameAddHp] = new wsProtoclGameAddHp();
+            m_protocols[Command.Type.GameAddMp] = new wsProtoclGameAddMp();
+            m_protocols[Command.Type.GameResurge] = new wsProtoclGameResurge();
+            m_protocols[Command.Type.GameIsMelee] = new wsProtoclGameIsMelee();
+            m_protocols[Command.Type.GameIsShoot] = new wsProtoclGameIsShoot();
+            m_protocols[Command.Type.GameIsShootOnce] = new wsProtoclGameIsShootOnce();
+            m_protocols[Command.Type.GameIsMeleeOnce] = new wsProtoclGameIsMeleeOnce();
+            m_protocols[Command.Type.GameIsAiming] = new wsProtoclGameIsAiming();
+            m_protocols[Command.Type.GameUseItem] = new wsProtoclGameUseItem();
+            m_protocols[Command.Type.GameGetItem] = new wsProtoclGameGetItem();
+            m_protocols[Command.Type.GameDropItem] = new wsProtoclGameDropItem();
+            m_protocols[Command.Type.GameChangeItem] = new wsProtoclGameChangeItem();
+            m_protocols[Command.Type.GameSelectEmoji] = new wsProtoclGameSelectEmoji();
+            m_protocols[Command.Type.GameDeadInfo] = new wsProtoclGameDeadInfo();
         }
 
         public void SendRequest(Command.Type type, params object[] args)
