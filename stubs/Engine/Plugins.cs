@@ -112,7 +112,8 @@ public class ETCJoystick : MonoBehaviour
     bool m_touched, m_moved;
 
     /// <summary>
-    /// The finger at (x, y) on the stick, each from -1 to 1.
+    /// The finger lands at the centre and drags to (x, y), each from -1 to 1; while it is off the
+    /// centre, onMove comes every frame.
     /// </summary>
     public void Move(float x, float y)
     {
@@ -121,14 +122,21 @@ public class ETCJoystick : MonoBehaviour
             m_touched = true;
             onTouchStart.Invoke();
         }
-        axisX.axisValue = x;
-        axisY.axisValue = y;
         if (!m_moved)
         {
             m_moved = true;
             onMoveStart.Invoke();
+            onMove.Invoke(Vector2.zero);
         }
+        axisX.axisValue = x;
+        axisY.axisValue = y;
         onMove.Invoke(new Vector2(x, y));
+    }
+
+    void Update()
+    {
+        if (m_moved)
+            onMove.Invoke(new Vector2(axisX.axisValue, axisY.axisValue));
     }
 
     public void Release()
