@@ -13,7 +13,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Commands
 {
-    public const string Help = "commands: click NAME | type NAME TEXT | toggle NAME on|off | joy NAME X Y | release NAME | key AXIS VALUE | wait SECONDS | show | quit";
+    public const string Help = "commands: click NAME | hold NAME SECONDS | drag NAME TARGET|away | type NAME TEXT | toggle NAME on|off | joy NAME X Y | release NAME | key AXIS VALUE | wait SECONDS | show | quit";
 
     /// <summary>
     /// Carries out one typed line; run advances the frames for a wait. Returns what to tell the
@@ -24,7 +24,8 @@ public static class Commands
         string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return null;
-        GameObject target = null;
+        GameObject target = null, handler;
+        PointerEventData data;
         if (words.Length > 1 && words[0] != "key" && words[0] != "wait")
         {
             target = Find(words[1]);
@@ -34,13 +35,39 @@ public static class Commands
         switch (words[0])
         {
             case "click":
-                GameObject handler = Handler(target);
+                handler = Handler(target);
                 if (handler == null)
                     return words[1] + " does not take clicks";
-                PointerEventData data = new PointerEventData(EventSystem.current);
+                data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
+                return null;
+            case "hold":
+                // Pressed for a while (what shows meanwhile is told), then let go.
+                handler = Handler(target);
+                if (handler == null)
+                    return words[1] + " does not take presses";
+                data = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
+                run(words.Length > 2 ? Number(words[2]) : 1f);
+                string held = Show();
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
+                return held;
+            case "drag":
+                // Pressed, dragged off and let go over the target, or away from every control.
+                handler = Handler(target);
+                GameObject over = words.Length > 2 && words[2] != "away" ? Find(words[2]) : null;
+                if (handler == null || (words.Length > 2 && words[2] != "away" && over == null))
+                    return "drag NAME TARGET|away, from a control";
+                data = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.dragHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerExitHandler);
+                if (over != null)
+                    ExecuteEvents.Execute(over, data, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
                 return null;
             case "type":
                 InputField field = target.GetComponent<InputField>();
@@ -181,7 +208,7 @@ public static class Commands
 
     static bool Clickable(GameObject go)
     {
-        return go.GetComponents<IEventSystemHandler>().Length > 0 && go.GetComponent<Graphic>() == null;
+        return go.GetComponents<IEventSystemHandler>().Length > 0;
     }
 
     /// <summary>
@@ -201,7 +228,10 @@ public static class Commands
             if (Nested(go))
                 return "<" + go.name + ">";
             Toggle toggle = go.GetComponent<Toggle>();
+            Image image = go.GetComponent<Image>();
             string texts = string.Join(" ", go.GetComponentsInChildren<Text>().Where(t => Shown(t.gameObject) && t.text != "").Select(t => t.text));
+            if (image != null && image.sprite != null)
+                texts = (image.sprite.name + " " + texts).Trim();
             return "<" + go.name + ">" + (toggle != null ? (toggle.isOn ? " (on)" : " (off)") : "")
                 + (go.GetComponent<Button>() != null && !go.GetComponent<Button>().isActiveAndEnabled ? " (off)" : "") + (texts != "" ? " " + texts : "");
         }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The login scene's starting object: plays the loading bar with a random tip; the bar's end opens
-/// the login menu. Keeps whether the account is logged in, and the login panel's name.
+/// the login menu. Back from a match the account is still logged in, and the login menu logs in
+/// to the main menu by itself. Keeps whether the account is logged in, and the login panel's name.
 /// </summary>
 public class UIMenuState : MonoBehaviour
 {
@@ -14,6 +15,10 @@ public class UIMenuState : MonoBehaviour
 
     void Start()
     {
+        if (m_islogin)
+        {
+            return;
+        }
         loading.Open(-1);
         loading.PlayLoading(UILoginLoadingControl.LoadingState.LoadingRun);
         tip.Open();

@@ -17,11 +17,143 @@ public class BattleTests
         return GameLogic.Instance.player;
     }
 
+    /// <summary>
+    /// A frame of the server's, as if it had just come.
+    /// </summary>
+    static void Receive(params byte[][] records)
+    {
+        WebSocketInstance.Instance.OnMessage(null, SocketTests.Args(GameServer.Frame(records)));
+        Play.Frames(2);
+    }
+
     [Fact]
-    public void PickingUpAnItemFillsASlot()
+    public void StartGamePlacesThePlayerInTheBattleSceneTheServerNames()
     {
         Player player = StartMatch();
-        Play.Do("key Horizontal -1");
-        Assert.True(Play.Until(() => player.currentItem[0] != null, 4), Commands.Show());
+        Assert.Equal("Battle", SceneManager.GetActiveScene().name);
+        Assert.Single(DataCenter.State().lobbyPlayers);
+        Assert.True(player.isLocalPlayer);
+        Assert.Equal(new Vector3(5, 0, 0), player.GetTransform().position);
+        Assert.Equal(100, player.hp);
+        Assert.True(Play.Until(() => DataCenter.State().survivalNextSpreadTime > 0));
+    }
+
+    [Fact]
+    public void HudCountsTimePlayersAndZoneAndOpensItsPanels()
+    {
+        StartMatch();
+        Play.Seconds(2);
+        Assert.Equal("1/1", Play.Text("PlayersLeft"));
+        Assert.NotEqual("00:00", Play.Text("Time"));
+        Assert.StartsWith("00:5", Play.Text("ZoneCountdown"));
+        Play.Do("click Button_Emoji");
+        Assert.True(Play.Shown("EmojiPanel"));
+        Play.Do("click Button_Settings");
+        Assert.True(Play.Shown("SettingsPanel"));
+        Play.Do("click SettingsPanel/Button_Back");
+        Assert.False(Play.Shown("SettingsPanel"));
+        Assert.True(Play.Until(() => Commands.Find("Wifi").GetComponent<GamePing>().needToDrawNum > 0));
+        Assert.True(Play.Shown("Bar1"));
+    }
+
+    [Fact]
+    public void TheJoystickAndTheKeyboardMoveThePlayerThroughTheServer()
+    {
+        Player player = StartMatch();
+        Play.Do("joy MoveStick 0 1");
+        Assert.True(Play.Until(() => player.GetTransform().position.z > 1));
+        Play.Do("release MoveStick");
+        float z = player.GetTransform().position.z;
+        Play.Do("key Vertical -1");
+        Assert.True(Play.Until(() => player.GetTransform().position.z < z - 1));
+        Play.Do("key Vertical 0");
+    }
+
+    [Fact]
+    public void ItemsArePickedUpShownUsedSwappedAndDropped()
+    {
+        Player player = StartMatch();
+        Play.Do("joy MoveStick -1 0");
+        Assert.True(Play.Until(() => player.currentItem[1] != null, 4));
+        Play.Do("release MoveStick");
+        Assert.Equal(Defined.ItemType.BloodBag, player.currentItem[0].type);
+        Assert.Contains(LocalizationT.Instance.GetText("item_desc_0001").Substring(0, 5), Commands.Execute("hold ItemSlot1 1.5", Play.Seconds));
+        Play.Do("drag ItemSlot1 ItemSlot2");
+        Assert.True(Play.Until(() => player.currentItem[0].type == Defined.ItemType.Armor));
+        Play.Do("click ItemSlot1");
+        Assert.True(Play.Until(() => player.shieldValue == 30));
+        Assert.Null(player.currentItem[0]);
+        Assert.False(Play.Shown("ItemSlot1"));
+        Play.Do("drag ItemSlot2 away");
+        Assert.True(Play.Until(() => player.currentItem[1] == null));
+        Assert.Contains(BattleBufferManager.s_itemRoot.GetComponentsInChildren<Transform>(), t => t.name == "BloodBag");
+    }
+
+    [Fact]
+    public void AGunShootsItsClipAndAnEmptyClipRefuses()
+    {
+        Player player = StartMatch();
+        Play.Do("joy MoveStick -0.857 -0.514");
+        Assert.True(Play.Until(() => player.m_weaponManager.CurrentRangedWeapon != null, 4));
+        Play.Do("release MoveStick");
+        Weapon pistol = player.m_weaponManager.CurrentRangedWeapon;
+        Assert.Equal("12/12", Play.Text("Clip"));
+        Play.Do("joy ShootStick 1 0");
+        Play.Seconds(1);
+        Play.Do("release ShootStick");
+        Assert.True(pistol.m_ammunition < 12);
+        pistol.m_ammunition = 0;
+        Play.Seconds(0.5f);
+        Assert.False(pistol.AttackPermit());
+    }
+
+    [Fact]
+    public void ServerMessagesNoScreenSendsStillTakeEffect()
+    {
+        Player player = StartMatch();
+        string me = player.uid;
+        Receive(GameServer.Record(Command.Type.GameSelectEmoji, new proGameSelectEmoji { Emoji = 2, Uid = me }));
+        Assert.True(player.GetTransform().Find("Emoji/2").gameObject.activeInHierarchy);
+        Receive(GameServer.Record(Command.Type.GameAddMp, new proGameAddMp { targetId = me, Value = 40, Uid = me }));
+        Assert.Equal(40, player.mp);
+        Receive(GameServer.Record(Command.Type.GameIsFire, new proGameIsFire { isFire = true, Uid = me }));
+        Assert.True(player.isFire);
+        player.hp = 0;
+        player.OnDeath();
+        Receive(GameServer.Record(Command.Type.GameResurge, new proGameResurge { Hp = 80, Mp = 10, Uid = me }));
+        Assert.True(player.Alive());
+        Assert.Equal(80, player.hp);
+    }
+
+    [Fact]
+    public void DeathsAreAnnouncedByHowTheyCameAndWarnTheLastPlayers()
+    {
+        Player player = StartMatch();
+        string me = player.uid;
+        Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = "nobody", deadType = (int)Defined.HurtType.Poison, Alive = 8 }));
+        Assert.True(Play.Shown("Dialogs/PlayerCount8"));
+        Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = me, deadType = (int)Defined.HurtType.Killed, killerId = me, Alive = 3 }));
+        Assert.False(player.Alive());
+        Assert.True(Play.Shown("Dialogs/PlayerCount3"));
+        Assert.True(Play.Shown("Dialogs/GameFailed"));
+        string[] lines = Commands.Find("Announcements").GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
+        Assert.Contains(string.Format(LocalizationT.Instance.GetText("bat_announce_0010"), "Ann", "Ann"), lines);
+        Assert.Equal(string.Format(LocalizationT.Instance.GetText("bat_screenwarning_0003"), "Ann"), Play.Text("Warning/Text"));
+    }
+
+    [Fact]
+    public void TheDeadPlayerSeesTheResultAndGoesBackToTheMenu()
+    {
+        Player player = StartMatch();
+        wsProtocalManager.Instance.SendRequest(Command.Type.GameAddHp, player.uid, -150, Defined.HurtType.Poison);
+        Assert.True(Play.Until(() => Play.Shown("Dialogs/GameFailed")));
+        Play.Do("click Button_Result");
+        Assert.True(Play.Until(() => Play.Shown("ResultPanel")));
+        Play.Frames();
+        Assert.Equal("1", Play.Text("ShareCard/Rank"));
+        Assert.Equal(1, DataCenter.State().battleStatistic.rank);
+        Play.Do("click Button_BackMenu");
+        Assert.True(Play.Until(() => Play.Shown("Main_Menu")));
+        Assert.False(Play.Shown("Login_Menu"));
     }
 }

@@ -42,11 +42,18 @@ public class SocketTests
 
     static void Receive(params byte[] frame)
     {
-        // The socket library makes these itself; 2 is its binary opcode.
+        WebSocketInstance.Instance.OnMessage(null, Args(frame));
+    }
+
+    /// <summary>
+    /// A binary message as the socket library hands it on; it makes these itself (2 is its binary
+    /// opcode).
+    /// </summary>
+    public static MessageEventArgs Args(byte[] frame)
+    {
         Type opcode = typeof(MessageEventArgs).Assembly.GetType("WebSocketSharp.Opcode");
-        MessageEventArgs args = (MessageEventArgs)Activator.CreateInstance(typeof(MessageEventArgs),
+        return (MessageEventArgs)Activator.CreateInstance(typeof(MessageEventArgs),
             BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { Enum.ToObject(opcode, 2), frame }, null);
-        WebSocketInstance.Instance.OnMessage(null, args);
     }
 
     static byte[] Frame(byte status, short number, params byte[][] records)
