@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using OMH2;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,6 +17,15 @@ public class BattleTests
         Play.Do("click Button_StartGame");
         Assert.True(Play.Until(() => GameLogic.Instance != null && GameLogic.Instance.player != null, 8));
         return GameLogic.Instance.player;
+    }
+
+    /// <summary>
+    /// An item dropped at the player's feet, and picked up through the server.
+    /// </summary>
+    static void PickUp(Player player, Defined.ItemType type, int id)
+    {
+        GameLogic.Instance.GameItemManager.CreateItem(type, id, player.GetTransform().position);
+        Assert.True(Play.Until(() => GameLogic.Instance.GameItemManager.GetItem(id) == null, 4));
     }
 
     /// <summary>
@@ -93,9 +104,7 @@ public class BattleTests
     public void AGunShootsItsClipAndAnEmptyClipRefuses()
     {
         Player player = StartMatch();
-        Play.Do("joy MoveStick -0.857 -0.514");
-        Assert.True(Play.Until(() => player.m_weaponManager.CurrentRangedWeapon != null, 4));
-        Play.Do("release MoveStick");
+        PickUp(player, Defined.ItemType.Pistol, 60);
         Weapon pistol = player.m_weaponManager.CurrentRangedWeapon;
         Assert.Equal("12/12", Play.Text("Clip"));
         Play.Do("joy ShootStick 1 0");
@@ -155,5 +164,101 @@ public class BattleTests
         Play.Do("click Button_BackMenu");
         Assert.True(Play.Until(() => Play.Shown("Main_Menu")));
         Assert.False(Play.Shown("Login_Menu"));
+    }
+
+    /// <summary>
+    /// Keeps the arguments of each request of a command, then sends it as the game would.
+    /// </summary>
+    class Spy : wsProtoclBase
+    {
+        public List<object[]> sent = new List<object[]>();
+        wsProtoclBase m_inner;
+
+        public Spy(Command.Type type)
+        {
+            var protocols = (Dictionary<Command.Type, wsProtoclBase>)typeof(wsProtocalManager)
+                .GetField("m_protocols", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wsProtocalManager.Instance);
+            m_inner = protocols[type];
+            protocols[type] = this;
+        }
+
+        public override byte[] GetRequest(params object[] args)
+        {
+            sent.Add(args);
+            return m_inner.GetRequest(args);
+        }
+
+        public override bool SetRespone(byte[] data)
+        {
+            return m_inner.SetRespone(data);
+        }
+    }
+
+    [Fact]
+    public void GameFramesWaitForTheBattleSceneAndSkipTheDead()
+    {
+        Play.Load();
+        byte[] hit = GameServer.Record(Command.Type.GameAddHp, new proGameAddHp { targetId = "x", Value = -5 }).Skip(6).ToArray();
+        Assert.True(new wsProtoclGameAddHp().SetRespone(hit));
+        wsProtocalManager.Instance.isGameStart = true;
+        Assert.False(new wsProtoclGameAddHp().SetRespone(hit));
+        wsProtocalManager.Instance.isGameStart = false;
+
+        Player player = StartMatch();
+        player.hp = 0;
+        player.OnDeath();
+        Receive(GameServer.Record(Command.Type.GameIsShootOnce, new proGameIsShootOnce { isShootOnce = true, dirZ = 1, Uid = player.uid }));
+        Assert.False(player.isShootOnce);
+    }
+
+    [Fact]
+    public void ASingleShotOrBlowHoldsForHalfItsCooldownInSurvival()
+    {
+        Player player = StartMatch();
+        PickUp(player, Defined.ItemType.Pistol, 60);
+        Receive(GameServer.Record(Command.Type.GameIsMeleeOnce, new proGameIsMeleeOnce { isMeleeOnce = true, dirX = -1, Uid = player.uid }));
+        Assert.InRange(player.keepMeleeOnceTime, player.hitInfo.frequency - 0.1f, player.hitInfo.frequency);
+        Receive(GameServer.Record(Command.Type.GameIsShootOnce, new proGameIsShootOnce { isShootOnce = true, dirZ = 1, Uid = player.uid }));
+        float half = player.m_weaponManager.CurrentRangedWeapon.m_firingCoolDown / 2;
+        Assert.InRange(player.keepShootOnceTime, half - 0.1f, half);
+    }
+
+    [Fact]
+    public void ArmorGivesTheScrewBrainHalfAgainAndAHealPointHealsAfterItsTime()
+    {
+        Player player = StartMatch();
+        player.avatarType = Defined.AvatarType.screwBrain;
+        PickUp(player, Defined.ItemType.Armor, 50);
+        Play.Do("click ItemSlot1");
+        Assert.True(Play.Until(() => player.shieldValue == 45));
+
+        GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.HealPoint, 51, player.GetTransform().position);
+        Play.Seconds(2.5f);
+        Assert.InRange(Commands.Find("GasMask").GetComponent<UnityEngine.UI.Slider>().value, 0.4f, 0.6f);
+        Play.Seconds(3);
+        Assert.False(Play.Shown("GasMask"));
+        Assert.Null(GameLogic.Instance.GameItemManager.GetItem(51) != null && GameLogic.Instance.GameItemManager.GetItem(51).GetGameObject.activeSelf ? "still there" : null);
+    }
+
+    [Fact]
+    public void TheMoveStickIsThrottledAndTheShootStickHasADeadZone()
+    {
+        Player player = StartMatch();
+        Spy moves = new Spy(Command.Type.GameMove);
+        Play.Do("joy MoveStick -0.857 -0.514");
+        Play.Seconds(1);
+        Play.Do("release MoveStick");
+        Assert.InRange(moves.sent.Count, 8, 14);
+        Assert.False((bool)moves.sent.Last()[0]);
+
+        PickUp(player, Defined.ItemType.Pistol, 60);
+        Spy shots = new Spy(Command.Type.GameIsShoot);
+        Play.Do("joy ShootStick 0.1 0.1");
+        Assert.Equal(player.MoveDirection, (Vector3)shots.sent.First()[1]);
+        Play.Do("release ShootStick");
+        Play.Do("joy ShootStick 0 1");
+        Play.Seconds(0.5f);
+        Assert.Equal(new Vector3(0, 0, 1), (Vector3)shots.sent.Last(s => (bool)s[0])[1]);
+        Play.Do("release ShootStick");
     }
 }

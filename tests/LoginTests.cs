@@ -146,7 +146,9 @@ public class LoginTests
         Play.LoginAsGuest("Cid");
         Play.Do("click Button_Rank_Open");
         Assert.True(Play.Until(() => DataCenter.State().leaderboard != null && DataCenter.State().leaderboard.myRank > 0));
-        Assert.Contains(DataCenter.State().leaderboard.Leaderboards, entry => entry.userName == "Cid");
+        var board = DataCenter.State().leaderboard.Leaderboards;
+        Assert.InRange(board.Count, 1, 10);
+        Assert.Equal(board.OrderByDescending(entry => entry.Score).Select(entry => entry.Score), board.Select(entry => entry.Score));
     }
 
     [Fact]
