@@ -243,7 +243,7 @@ public static class Commands
             return go.name + ": " + go.GetComponent<Slider>().value.ToString("0") + "/" + go.GetComponent<Slider>().maxValue.ToString("0");
         Text text = go.GetComponent<Text>();
         if (text != null && text.text != "")
-            return go.name + ": " + text.text;
+            return go.name + ": " + text.text + (text.color == Color.white ? "" : " (" + ((Color32)text.color).ToString() + ")");
         return null;
     }
 
