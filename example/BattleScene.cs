@@ -36,13 +36,7 @@ public static class BattleScene
         Dialogs(canvas);
         ItemPoints();
 
-        NoticeControl notice = Build.Node("NoticePopup", canvas, typeof(CanvasGroup)).AddComponent<NoticeControl>();
-        notice.title = Build.Label("Title", notice.transform);
-        notice.notice = Build.Label("Notice", notice.transform);
-        notice.buttonOk = Build.Node("Button_Ok", notice.transform, typeof(UIEventButton));
-        Build.Label("Text", notice.buttonOk.transform, "common_ok_0001");
-        GameObject waiting = Build.Node("Waiting", canvas, typeof(CanvasGroup), typeof(ConnectControl), typeof(UIGamePublicControl));
-        Build.Label("Text", waiting.transform, "common_waiting_0001");
+        Build.NoticeAndWaiting(canvas);
     }
 
     static void Hud(Transform canvas, GameLogic logic)

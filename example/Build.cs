@@ -80,4 +80,18 @@ public static class Build
             to.GetComponent<UIPanelControl>().Open(-1);
         };
     }
+
+    /// <summary>
+    /// The notice popup and the waiting overlay every scene holds.
+    /// </summary>
+    public static void NoticeAndWaiting(Transform canvas)
+    {
+        NoticeControl notice = Node("NoticePopup", canvas, typeof(CanvasGroup)).AddComponent<NoticeControl>();
+        notice.title = Label("Title", notice.transform);
+        notice.notice = Label("Notice", notice.transform);
+        notice.buttonOk = Node("Button_Ok", notice.transform, typeof(UIEventButton));
+        Label("Text", notice.buttonOk.transform, "common_ok_0001");
+        GameObject waiting = Node("Waiting", canvas, typeof(CanvasGroup), typeof(ConnectControl), typeof(UIGamePublicControl));
+        Label("Text", waiting.transform, "common_waiting_0001");
+    }
 }

@@ -58,14 +58,7 @@ public static class LoginScene
         UITwoButtonFrame two = Frame<UITwoButtonFrame>("UITwoButtonFrame", canvas);
         two.m_ButtonCancel = Build.EventButton("Button_Cancel", two.transform, "common_cancel_0001");
 
-        NoticeControl notice = Build.Node("NoticePopup", canvas, typeof(CanvasGroup)).AddComponent<NoticeControl>();
-        notice.title = Build.Label("Title", notice.transform);
-        notice.notice = Build.Label("Notice", notice.transform);
-        notice.buttonOk = Build.Node("Button_Ok", notice.transform, typeof(UIEventButton));
-        Build.Label("Text", notice.buttonOk.transform, "common_ok_0001");
-
-        GameObject waiting = Build.Node("Waiting", canvas, typeof(CanvasGroup), typeof(ConnectControl), typeof(UIGamePublicControl));
-        Build.Label("Text", waiting.transform, "common_waiting_0001");
+        Build.NoticeAndWaiting(canvas);
 
         UIMenuState state = Build.Node("UIMenuState", null).AddComponent<UIMenuState>();
         state.loading = loading;
