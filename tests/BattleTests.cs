@@ -24,6 +24,8 @@ public class BattleTests
     /// </summary>
     static void PickUp(Player player, Defined.ItemType type, int id)
     {
+        // No weapon is picked up while firing or aiming.
+        Assert.True(Play.Until(() => !player.isFire && !player.isAiming));
         GameLogic.Instance.GameItemManager.CreateItem(type, id, player.GetTransform().position);
         Assert.True(Play.Until(() => GameLogic.Instance.GameItemManager.GetItem(id) == null, 4));
     }
@@ -260,5 +262,48 @@ public class BattleTests
         Play.Seconds(0.5f);
         Assert.Equal(new Vector3(0, 0, 1), (Vector3)shots.sent.Last(s => (bool)s[0])[1]);
         Play.Do("release ShootStick");
+    }
+
+    [Fact]
+    public void EachWeaponKindAimsItsOwnWay()
+    {
+        Player player = StartMatch();
+        PickUp(player, Defined.ItemType.Sniper, 61);
+        Spy aims = new Spy(Command.Type.GameIsAiming);
+        Play.Do("joy ShootStick 0 1");
+        Play.Seconds(0.5f);
+        Assert.True(Play.Until(() => player.isAiming));
+        Assert.Equal(GameLogic.CameraStateType.MoveToPosition, GameLogic.Instance.CameraState);
+        Assert.True(GameLogic.Instance.shootCancleButton.activeSelf);
+        Spy once = new Spy(Command.Type.GameIsShootOnce);
+        Play.Do("release ShootStick");
+        Assert.Equal(new Vector3(0, 0, 1), (Vector3)once.sent.Single()[1]);
+        Assert.Equal(GameLogic.CameraStateType.MoveToTarget, GameLogic.Instance.CameraState);
+
+        PickUp(player, Defined.ItemType.GrenadeLauncher, 62);
+        Play.Do("joy ShootStick 1 0");
+        Play.Seconds(0.5f);
+        Play.Do("release ShootStick");
+        Vector3 target = (Vector3)once.sent.Last()[1];
+        Assert.True(target.x > player.GetTransform().position.x + 1);
+
+        PickUp(player, Defined.ItemType.Shotgun, 63);
+        Spy shots = new Spy(Command.Type.GameIsShoot);
+        Play.Do("joy ShootStick 1 0");
+        Play.Seconds(0.5f);
+        Play.Do("release ShootStick");
+        Assert.Contains(shots.sent, args => (bool)args[0] && (Vector3)args[1] == new Vector3(1, 0, 0));
+    }
+
+    [Fact]
+    public void ABlowBreaksABoxInReach()
+    {
+        Player player = StartMatch();
+        GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.Box, 70, player.GetTransform().position + new Vector3(1, 0, 0));
+        Assert.NotNull(GameObject.Find("item_box(Clone)"));
+        Play.Do("joy MeleeStick 1 0");
+        Play.Seconds(0.5f);
+        Play.Do("release MeleeStick");
+        Assert.True(Play.Until(() => GameObject.Find("item_box(Clone)") == null));
     }
 }
