@@ -113,20 +113,6 @@ namespace OMH2
         }
 
         /// <summary>
-        /// A bare-hand blow: the character's hitInfo damage over its attack range, in the swing
-        /// sector along its facing.
-        /// </summary>
-        public void HandAttack()
-        {
-            HitInfo hitInfo = m_character.hitInfo;
-            Vector3 origin = m_character.GetTransform().position;
-            Vector3 direction = Flat(m_character.FaceDirection).normalized;
-            float range = m_character.attackRange;
-            Hit(origin, range, position => InSector(origin, direction, range, MeleeHalfAngle, position), false,
-                hitInfo.damage * MeleeDamageScale(), (int)hitInfo.itemType);
-        }
-
-        /// <summary>
         /// A melee weapon's blow, in the swing sector along the facing; the MeleeDamage buff raises
         /// it.
         /// </summary>
