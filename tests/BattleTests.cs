@@ -272,7 +272,7 @@ public class BattleTests
         Spy aims = new Spy(Command.Type.GameIsAiming);
         Play.Do("joy ShootStick 0 1");
         Play.Seconds(0.5f);
-        Assert.True(Play.Until(() => player.isAiming));
+        Assert.True(Play.Until(() => player.isAiming && player.FaceDirection == new Vector3(0, 0, 1)));
         Assert.Equal(GameLogic.CameraStateType.MoveToPosition, GameLogic.Instance.CameraState);
         Assert.True(GameLogic.Instance.shootCancleButton.activeSelf);
         Spy once = new Spy(Command.Type.GameIsShootOnce);
@@ -302,8 +302,7 @@ public class BattleTests
         GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.Box, 70, player.GetTransform().position + new Vector3(1, 0, 0));
         Assert.NotNull(GameObject.Find("item_box(Clone)"));
         Play.Do("joy MeleeStick 1 0");
-        Play.Seconds(0.5f);
-        Play.Do("release MeleeStick");
         Assert.True(Play.Until(() => GameObject.Find("item_box(Clone)") == null));
+        Play.Do("release MeleeStick");
     }
 }

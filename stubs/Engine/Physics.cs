@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: sphere colliders, a rigidbody's gravity switch, Physics.OverlapSphere by layer mask, and the
-// OnTriggerEnter/Stay/Exit messages between overlapping colliders, one of them a trigger, each frame.
+// OnTriggerEnter/Stay/Exit messages between overlapping colliders, one of them a trigger and one
+// with a Rigidbody, each frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,7 +69,9 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider a = all[i], b = all[j];
+                    // As in Unity, a trigger pair needs a Rigidbody on one side.
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject
+                        && (a.GetComponentInParent<Rigidbody>() != null || b.GetComponentInParent<Rigidbody>() != null)
                         && Vector3.Distance(a.WorldCenter, b.WorldCenter) <= a.WorldRadius + b.WorldRadius)
                         now.Add((a, b));
                 }

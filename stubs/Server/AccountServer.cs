@@ -42,6 +42,8 @@ public class AccountServer : OpeningBehavior
         s_inviteUrl = "http://" + uri.Authority + "/invite?token=";
         WebSocketServer server = new WebSocketServer(IPAddress.Parse(uri.Host), uri.Port);
         server.AddWebSocketService<AccountServer>(uri.AbsolutePath);
+        // A busy client may answer the sweep's ping late; its session stays.
+        server.KeepClean = false;
         server.Start();
     }
 

@@ -101,6 +101,8 @@ public class GameServer : OpeningBehavior
         Uri address = new Uri(url);
         WebSocketServer server = new WebSocketServer("ws://" + address.Authority);
         server.AddWebSocketService<GameServer>(address.AbsolutePath);
+        // A busy client may answer the sweep's ping late; its session stays.
+        server.KeepClean = false;
         server.Start();
         return server;
     }
