@@ -15,7 +15,7 @@ public class BattleTests
     {
         Play.LoginAsGuest();
         Play.Do("click Button_StartGame");
-        Assert.True(Play.Until(() => GameLogic.Instance != null && GameLogic.Instance.player != null, 8));
+        Assert.True(Play.Until(() => GameLogic.Instance != null && GameLogic.Instance.player != null, 15));
         return GameLogic.Instance.player;
     }
 

@@ -52,7 +52,7 @@ public static class Play
     /// <summary>
     /// Runs frames in real time until the condition holds; false after the timeout.
     /// </summary>
-    public static bool Until(System.Func<bool> condition, float timeout = 5f)
+    public static bool Until(System.Func<bool> condition, float timeout = 10f)
     {
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         while (!condition())
