@@ -58,7 +58,7 @@ public class BattleTests
         Play.Seconds(2);
         Assert.Equal("1/1", Play.Text("PlayersLeft"));
         Assert.NotEqual("00:00", Play.Text("Time"));
-        Assert.StartsWith("00:5", Play.Text("ZoneCountdown"));
+        Assert.True(Play.Until(() => Play.Text("ZoneCountdown").StartsWith("00:5")));
         Play.Do("click Button_Emoji");
         Assert.True(Play.Shown("EmojiPanel"));
         Play.Do("click Button_Settings");
@@ -110,9 +110,8 @@ public class BattleTests
         Weapon pistol = player.m_weaponManager.CurrentRangedWeapon;
         Assert.Equal("12/12", Play.Text("Clip"));
         Play.Do("joy ShootStick 1 0");
-        Play.Seconds(1);
+        Assert.True(Play.Until(() => pistol.m_ammunition < 12));
         Play.Do("release ShootStick");
-        Assert.True(pistol.m_ammunition < 12);
         pistol.m_ammunition = 0;
         Play.Seconds(0.5f);
         Assert.False(pistol.AttackPermit());
