@@ -71,7 +71,7 @@ public class ControlTests
             choice.text1 = Build.Label("Text1", choice.transform).gameObject;
             choice.text2 = Build.Label("Text2", choice.transform).gameObject;
             choice.selectColor = Color.red;
-            choice.normalColor = Color.gray;
+            choice.normalColor = new Color(0.5f, 0.5f, 0.5f);
             return choice.gameObject;
         });
         Play.Frames();
@@ -83,7 +83,7 @@ public class ControlTests
         Assert.False(choice.image1.activeSelf);
         Assert.Equal(Color.red, choice.text2.GetComponent<Text>().color);
         choice.SetState(0);
-        Assert.Equal(Color.gray, choice.text2.GetComponent<Text>().color);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f), choice.text2.GetComponent<Text>().color);
     }
 
     [Fact]

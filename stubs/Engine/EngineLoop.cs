@@ -213,16 +213,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends a message such as OnApplicationFocus to every live behaviour.
-        /// </summary>
-        public static void Broadcast(string message, params object[] args)
-        {
-            foreach (MonoBehaviour mb in Behaviours())
-                if (Runs(mb))
-                    Send(mb, message, args);
-        }
-
-        /// <summary>
         /// Destroys every object that was not kept by DontDestroyOnLoad, as a scene load does.
         /// </summary>
         internal static void UnloadScene()

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return o != null; }
-
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj, float t = 0f)
@@ -70,20 +68,6 @@ namespace UnityEngine
             t.position = position;
             t.rotation = rotation;
             return clone;
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T clone = (T)EngineLoop.Clone(original, parent);
-            Transform t = (clone as GameObject ?? (clone as Component).gameObject).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return EngineLoop.SceneObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         }
     }
 
@@ -133,8 +117,6 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return m_active; } }
 
         public bool activeInHierarchy
@@ -142,11 +124,7 @@ namespace UnityEngine
             get { return m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
+        public bool active { get { return activeInHierarchy; } }
 
         public void SetActive(bool value)
         {
@@ -157,8 +135,6 @@ namespace UnityEngine
             if (before != activeInHierarchy)
                 EngineLoop.ActivationChanged(this, activeInHierarchy);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         internal void AttachComponent(Component c)
         {
@@ -266,18 +242,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb)
-                    EngineLoop.Send(mb, methodName, value == null ? new object[0] : new object[] { value });
-        }
     }
 
     public class Component : Object
@@ -290,17 +254,11 @@ namespace UnityEngine
 
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-
-        public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
-
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null) { m_gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -348,17 +306,6 @@ namespace UnityEngine
             foreach (Coroutine co in EngineLoop.coroutines)
                 if (co.owner == this)
                     co.done = true;
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineLoop.Send(this, methodName);
         }
 
         public static void print(object message) { Debug.Log(message); }

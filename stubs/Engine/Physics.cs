@@ -21,7 +21,6 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius = 0.5f;
-        public Vector3 center;
 
         internal override float WorldRadius
         {
@@ -31,8 +30,6 @@ namespace UnityEngine
                 return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
             }
         }
-
-        internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
-// Stand-ins for the plug-ins the scripts compile against: Spine's skeleton components (keep the
-// skin and animation names set and run the animations' time, draw nothing), DOTween (only the namespace the scripts import),
+// Stand-ins for the plug-ins the scripts compile against: Spine's skeleton components (run the
+// animations' time, draw nothing), DOTween (only the namespace the scripts import),
 // EasyTouch's ETCJoystick (axes and the events the battle scene wires), Tapjoy ads (no ad to show),
 // and UnityEngine.Networking (only the namespace one script imports).
 using UnityEngine;
@@ -9,12 +9,9 @@ namespace Spine
 {
     public class Skeleton
     {
-        public string skinName = "default";
-        public int setupPoseCount;
+        public void SetSkin(string skinName) { }
 
-        public void SetSkin(string skinName) { this.skinName = skinName; }
-
-        public void SetToSetupPose() { setupPoseCount++; }
+        public void SetToSetupPose() { }
     }
 
     /// <summary>
@@ -22,7 +19,6 @@ namespace Spine
     /// </summary>
     public class TrackEntry
     {
-        public string animationName;
         public bool loop;
         public float trackTime;
         public float timeScale = 1f;
@@ -37,7 +33,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            current = new TrackEntry { animationName = animationName, loop = loop };
+            current = new TrackEntry { loop = loop };
             return current;
         }
 
@@ -59,7 +55,6 @@ namespace Spine.Unity
     public class SkeletonGraphic : MonoBehaviour
     {
         public Skeleton Skeleton = new Skeleton();
-        public Spine.AnimationState AnimationState = new Spine.AnimationState();
     }
 
     public class SkeletonAnimation : MonoBehaviour

@@ -1,7 +1,7 @@
 // Stand-in for Unity's renderer and devices: Camera (main, allCameras, depth, rect, screen to world
 // point), textures and render textures that keep their sizes and draw nothing, Graphics.Blit,
 // Sprite, Font, Material, Renderer (MeshRenderer, SpriteRenderer) keeping enabled, CanvasGroup,
-// AudioSource keeping its play state, AudioListener, and AndroidJavaClass/Object as a device that
+// AudioSource, AudioListener, and AndroidJavaClass/Object as a device that
 // is not there (calls do nothing, Call<T> answers default).
 using System.Linq;
 
@@ -129,7 +129,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class CanvasGroup : Behaviour
@@ -150,14 +149,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
+        public void Play() { }
 
-        public void Play() { isPlaying = true; }
-
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public class AndroidJavaObject

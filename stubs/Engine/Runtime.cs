@@ -14,16 +14,13 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time - s_levelLoad; } }
-        public static float timeScale = 1f;
-        public static int frameCount { get; private set; }
         static float s_levelLoad;
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             realtimeSinceStartup += dt;
-            frameCount++;
         }
 
         internal static void LevelLoaded() { s_levelLoad = time; }
@@ -31,8 +28,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = time = realtimeSinceStartup = s_levelLoad = 0;
-            timeScale = 1f;
-            frameCount = 0;
         }
     }
 
@@ -138,15 +133,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static void DeleteKey(string key) { Values.Remove(key); }
 
         public static void Save()
@@ -232,7 +218,6 @@ namespace UnityEngine
         public static TextWriter writer = Console.Out;
 
         public static void Log(object message) { writer.WriteLine(message); }
-        public static void LogWarning(object message) { writer.WriteLine("Warning: " + message); }
         public static void LogError(object message) { writer.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { writer.WriteLine("Exception: " + e); }
     }

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
     {
         protected List<Delegate> listeners = new List<Delegate>();
 
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         /// <summary>
         /// A copy whose listeners on objects of a cloned tree call the clones.
         /// </summary>
@@ -36,7 +34,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
         public void Invoke()
         {
@@ -48,7 +45,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 
         public void Invoke(T0 arg0)
         {
@@ -75,9 +71,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public int pointerId;
-        public Vector2 position;
-        public Vector2 pressPosition;
-        public Vector2 delta;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -128,8 +121,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -162,10 +153,7 @@ namespace UnityEngine.UI
         public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable, IPointerClickHandler
     {
@@ -175,22 +163,18 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable)
+            if (isActiveAndEnabled)
                 onClick.Invoke();
         }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        public class ToggleEvent : UnityEvent<bool> { }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
         ToggleGroup m_Group;
         bool m_IsOn;
 
         public ToggleGroup group
         {
-            get { return m_Group; }
             set
             {
                 if (m_Group != null)
@@ -221,34 +205,29 @@ namespace UnityEngine.UI
                 if (m_IsOn == value)
                     return;
                 // In a group that may not be left empty, the one toggle on stays on.
-                if (!value && m_Group != null && !m_Group.allowSwitchOff && m_Group.toggles.Contains(this)
+                if (!value && m_Group != null && m_Group.toggles.Contains(this)
                     && !m_Group.toggles.Any(t => t != this && t.m_IsOn))
                     return;
                 m_IsOn = value;
                 if (value && m_Group != null && m_Group.toggles.Contains(this))
                     m_Group.NotifyToggleOn(this);
-                onValueChanged.Invoke(value);
             }
         }
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable)
+            if (isActiveAndEnabled)
                 isOn = !isOn;
         }
 
         internal void ForceOff()
         {
-            if (!m_IsOn)
-                return;
             m_IsOn = false;
-            onValueChanged.Invoke(false);
         }
     }
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
         [NonSerialized] internal List<Toggle> toggles = new List<Toggle>();
 
         internal void NotifyToggleOn(Toggle on)
@@ -263,30 +242,17 @@ namespace UnityEngine.UI
             foreach (Toggle t in toggles.ToArray())
                 t.ForceOff();
         }
-
-        public bool AnyTogglesOn() { return toggles.Any(t => t.isOn); }
     }
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue;
         public float maxValue = 1f;
         float m_Value;
 
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v == m_Value)
-                    return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set { m_Value = Mathf.Clamp(value, 0, maxValue); }
         }
     }
 
@@ -322,7 +288,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public RectTransform viewport;
         public float verticalNormalizedPosition = 1f;
-        public float horizontalNormalizedPosition;
     }
 
     public class HorizontalLayoutGroup : UIBehaviour
