@@ -33,7 +33,7 @@ public static class BattleScene
         Helpers(canvas);
         Joysticks(canvas, logic);
         Result(canvas, logic);
-        Dialogs(canvas);
+        Dialogs(canvas, logic);
         ItemPoints();
 
         Build.NoticeAndWaiting(canvas);
@@ -212,17 +212,13 @@ public static class BattleScene
     /// <summary>
     /// The local player's dialogs: out of the match (to its result), and the last 8 and 3.
     /// </summary>
-    static void Dialogs(Transform canvas)
+    static void Dialogs(Transform canvas, GameLogic logic)
     {
         Transform dialogs = Build.Node("Dialogs", canvas).transform;
         GameObject failed = Build.Node("GameFailed", dialogs);
         Build.Label("Text", failed.transform, "bat_failed_0001");
-        Build.SceneButton("Button_Result", failed.transform, "bat_failed_0002", () =>
-        {
-            failed.SetActive(false);
-            UIGamePublicControl.Instance.ConcentOpen();
-            wsProtocalManager.Instance.SendRequest(Command.Type.GetBattleStatis);
-        });
+        Button result = Build.SceneButton("Button_Result", failed.transform, "bat_failed_0002", () => failed.SetActive(false));
+        result.onClick.AddListener(logic.RequestResult);
         foreach (string warning in new[] { "PlayerCount8", "PlayerCount3" })
         {
             GameObject dialog = Build.Node(warning, dialogs);
@@ -242,8 +238,8 @@ public static class BattleScene
             typeof(CharacterInput), typeof(SyncPlayerPosition));
         Transform model = new GameObject("model", typeof(FaceIndicate), typeof(ColorEffect)).transform;
         model.SetParent(body.transform, false);
-        new GameObject("down", typeof(SkeletonAnimation)).transform.SetParent(model, false);
-        new GameObject("up", typeof(SkeletonAnimation)).transform.SetParent(model, false);
+        new GameObject("down", typeof(SkeletonAnimation), typeof(MeshRenderer)).transform.SetParent(model, false);
+        new GameObject("up", typeof(SkeletonAnimation), typeof(MeshRenderer)).transform.SetParent(model, false);
         new GameObject("cheat").transform.SetParent(body.transform, false);
         new GameObject("FirePoint").transform.SetParent(body.transform, false);
         Group(body, "Effects", typeof(EffectBase), "God", "LightGreen", "LightBlue", "LightWhite", "LightYellow", "IndicateTarget", "Fire");
@@ -275,6 +271,13 @@ public static class BattleScene
             { Defined.ItemType.BloodBag, 1, new Vector3(3, 0, 0) }, { Defined.ItemType.Armor, 2, new Vector3(-3, 0, 0) },
             { Defined.ItemType.Bandage, 3, new Vector3(0, 0, 3) }, { Defined.ItemType.Pistol, 4, new Vector3(0, 0, -3) },
             { Defined.ItemType.AutomaticRifle, 5, new Vector3(6, 0, 6) }, { Defined.ItemType.Sword, 6, new Vector3(-6, 0, -6) },
+            { Defined.ItemType.Box, 7, new Vector3(-12, 0, 12) }, { Defined.ItemType.HealPoint, 8, new Vector3(-8, 0, 12) },
+            { Defined.ItemType.RepairKits, 9, new Vector3(-4, 0, 12) }, { Defined.ItemType.Clip, 10, new Vector3(0, 0, 12) },
+            { Defined.ItemType.Telescope, 11, new Vector3(4, 0, 12) }, { Defined.ItemType.SpeedShoes, 12, new Vector3(8, 0, 12) },
+            { Defined.ItemType.Excitant, 13, new Vector3(12, 0, 12) }, { Defined.ItemType.Cheat, 14, new Vector3(-12, 0, -12) },
+            { Defined.ItemType.Silencer, 15, new Vector3(-8, 0, -12) }, { Defined.ItemType.Dummy, 16, new Vector3(-4, 0, -12) },
+            { Defined.ItemType.Sniper, 17, new Vector3(0, 0, -12) }, { Defined.ItemType.Shotgun, 18, new Vector3(4, 0, -12) },
+            { Defined.ItemType.GrenadeLauncher, 19, new Vector3(8, 0, -12) },
         };
         for (int i = 0; i < items.GetLength(0); i++)
         {

@@ -179,7 +179,14 @@ public static class Commands
             sb.AppendLine("World:");
             foreach (OMH2.Character c in OMH2.GameLogic.Instance.allPlayer.Values)
                 sb.AppendLine("  " + c.GetGameObject().name + (c.isLocalPlayer ? " (you)" : "") + " at " + c.GetTransform().position
-                    + " hp " + c.hp + "/" + c.hpMax + " shield " + c.shieldValue + (c.Alive() ? "" : " dead"));
+                    + " hp " + c.hp + "/" + c.hpMax + " shield " + c.shieldValue + (c.Alive() ? "" : " dead")
+                    + (c.GetGameObject().GetComponentsInChildren<Renderer>(true).Any(r => !r.enabled) ? " hidden" : ""));
+            foreach (GameObject root in EngineLoop.Roots())
+            {
+                OMH2.OMH2BindObject bind = root.GetComponent<OMH2.OMH2BindObject>();
+                if (bind != null && !(bind.GetObject() is OMH2.Character) && bind.GetObject().Alive())
+                    sb.AppendLine("  " + bind.GetObject().objectType.ToString().ToLower() + " at " + root.transform.position + " hp " + bind.GetObject().hp);
+            }
             foreach (Transform item in OMH2.BattleBufferManager.s_itemRoot.transform)
                 if (item.gameObject.activeSelf)
                     sb.AppendLine("  item " + item.name + " at " + item.position);

@@ -156,31 +156,6 @@ public static class LoginMenus
         return camera.GetComponent<Camera>();
     }
 
-    /// <summary>
-    /// The coin shop: the ad row and a row a product.
-    /// </summary>
-    public static GameObject Iap(Transform canvas)
-    {
-        UIIapMenuControl iap = Build.Panel<UIIapMenuControl>("Iap_Menu", canvas);
-        Build.Label("Title", iap.transform, "shop_title_0001");
-        iap.buttonKey = "shop_ad_0001";
-        ScrollRect scroll = Build.Node("Scroll", iap.transform, typeof(ScrollRect)).GetComponent<ScrollRect>();
-        iap.m_content = Build.Node("Content", scroll.transform, typeof(UIContent));
-        scroll.content = (RectTransform)iap.m_content.transform;
-        UIIapData row = Build.Node("IapRow", iap.m_content.transform, typeof(UIIapData)).GetComponent<UIIapData>();
-        row.iconImage = Build.Node("Icon", row.transform, typeof(Image));
-        row.goldText = Build.Label("Gold", row.transform).gameObject;
-        row.bottonOk = Build.Node("Button_Buy", row.transform, typeof(Button), typeof(UIEventButton));
-        row.bottonOkText = Build.Label("Text", row.bottonOk.transform, "").gameObject;
-        row.cdImage = Build.Node("Cooldown", row.transform, typeof(Image));
-        row.cdTimeText = Build.Label("Time", row.cdImage.transform).gameObject;
-        row.adImage = Build.Node("NoAd", row.transform, typeof(Image));
-        Build.Label("Text", row.adImage.transform, "shop_noad_0001");
-        iap.m_content.GetComponent<UIContent>().obj = row.gameObject;
-        Build.EventButton("Button_Back", iap.transform, "common_back_0001");
-        return iap.gameObject;
-    }
-
     public static void Rewards(Transform canvas)
     {
         IapGetGoldMenuControl reward = Build.Panel<IapGetGoldMenuControl>("IapGetGold_Menu", canvas);

@@ -17,8 +17,6 @@ public static class LoginScene
         LoginMenus.Login(canvas);
         LoginMenus.InputName(canvas);
         GameObject main = LoginMenus.Main(canvas);
-        GameObject iap = LoginMenus.Iap(canvas);
-        Build.SceneButton("Button_Coins", main.transform, "mainpage_0009", () => iap.GetComponent<UIPanelControl>().Open(-1));
         LoginMenus.Skins(canvas, icons);
         LoginMenus.Rewards(canvas);
 

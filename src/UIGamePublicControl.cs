@@ -5,12 +5,17 @@ using UnityEngine;
 /// </summary>
 public class UIGamePublicControl : MonoBehaviour
 {
-    public static UIGamePublicControl Instance { get; private set; }
+    private static UIGamePublicControl s_instance = null;
+
+    public static UIGamePublicControl Instance
+    {
+        get { return s_instance; }
+    }
 
     void Awake()
     {
         // The overlay of the scene loaded last is the one in use.
-        Instance = this;
+        s_instance = this;
     }
 
     public void ConcentOpen()

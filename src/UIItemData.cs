@@ -19,6 +19,6 @@ public class UIItemData : MonoBehaviour {
         // Fractions in (0,1] shown as percent, e.g. 0.1 becomes 10.
         if(value > 0 && value <= 1)
             value *= 100;
-        itemText.GetComponent<LocalizationControl>().SetText(data.description, value.ToString(), data.duration.ToString());
+        itemText.GetComponent<LocalizationControl>().SetText(data.description, value.ToString("G7"), data.duration.ToString());
     }
 }

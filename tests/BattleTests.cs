@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using OMH2;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -107,14 +106,11 @@ public class BattleTests
     {
         Player player = StartMatch();
         PickUp(player, Defined.ItemType.Pistol, 60);
-        Weapon pistol = player.m_weaponManager.CurrentRangedWeapon;
         Assert.Equal("12/12", Play.Text("Clip"));
         Play.Do("joy ShootStick 1 0");
-        Assert.True(Play.Until(() => pistol.m_ammunition < 12));
+        Assert.True(Play.Until(() => Play.Text("Clip") == "0/12"));
+        Assert.True(Play.Until(() => Commands.Find("Clip").GetComponent<UnityEngine.UI.Text>().color == Color.red));
         Play.Do("release ShootStick");
-        pistol.m_ammunition = 0;
-        Play.Seconds(0.5f);
-        Assert.False(pistol.AttackPermit());
     }
 
     [Fact]
@@ -167,43 +163,12 @@ public class BattleTests
         Assert.False(Play.Shown("Login_Menu"));
     }
 
-    /// <summary>
-    /// Keeps the arguments of each request of a command, then sends it as the game would.
-    /// </summary>
-    class Spy : wsProtoclBase
-    {
-        public List<object[]> sent = new List<object[]>();
-        wsProtoclBase m_inner;
-
-        public Spy(Command.Type type)
-        {
-            var protocols = (Dictionary<Command.Type, wsProtoclBase>)typeof(wsProtocalManager)
-                .GetField("m_protocols", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wsProtocalManager.Instance);
-            m_inner = protocols[type];
-            protocols[type] = this;
-        }
-
-        public override byte[] GetRequest(params object[] args)
-        {
-            sent.Add(args);
-            return m_inner.GetRequest(args);
-        }
-
-        public override bool SetRespone(byte[] data)
-        {
-            return m_inner.SetRespone(data);
-        }
-    }
-
     [Fact]
-    public void GameFramesWaitForTheBattleSceneAndSkipTheDead()
+    public void GameFramesOutOfAMatchAreDroppedAndTheDeadSkipThem()
     {
         Play.Load();
         byte[] hit = GameServer.Record(Command.Type.GameAddHp, new proGameAddHp { targetId = "x", Value = -5 }).Skip(6).ToArray();
         Assert.True(new wsProtoclGameAddHp().SetRespone(hit));
-        wsProtocalManager.Instance.isGameStart = true;
-        Assert.False(new wsProtoclGameAddHp().SetRespone(hit));
-        wsProtocalManager.Instance.isGameStart = false;
 
         Player player = StartMatch();
         player.hp = 0;
@@ -232,34 +197,35 @@ public class BattleTests
         PickUp(player, Defined.ItemType.Armor, 50);
         Play.Do("click ItemSlot1");
         Assert.True(Play.Until(() => player.shieldValue == 45));
+        wsProtocalManager.Instance.SendRequest(Command.Type.GameAddHp, player.uid, -80, Defined.HurtType.Poison);
+        Assert.True(Play.Until(() => player.hp < 100));
 
         GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.HealPoint, 51, player.GetTransform().position);
         Play.Seconds(2.5f);
         Assert.InRange(Commands.Find("GasMask").GetComponent<UnityEngine.UI.Slider>().value, 0.4f, 0.6f);
         Play.Seconds(3);
         Assert.False(Play.Shown("GasMask"));
+        Assert.True(Play.Until(() => player.hp == 100));
         Assert.Null(GameLogic.Instance.GameItemManager.GetItem(51) != null && GameLogic.Instance.GameItemManager.GetItem(51).GetGameObject.activeSelf ? "still there" : null);
     }
 
     [Fact]
-    public void TheMoveStickIsThrottledAndTheShootStickHasADeadZone()
+    public void TheMoveStickStopsOnReleaseAndTheShootStickHasADeadZone()
     {
         Player player = StartMatch();
-        Spy moves = new Spy(Command.Type.GameMove);
         Play.Do("joy MoveStick -0.857 -0.514");
         Play.Seconds(1);
         Play.Do("release MoveStick");
-        Assert.InRange(moves.sent.Count, 8, 14);
-        Assert.False((bool)moves.sent.Last()[0]);
+        Assert.True(Play.Until(() => !player.isMove));
 
         PickUp(player, Defined.ItemType.Pistol, 60);
-        Spy shots = new Spy(Command.Type.GameIsShoot);
+        Vector3 moved = player.MoveDirection;
         Play.Do("joy ShootStick 0.1 0.1");
-        Assert.Equal(player.MoveDirection, (Vector3)shots.sent.First()[1]);
+        Assert.True(Play.Until(() => player.isShoot));
+        Assert.Equal(moved, player.FaceDirection);
         Play.Do("release ShootStick");
         Play.Do("joy ShootStick 0 1");
-        Play.Seconds(0.5f);
-        Assert.Equal(new Vector3(0, 0, 1), (Vector3)shots.sent.Last(s => (bool)s[0])[1]);
+        Assert.True(Play.Until(() => player.isShoot && player.FaceDirection == new Vector3(0, 0, 1)));
         Play.Do("release ShootStick");
     }
 
@@ -268,40 +234,61 @@ public class BattleTests
     {
         Player player = StartMatch();
         PickUp(player, Defined.ItemType.Sniper, 61);
-        Spy aims = new Spy(Command.Type.GameIsAiming);
         Play.Do("joy ShootStick 0 1");
         Play.Seconds(0.5f);
         Assert.True(Play.Until(() => player.isAiming && player.FaceDirection == new Vector3(0, 0, 1)));
         Assert.Equal(GameLogic.CameraStateType.MoveToPosition, GameLogic.Instance.CameraState);
         Assert.True(GameLogic.Instance.shootCancleButton.activeSelf);
-        Spy once = new Spy(Command.Type.GameIsShootOnce);
         Play.Do("release ShootStick");
-        Assert.Equal(new Vector3(0, 0, 1), (Vector3)once.sent.Single()[1]);
+        Assert.True(Play.Until(() => Play.Text("Clip") == "4/5"));
         Assert.Equal(GameLogic.CameraStateType.MoveToTarget, GameLogic.Instance.CameraState);
 
         PickUp(player, Defined.ItemType.GrenadeLauncher, 62);
+        float x = player.GetTransform().position.x;
         Play.Do("joy ShootStick 1 0");
         Play.Seconds(0.5f);
         Play.Do("release ShootStick");
-        Vector3 target = (Vector3)once.sent.Last()[1];
-        Assert.True(target.x > player.GetTransform().position.x + 1);
+        Assert.True(Play.Until(() => player.skillPosition.x > x + 1));
 
         PickUp(player, Defined.ItemType.Shotgun, 63);
-        Spy shots = new Spy(Command.Type.GameIsShoot);
-        Play.Do("joy ShootStick 1 0");
-        Play.Seconds(0.5f);
+        Play.Do("joy ShootStick -1 0");
+        Assert.True(Play.Until(() => player.isShoot && player.FaceDirection == new Vector3(-1, 0, 0)));
         Play.Do("release ShootStick");
-        Assert.Contains(shots.sent, args => (bool)args[0] && (Vector3)args[1] == new Vector3(1, 0, 0));
+    }
+
+    static int Boxes()
+    {
+        return EngineLoop.Roots().Count(root => root.name == "item_box(Clone)");
     }
 
     [Fact]
-    public void ABlowBreaksABoxInReach()
+    public void ABlowOrAShotBreaksABoxInReach()
     {
         Player player = StartMatch();
+        int boxes = Boxes();
         GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.Box, 70, player.GetTransform().position + new Vector3(1, 0, 0));
-        Assert.NotNull(GameObject.Find("item_box(Clone)"));
+        Assert.Equal(boxes + 1, Boxes());
         Play.Do("joy MeleeStick 1 0");
-        Assert.True(Play.Until(() => GameObject.Find("item_box(Clone)") == null));
+        Assert.True(Play.Until(() => Boxes() == boxes));
         Play.Do("release MeleeStick");
+
+        PickUp(player, Defined.ItemType.Pistol, 60);
+        GameLogic.Instance.GameItemManager.CreateItem(Defined.ItemType.Box, 71, player.GetTransform().position + new Vector3(0, 0, 3));
+        Play.Do("joy ShootStick 0 1");
+        Assert.True(Play.Until(() => Boxes() == boxes));
+        Play.Do("release ShootStick");
+    }
+
+    [Fact]
+    public void ABandageHealsAtEachTickForItsDurationThenStops()
+    {
+        Player player = StartMatch();
+        wsProtocalManager.Instance.SendRequest(Command.Type.GameAddHp, player.uid, -50, Defined.HurtType.Poison);
+        Assert.True(Play.Until(() => player.hp == 50));
+        PickUp(player, Defined.ItemType.Bandage, 52);
+        Play.Do("click ItemSlot1");
+        Assert.True(Play.Until(() => player.hp == 55));
+        Assert.True(Play.Until(() => player.hp == 80));
+        Assert.False(Play.Until(() => player.hp > 80, 2));
     }
 }

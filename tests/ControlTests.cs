@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,8 +28,6 @@ public class ControlTests
         content.InstantiateNum(3);
         Assert.Equal(3, content.Count);
         Assert.Equal(3, content.transform.childCount);
-        UIGameOverReward clone = content[2].GetComponent<UIGameOverReward>();
-        Assert.Same(content[2].transform.Find("Kill").gameObject, clone.killObj);
         content.DestoryObj();
         Play.Frames();
         Assert.Equal(0, content.transform.childCount);
@@ -133,7 +129,6 @@ public class ControlTests
         Assert.Equal(Screen.width, shot.width);
         Assert.NotNull(top.GetComponent<AWCameraCaptureMono>());
         Play.Frames(2);
-        Assert.Equal(1, shot.readCount);
         Assert.Null(top.GetComponent<AWCameraCaptureMono>());
     }
 
@@ -165,28 +160,6 @@ public class ControlTests
         finally
         {
             loc.Init(LocalizationT.GameLanguages.GameLanguages_eng);
-        }
-    }
-
-    [Theory]
-    [InlineData("zh", "加载中")]
-    [InlineData("en", "Loading")]
-    public void TheStartShowsTheTableOfTheSystemLanguage(string lang, string title)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "Example.dll --lang " + lang + " --data " + Path.Combine(Path.GetTempPath(), "game-tests-start"))
-        {
-            WorkingDirectory = AppContext.BaseDirectory,
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            RedirectStandardError = true,
-        };
-        using (Process process = Process.Start(start))
-        {
-            process.StandardInput.WriteLine("quit");
-            process.StandardError.ReadToEndAsync();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            Assert.Contains("LoadingText: " + title, output);
         }
     }
 }

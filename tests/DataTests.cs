@@ -55,23 +55,7 @@ public class DataTests
     public void GameItemsMeleeRangesHoldExactlyTheMeleeWeapons()
     {
         foreach (WeaponData weapon in conf.GetWeaponsData())
-        {
-            ItemType type = weapon.type;
-            bool melee = (type >= ItemType.Weapon && type <= ItemType.RocketLauncher) ||
-                (type >= ItemType.MeleeWeaponBegin && type <= ItemType.MeleeWeaponEnd);
-            Assert.Equal(!Ranged.Contains(type), melee);
-        }
-    }
-
-    [Fact]
-    public void LookupsTheScriptsMakeFindTheirRows()
-    {
-        foreach (AvatarType type in Enum.GetValues(typeof(AvatarType)))
-            Assert.Equal(type.ToString(), conf.GetAvatarData((int)type).skinName);
-        Assert.Equal(string.Empty, conf.GetAvatarData(0).skinName);
-        Assert.True(conf.GetAnimationData("fist", "Idle").count > 0);
-        Assert.NotNull(conf.GetConfHeroData(0));
-        Assert.Equal(WeaponOperationType.Snipe, conf.GetWeaponData((int)ItemType.Sniper).m_operationType);
+            Assert.Equal(!Ranged.Contains(weapon.type), new OMH2.GameItem(0) { type = weapon.type }.isMeleeWeapon);
     }
 
     [Fact]

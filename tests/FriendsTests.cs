@@ -109,10 +109,6 @@ public class FriendsTests
         foreach (string data in new[] { "a", "abcd", "{\"a\":12}", text })
             Assert.Equal(data, XXTEA.Decrypt(XXTEA.Encrypt(data, Key), Key));
         Assert.NotEqual(text, XXTEA.Decrypt(XXTEA.Encrypt(text, Key), "another key"));
-        // The peer reads the server's answer to its Login with the key.
-        using (new Peer("dora"))
-        {
-        }
     }
 
     [Fact]
@@ -150,8 +146,8 @@ public class FriendsTests
         handler.isDebug = true;
         handler.SendMessageToFriends("nobody", "hi");
         Assert.Equal("ReciveFromServer {\"moduleId\":\"105\",\"msgType\":7,\"success\":0,\"error\":" + (int)ErrorCode.NotFriends + "}", Wait("ReciveFromServer"));
+        handler.AcceptInvent("bad");
+        Assert.Contains("\"error\":" + (int)ErrorCode.InventFail, Wait("ReciveFromServer"));
         handler.isDebug = false;
-        using (Peer cid = new Peer("cid"))
-            Assert.Equal((int)ErrorCode.InventFail, (int)cid.Send(MessageType.AcceptInvent, "token", "bad")["error"]);
     }
 }

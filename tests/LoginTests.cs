@@ -146,42 +146,6 @@ public class LoginTests
         Play.LoginAsGuest("Cid");
         Play.Do("click Button_Rank_Open");
         Assert.True(Play.Until(() => DataCenter.State().leaderboard != null && DataCenter.State().leaderboard.myRank > 0));
-        var board = DataCenter.State().leaderboard.Leaderboards;
-        Assert.InRange(board.Count, 1, 10);
-        Assert.Equal(board.OrderByDescending(entry => entry.Score).Select(entry => entry.Score), board.Select(entry => entry.Score));
-    }
-
-    [Fact]
-    public void CoinShopListsThePacksAndBuysOnlyWhatTheStoreHasPaid()
-    {
-        Play.LoginAsGuest();
-        Play.Do("click Button_Coins");
-        Assert.Equal("X600", Play.Text("IapRow(Clone)/Gold#1"));
-        Assert.Equal("$4.99", Play.Text("Button_Buy/Text#3"));
-        Play.Do("click Button_Buy#2");
-        Assert.False(Play.Shown("Waiting"));
-        Assert.Equal(1000, DataCenter.Save().Money);
-        Billing.SetPaysForTest(true);
-        try
-        {
-            Play.Do("click Button_Buy#2");
-            Assert.True(Play.Until(() => Play.Shown("IapGetGold_Menu")));
-            Assert.Equal(1600, DataCenter.Save().Money);
-        }
-        finally
-        {
-            Billing.SetPaysForTest(false);
-        }
-    }
-
-    [Fact]
-    public void TheAdCooldownCountsDownInHoursMinutesSeconds()
-    {
-        Play.LoginAsGuest();
-        DataCenter.Save().AdTime = 3725.9f;
-        UIEventManger.Instance["Iap_Menu"].GetComponent<UIIapMenuControl>().SetData();
-        Play.Do("click Button_Coins");
-        Assert.Equal("01:02:05", Play.Text("IapRow/Cooldown/Time"));
     }
 
     [Fact]

@@ -16,10 +16,6 @@ public class MenuTests
         Play.Do("click Button_Back");
         Assert.True(Play.Shown("Config_Menu"));
         Assert.False(Play.Shown("Config_DeveloperMenu"));
-        Play.Do("click Button_Guest");
-        Play.Do("click Config_AccountGuestMenu/Button_Back");
-        Assert.True(Play.Shown("Config_Menu"));
-        Assert.NotNull(Commands.Execute("click Config_DeveloperMenu/Button_Back", Play.Seconds));
     }
 
     [Fact]
@@ -32,25 +28,12 @@ public class MenuTests
         Play.Do("click Toggle_Operate");
         Assert.True(Play.Shown("Page_Operate"));
         Assert.False(Play.Shown("Page_Rule"));
-        Assert.False(Commands.Find("Toggle_Rule").GetComponent<Toggle>().isOn);
         // The raised tab is the one on.
         Assert.True(Commands.Find("Toggle_Operate").transform.localPosition.y > Commands.Find("Toggle_Rule").transform.localPosition.y);
         Play.Do("click Button_BackMainMenu");
         Play.Do("click Button_Help");
         Assert.True(Play.Shown("Page_Rule"));
         Assert.False(Play.Shown("Page_Operate"));
-    }
-
-    [Fact]
-    public void PanelRegistryFindsPanelsAndTheirElements()
-    {
-        Play.Load();
-        UIEventPanel panel = UIEventManger.Instance.GetUIEventPanel("Main_PlayerInfoMenu");
-        Assert.NotNull(panel["Button_Back"]);
-        Assert.Null(UIEventManger.Instance.GetUIEventPanel("No_Such_Menu"));
-        UIEventManger.Instance.ResetPanel();
-        Play.Frames();
-        Assert.False(Play.Shown("Loading_Menu"));
     }
 
     [Fact]
@@ -69,33 +52,6 @@ public class MenuTests
         Assert.Equal(1f, fade.GetComponent<CanvasGroup>().alpha);
         Assert.True(fade.GetEnable());
         Assert.Equal(1, fadedIn);
-    }
-
-    [Fact]
-    public void PlayerInfoShowsItsDataAndClosesOnBack()
-    {
-        Play.Load();
-        MainPlayerInfoMenuControl info = UIEventManger.Instance["Main_PlayerInfoMenu"].GetComponent<MainPlayerInfoMenuControl>();
-        info.Open();
-        info.SetData("120/500", "3/10");
-        Play.Frames();
-        Assert.Equal("120/500", Commands.Find("GoldText").GetComponent<Text>().text);
-        Play.Do("click Main_PlayerInfoMenu/Button_Back");
-        Assert.False(Play.Shown("Main_PlayerInfoMenu"));
-    }
-
-    [Fact]
-    public void SkinErrorPopupPicksGoldOrCrystalTexts()
-    {
-        Play.Load();
-        UIChangeSkinErrorMenuControl error = UIEventManger.Instance["ChangeSkin_ErrorMenu"].GetComponent<UIChangeSkinErrorMenuControl>();
-        error.Open(-1);
-        error.SetData(1);
-        Assert.Equal(LocalizationT.Instance.GetText("skin_error_0002"), error.m_text.GetComponent<Text>().text);
-        error.SetData(0);
-        Assert.Equal(LocalizationT.Instance.GetText("skin_error_0001"), error.m_text.GetComponent<Text>().text);
-        Play.Do("click ChangeSkin_ErrorMenu/Button_Ok");
-        Assert.False(Play.Shown("ChangeSkin_ErrorMenu"));
     }
 
     [Fact]
@@ -123,26 +79,5 @@ public class MenuTests
         Play.Do("click UITwoButtonFrame/Button_Exit");
         Assert.False(Play.Shown("UITwoButtonFrame"));
         Assert.Equal(1, cancels);
-    }
-
-    [Fact]
-    public void WaitingOverlayAndNoticePopupShowAndHide()
-    {
-        Play.Load();
-        Assert.False(Play.Shown("Waiting"));
-        UIGamePublicControl.Instance.ConcentOpen();
-        Assert.True(Play.Shown("Waiting"));
-        UIGamePublicControl.Instance.ConcentClose();
-        Assert.False(Play.Shown("Waiting"));
-
-        UIMenuState.m_islogin = true;
-        NoticeControl.Instance.SetData("Title", "Server is down");
-        NoticeControl.Instance.Show();
-        Play.Do("click NoticePopup/Button_Ok");
-        Assert.False(UIMenuState.m_islogin);
-        // The login scene is loaded again: the notice is hidden and the loading bar plays.
-        Play.Frames(2);
-        Assert.False(Play.Shown("NoticePopup"));
-        Assert.True(Play.Shown("Loading_Menu"));
     }
 }

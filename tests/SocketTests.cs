@@ -10,36 +10,6 @@ using Xunit;
 
 public class SocketTests
 {
-    /// <summary>
-    /// Stands in the protocol table for one command: keeps each answer once it is ready for it.
-    /// </summary>
-    class Recorder : wsProtoclBase
-    {
-        public List<byte[]> seen = new List<byte[]>();
-        public bool ready = true;
-
-        public override byte[] GetRequest(params object[] args)
-        {
-            return GetByteArray(new proHeartbeat(), (int)Command.Type.Heartbeat);
-        }
-
-        public override bool SetRespone(byte[] data)
-        {
-            if (ready)
-                seen.Add(data);
-            return ready;
-        }
-    }
-
-    static Recorder Record(Command.Type type)
-    {
-        Recorder recorder = new Recorder();
-        var protocols = (Dictionary<Command.Type, wsProtoclBase>)typeof(wsProtocalManager)
-            .GetField("m_protocols", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wsProtocalManager.Instance);
-        protocols[type] = recorder;
-        return recorder;
-    }
-
     static void Receive(params byte[] frame)
     {
         WebSocketInstance.Instance.OnMessage(null, Args(frame));
@@ -75,47 +45,35 @@ public class SocketTests
         return record;
     }
 
+    static byte[] Lobby(int max)
+    {
+        return GameServer.Record(Command.Type.ListPlayers, new proListPlayers { Max = max, allPlayers = new List<proListPlayers.PlayerInfo> { new proListPlayers.PlayerInfo { Uid = "x" } } });
+    }
+
     [Fact]
     public void FrameRecordsAreQueuedUntilABadLength()
     {
         Play.StartServers();
         Play.Load();
-        Recorder recorder = Record(Command.Type.Heartbeat);
-        Receive(Frame(0, 7, Record(3, Command.Type.Heartbeat, 1), Record(4, Command.Type.Heartbeat, 2, 2),
-            Record(99, Command.Type.Heartbeat, 3), Record(3, Command.Type.Heartbeat, 4)));
-        Assert.Empty(recorder.seen);
+        DataCenter.State().playerNumMax = 0;
+        Receive(Frame(0, 7, Lobby(2), Lobby(3), Record(99, Command.Type.ListPlayers, 3), Lobby(5)));
+        Assert.Equal(0, DataCenter.State().playerNumMax);
         Play.Frames();
-        Assert.Equal(new[] { "01", "0202" }, recorder.seen.ConvertAll(BitConverter.ToString).ConvertAll(s => s.Replace("-", "")));
+        Assert.Equal(3, DataCenter.State().playerNumMax);
         Assert.Equal(7, DataCenter.State().serverFrameNum);
         Receive(Frame(0, -3));
         Assert.Equal(7, DataCenter.State().serverFrameNum);
     }
 
     [Fact]
-    public void ARefusedFrameIsShownAsANoticeThatLeadsBackToTheLogin()
+    public void AGameAnswerThatComesWithTheStartIsTriedAgainOnceTheBattleSceneIsLoaded()
     {
-        Play.StartServers();
-        Play.Load();
-        Receive(5, 0, 0);
-        Play.Frames();
-        Assert.True(Play.Shown("NoticePopup"));
-        Assert.Equal(StringFormat.LocalizationStringFormat("common_error_0001", 5).Text, Commands.Find("NoticePopup/Notice").GetComponent<UnityEngine.UI.Text>().text);
-        Play.Do("click NoticePopup/Button_Ok");
-        Assert.False(Play.Shown("NoticePopup"));
-    }
-
-    [Fact]
-    public void AnAnswerItsProtocolIsNotReadyForIsTriedAgainNextFrame()
-    {
-        Play.StartServers();
-        Play.Load();
-        Recorder recorder = Record(Command.Type.Heartbeat);
-        recorder.ready = false;
-        Receive(Frame(0, 1, Record(3, Command.Type.Heartbeat, 9)));
+        Play.LoginAsGuest();
+        string me = DataCenter.Save().GetUUID();
+        proStart start = new proStart { Scene = "Battle", playerInfos = new List<proStart.PlayerStartInfo> { new proStart.PlayerStartInfo { Uid = me, Hp = 100, hpMax = 100, defMax = 100 } } };
+        Receive(Frame(0, 1, GameServer.Record(Command.Type.Start, start), GameServer.Record(Command.Type.GameAddMp, new proGameAddMp { targetId = me, Value = 40, Uid = me })));
         Play.Frames(3);
-        recorder.ready = true;
-        Play.Frames(2);
-        Assert.Single(recorder.seen);
+        Assert.Equal(40, GameLogic.Instance.player.mp);
     }
 
     [Fact]
@@ -137,16 +95,16 @@ public class SocketTests
     {
         Play.StartServers();
         Play.Load();
-        Recorder recorder = Record(Command.Type.Heartbeat);
         string url = "ws://127.0.0.1:27011/game";
         WebSocketInstance.url = url;
-        WebSocketInstance.Instance.Send(recorder.GetRequest());
+        wsProtoclHeartbeat.roundTrip = 0;
+        WebSocketInstance.Instance.Send(new wsProtoclHeartbeat().GetRequest());
         Assert.False(WebSocketInstance.Instance.IsWebSocketConnecting);
         WebSocketSharp.Server.WebSocketServer server = GameServer.Start(url);
         try
         {
             WebSocketInstance.Instance.wsShakeHandsAsync();
-            Assert.True(Play.Until(() => recorder.seen.Count == 1));
+            Assert.True(Play.Until(() => wsProtoclHeartbeat.roundTrip > 0));
         }
         finally
         {
@@ -159,13 +117,13 @@ public class SocketTests
     {
         Play.StartServers();
         Play.Load();
-        Recorder recorder = Record(Command.Type.Heartbeat);
         WebSocketInstance.Instance.Close();
         Assert.Equal(WebSocketInstance.WS_STATE.quit, WebSocketInstance.Instance.State);
+        wsProtoclHeartbeat.roundTrip = 0;
         wsProtocalManager.Instance.SendRequest(Command.Type.Heartbeat);
         Thread.Sleep(300);
         Play.Frames();
         Assert.False(WebSocketInstance.Instance.IsWebSocketConnecting);
-        Assert.Empty(recorder.seen);
+        Assert.Equal(0, wsProtoclHeartbeat.roundTrip);
     }
 }

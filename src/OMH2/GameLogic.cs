@@ -18,7 +18,12 @@ namespace OMH2
             MoveToPosition,
         }
 
-        public static GameLogic Instance { get; private set; }
+        private static GameLogic s_instance = null;
+
+        public static GameLogic Instance
+        {
+            get { return s_instance; }
+        }
 
         public Dictionary<string, Character> allPlayer = new Dictionary<string, Character>();
         public Player player;
@@ -42,7 +47,7 @@ namespace OMH2
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
             GameItemManager = new GameItemManager();
         }
 
@@ -95,6 +100,16 @@ namespace OMH2
         }
 
         /// <summary>
+        /// The failed dialog's way to the result: asks the server for the match's statistics and
+        /// waits for them (ShowResult).
+        /// </summary>
+        public void RequestResult()
+        {
+            UIGamePublicControl.Instance.ConcentOpen();
+            wsProtocalManager.Instance.SendRequest(Command.Type.GetBattleStatis);
+        }
+
+        /// <summary>
         /// The end of the match: the reward row (crystal and gold earned, -1 past the daily limit)
         /// and the share card.
         /// </summary>
@@ -116,7 +131,7 @@ namespace OMH2
 
         void OnDestroy()
         {
-            Instance = null;
+            s_instance = null;
         }
     }
 }

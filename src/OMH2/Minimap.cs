@@ -23,18 +23,23 @@ namespace OMH2
         [SerializeField] GameObject shootIndicate;
         [SerializeField] float shootShowTime = 1f;
 
-        public static Minimap Instance { get; private set; }
+        private static Minimap s_instance = null;
+
+        public static Minimap Instance
+        {
+            get { return s_instance; }
+        }
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
         }
 
         void OnDestroy()
         {
-            if (Instance == this)
+            if (s_instance == this)
             {
-                Instance = null;
+                s_instance = null;
             }
         }
 

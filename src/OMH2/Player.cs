@@ -80,15 +80,25 @@ namespace OMH2
                     m_emoji.gameObject.SetActive(false);
                 }
             }
+            m_buffManager.Update(deltaTime);
             base.Update(deltaTime);
+        }
+
+        /// <summary>
+        /// Death ends the running buffs.
+        /// </summary>
+        public override void OnDeath()
+        {
+            m_buffManager.Clear();
+            base.OnDeath();
         }
 
         #region Items
 
         /// <summary>
         /// Takes an item off the ground. A weapon becomes the melee or ranged weapon in use; a
-        /// heal point heals at once (the server settles the hp) and is gone; any other item fills
-        /// the first free slot, or stays on the ground when both are full.
+        /// heal point restores the full hp (the server settles the local player's hp) and is gone;
+        /// any other item fills the first free slot, or stays on the ground when both are full.
         /// </summary>
         public override void GetItem(GameItem item)
         {
@@ -104,6 +114,10 @@ namespace OMH2
             if (item.type == Defined.ItemType.HealPoint)
             {
                 itemManager.DeleteItem(item.Id);
+                if (isLocalPlayer)
+                {
+                    wsProtocalManager.Instance.SendRequest(Command.Type.UpdateHp, hpMax - hp);
+                }
                 PlayerEffect("LightGreen");
                 item.Dispose();
                 return;

@@ -7,16 +7,21 @@ namespace OMH2
     /// </summary>
     public class RobotManager : MonoBehaviour
     {
-        public static RobotManager Instance { get; private set; }
+        private static RobotManager s_instance = null;
+
+        public static RobotManager Instance
+        {
+            get { return s_instance; }
+        }
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
         }
 
         void OnDestroy()
         {
-            Instance = null;
+            s_instance = null;
         }
     }
 }

@@ -20,18 +20,23 @@ namespace OMH2
         List<Text> m_lines = new List<Text>();
         List<float> m_hideTimes = new List<float>();
 
-        public static UIGameLogManager Instance { get; private set; }
+        private static UIGameLogManager s_instance = null;
+
+        public static UIGameLogManager Instance
+        {
+            get { return s_instance; }
+        }
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
         }
 
         void OnDestroy()
         {
-            if (Instance == this)
+            if (s_instance == this)
             {
-                Instance = null;
+                s_instance = null;
             }
         }
 

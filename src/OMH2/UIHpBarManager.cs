@@ -35,18 +35,23 @@ namespace OMH2
 
         List<HpBar> m_bars = new List<HpBar>();
 
-        public static UIHpBarManager Instance { get; private set; }
+        private static UIHpBarManager s_instance = null;
+
+        public static UIHpBarManager Instance
+        {
+            get { return s_instance; }
+        }
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
         }
 
         void OnDestroy()
         {
-            if (Instance == this)
+            if (s_instance == this)
             {
-                Instance = null;
+                s_instance = null;
             }
         }
 

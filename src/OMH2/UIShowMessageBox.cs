@@ -17,18 +17,23 @@ namespace OMH2
 
         float m_hideTime;
 
-        public static UIShowMessageBox Instance { get; private set; }
+        private static UIShowMessageBox s_instance = null;
+
+        public static UIShowMessageBox Instance
+        {
+            get { return s_instance; }
+        }
 
         void Awake()
         {
-            Instance = this;
+            s_instance = this;
         }
 
         void OnDestroy()
         {
-            if (Instance == this)
+            if (s_instance == this)
             {
-                Instance = null;
+                s_instance = null;
             }
         }
 

@@ -70,7 +70,7 @@ namespace OMH2
                     if (v <= 1)
                         v *= 100;
 
-                    m_tip.SetText(itemData.description, v.ToString(), itemData.duration.ToString());
+                    m_tip.SetText(itemData.description, v.ToString("G7"), itemData.duration.ToString());
                 }
             }
         }

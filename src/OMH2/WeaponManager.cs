@@ -212,7 +212,7 @@ namespace OMH2
                 }
                 else
                 {
-                    target.hp -= amount;
+                    target.Hurt(amount, m_character);
                 }
             }
         }

@@ -45,7 +45,6 @@ namespace OMH2
                 state.productGoldList.Add(info.Gold.ToString());
                 state.productIdMoneyList.Add(info.Description);
             }
-            UIEventManger.Instance["Iap_Menu"].GetComponent<UIIapMenuControl>().SetData();
 
             UIMenuState.m_islogin = true;
             UIGamePublicControl.Instance.ConcentClose();

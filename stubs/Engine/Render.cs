@@ -77,11 +77,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        /// <summary>
-        /// How many times pixels were read into it; the pixels themselves are blank.
-        /// </summary>
-        public int readCount;
-
         internal Texture2D() { }
 
         public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipChain = true)
@@ -90,7 +85,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public void ReadPixels(Rect source, int destX, int destY) { readCount++; }
+        public void ReadPixels(Rect source, int destX, int destY) { }
 
         public void Apply() { }
     }
