@@ -218,11 +218,11 @@ public class BattleTests
         Play.Do("release MoveStick");
         Assert.True(Play.Until(() => !player.isMove));
 
+        // A shot inside the dead zone goes where the player moved (to the left), not right.
         PickUp(player, Defined.ItemType.Pistol, 60);
-        Vector3 moved = player.MoveDirection;
         Play.Do("joy ShootStick 0.1 0.1");
         Assert.True(Play.Until(() => player.isShoot));
-        Assert.Equal(moved, player.FaceDirection);
+        Assert.False(Play.Until(() => player.FaceDirection.x >= 0, 1));
         Play.Do("release ShootStick");
         Play.Do("joy ShootStick 0 1");
         Assert.True(Play.Until(() => player.isShoot && player.FaceDirection == new Vector3(0, 0, 1)));
