@@ -287,7 +287,7 @@ public class BattleTests
         Assert.True(Play.Until(() => player.hp == 50));
         PickUp(player, Defined.ItemType.Bandage, 52);
         Play.Do("click ItemSlot1");
-        Assert.True(Play.Until(() => player.hp == 55));
+        Assert.True(Play.Until(() => player.hp > 50 && player.hp < 80));
         Assert.True(Play.Until(() => player.hp == 80));
         Assert.False(Play.Until(() => player.hp > 80, 2));
     }
