@@ -184,8 +184,9 @@ public static class Commands
             foreach (GameObject root in EngineLoop.Roots())
             {
                 OMH2.OMH2BindObject bind = root.GetComponent<OMH2.OMH2BindObject>();
-                if (bind != null && !(bind.GetObject() is OMH2.Character) && bind.GetObject().Alive())
-                    sb.AppendLine("  " + bind.GetObject().objectType.ToString().ToLower() + " at " + root.transform.position + " hp " + bind.GetObject().hp);
+                OMH2.OMH2ActiveObject thing = bind != null ? bind.GetObject() : null;
+                if (thing != null && !(thing is OMH2.Character) && thing.Alive())
+                    sb.AppendLine("  " + thing.objectType.ToString().ToLower() + " at " + root.transform.position + " hp " + thing.hp);
             }
             foreach (Transform item in OMH2.BattleBufferManager.s_itemRoot.transform)
                 if (item.gameObject.activeSelf)

@@ -13,7 +13,7 @@ namespace UnityEngine
         public bool isTrigger;
 
         internal virtual float WorldRadius { get { return 0; } }
-        internal virtual Vector3 WorldCenter { get { return transform.position; } }
+        internal Vector3 WorldCenter { get { return transform.position; } }
 
         internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
     }
