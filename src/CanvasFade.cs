@@ -28,6 +28,7 @@ public class CanvasFade : MonoBehaviour
 		if (interactableFirst) {
 			this.group.interactable = interactable;
 		}
+		StopAllCoroutines();
 		StartCoroutine(this.DoFade(type, 1f, length, interactable, true));
 	}
 
@@ -37,6 +38,7 @@ public class CanvasFade : MonoBehaviour
 		if (interactableFirst) {
 			this.group.interactable = interactable;
 		}
+		StopAllCoroutines();
 		StartCoroutine(this.DoFade(type, 0f, length, interactable, false));
 	}
 

@@ -180,11 +180,11 @@ public class LocalizationT
 
                 field.SetValue(new_text_info, field_value);
             }
-            // A duplicate Key is logged, and the Add on the next line then throws, stopping the
-            // rest of the load.
+            // A duplicate Key is logged and its row skipped; the first row keeps the key.
             if (current_language_textinfo.ContainsKey(new_text_info.Key))
             {
                 Debug.LogError(new_text_info.Key);
+                continue;
             }
             current_language_textinfo.Add(new_text_info.Key, new_text_info);
         }

@@ -61,6 +61,7 @@ public class SyrolorWebSocket
 
     public void Connect()
     {
+        socket.Close();
         InitWebSocket();
     }
 

@@ -118,6 +118,10 @@ public class UIChangeSkinMenuControl : UIPanelControl
                 m_skinData[i].saleGold = System.Convert.ToInt32(gold).ToString();
                 m_skinData[i].gold = System.Convert.ToInt32(gold);
             }
+            else
+            {
+                m_skinData[i].saleGold = string.Empty;
+            }
 
             // k is copied so the lambda captures this iteration's index.
             int k = i;

@@ -41,11 +41,11 @@ public class UIContent : MonoBehaviour {
     /// 销毁生成物体
     /// </summary>
     public void DestoryObj() {
-        // Also destroys the template and never clears the list, so a later InstantiateNum reuses
-        // destroyed entries.
+        // The template stays for a later InstantiateNum; the list starts again empty.
         foreach (GameObject obj in prefabList) {
-            if (obj != null)
+            if (obj != null && obj != this.obj)
                 GameObject.Destroy(obj);
         }
+        prefabList.Clear();
     }
 }

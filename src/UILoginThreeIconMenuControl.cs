@@ -285,7 +285,7 @@ public class UILoginThreeIconMenuControl : UILoginMenuControl
             {
                 UIGamePublicControl.Instance.ConcentOpen();
                 m_platform = SyrolorAccountManager.PLATFORM.GUEST;
-                loginObj.SetActive(true);
+                loginObj.SetActive(false);
                 SyrolorAccountManager.GetInstance().Init(m_platform);
             }
         }

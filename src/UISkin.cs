@@ -15,7 +15,8 @@ public class UISkin : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, ISe
     }
     public void SetData(UIChangeSkinMenuControl.SkinData data, int currentIndex) {
         if (data != null) {
-            // Adds a handler on every call, so repeated SetData calls stack duplicates.
+            // The handler is added once, however often the list refreshes.
+            OnPointerCloseInfo -= data.onCloseInfo;
             OnPointerCloseInfo += data.onCloseInfo;
         }
         else {

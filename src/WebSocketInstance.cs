@@ -150,8 +150,7 @@ public class WebSocketInstance
 		
 		if(m_wsState!=WS_STATE.connected)
 		{
-			// The new socket is not open yet, so the send below is skipped. The data stays pending
-			// until OnOpen resends it.
+			// The data stays pending until OnOpen resends it.
 			if(socket == null)wsShakeHandsAsync();
 			if(OMH2.GameLogic.Instance == null)
 			{
@@ -164,9 +163,12 @@ public class WebSocketInstance
 			}
 		}
 		
-		if(socket!=null){
-			if(socket.ReadyState == WebSocketState.Open){
-				socket.Send(data);
+		// A socket that opened in the reconnect above has resent the data already; OnClose may null
+		// the field meanwhile, so the socket is read once.
+		WebSocketSharp.WebSocket current = socket;
+		if(current!=null){
+			if(current.ReadyState == WebSocketState.Open && lastFaidRequestData != null){
+				current.Send(data);
 				lastFaidRequestData = null;
 			}
 		}else{

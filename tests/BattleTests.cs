@@ -138,8 +138,12 @@ public class BattleTests
         string me = player.uid;
         Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = "nobody", deadType = (int)Defined.HurtType.Poison, Alive = 8 }));
         Assert.True(Play.Shown("Dialogs/PlayerCount8"));
-        Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = me, deadType = (int)Defined.HurtType.Killed, killerId = me, Alive = 3 }));
+        // A killer who is gone: the rest of the frame still takes effect.
+        Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = me, deadType = (int)Defined.HurtType.Killed, killerId = "gone", Alive = 3 }),
+            GameServer.Record(Command.Type.GameSelectEmoji, new proGameSelectEmoji { Emoji = 2, Uid = me }));
         Assert.False(player.Alive());
+        Assert.True(player.GetTransform().Find("Emoji/2").gameObject.activeInHierarchy);
+        Receive(GameServer.Record(Command.Type.GameDeadInfo, new proGameDeadInfo { targetId = me, deadType = (int)Defined.HurtType.Killed, killerId = me, Alive = 3 }));
         Assert.True(Play.Shown("Dialogs/PlayerCount3"));
         Assert.True(Play.Shown("Dialogs/GameFailed"));
         string[] lines = Commands.Find("Announcements").GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
@@ -226,7 +230,16 @@ public class BattleTests
         Play.Do("release ShootStick");
         Play.Do("joy ShootStick 0 1");
         Assert.True(Play.Until(() => player.isShoot && player.FaceDirection == new Vector3(0, 0, 1)));
+
+        // A finger held on the melee stick meanwhile does not move the shoot stick's dead zone.
+        Play.Do("joy MeleeStick 1 0");
+        ETCJoystick shoot = Commands.Find("ShootStick").GetComponent<ETCJoystick>();
+        shoot.Release();
+        shoot.Move(0.1f, 0.1f);
+        Assert.True(Play.Until(() => player.FaceDirection.x < 0));
+        Assert.False(Play.Until(() => player.FaceDirection.x >= 0, 1));
         Play.Do("release ShootStick");
+        Play.Do("release MeleeStick");
     }
 
     [Fact]

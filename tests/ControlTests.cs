@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,7 +31,10 @@ public class ControlTests
         Assert.Equal(3, content.transform.childCount);
         content.DestoryObj();
         Play.Frames();
-        Assert.Equal(0, content.transform.childCount);
+        Assert.Equal(1, content.transform.childCount);
+        content.InstantiateNum(2);
+        Assert.Equal(2, content.Count);
+        Assert.Equal(2, content.transform.childCount);
     }
 
     [Fact]
@@ -136,6 +140,7 @@ public class ControlTests
     public void LanguageTablesGiveTextFontSizeColourAndFormats()
     {
         LocalizationT loc = LocalizationT.Instance;
+        string root = Resources.root;
         Text text = Scene(() => Build.Label("Text", null).gameObject).GetComponent<Text>();
         try
         {
@@ -156,9 +161,22 @@ public class ControlTests
             Assert.Equal(Color.white, text.color);
             Assert.Equal("no_such_key", loc.Get("no_such_key").Text);
             Assert.Equal("", loc.GetText("no_such_key"));
+
+            // A key twice in a table keeps its first row, and the rest of the tables load.
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Configs/Language"));
+            File.WriteAllText(Path.Combine(dir, "Configs/Language/zhCN.json"), "{\"header\": [\"Key\", \"Text\"], \"data\": [[\"a\", \"1\"], [\"a\", \"2\"], [\"b\", \"3\"]]}");
+            File.WriteAllText(Path.Combine(dir, "Configs/Language/eng.json"), "{\"header\": [\"Key\", \"Text\"], \"data\": [[\"c\", \"4\"]]}");
+            Resources.root = dir;
+            loc.Init(LocalizationT.GameLanguages.GameLanguages_zhCN);
+            Assert.Equal("1", loc.GetText("a"));
+            Assert.Equal("3", loc.GetText("b"));
+            loc.ModifyLanguageConfig(LocalizationT.GameLanguages.GameLanguages_eng);
+            Assert.Equal("4", loc.GetText("c"));
         }
         finally
         {
+            Resources.root = root;
             loc.Init(LocalizationT.GameLanguages.GameLanguages_eng);
         }
     }

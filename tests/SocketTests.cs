@@ -96,6 +96,8 @@ public class SocketTests
         Play.StartServers();
         Play.Load();
         string url = "ws://127.0.0.1:27011/game";
+        // The manager sets the address as it wakes, so it wakes first.
+        Assert.NotNull(wsProtocalManager.Instance);
         WebSocketInstance.url = url;
         wsProtoclHeartbeat.roundTrip = 0;
         WebSocketInstance.Instance.Send(new wsProtoclHeartbeat().GetRequest());
@@ -105,6 +107,15 @@ public class SocketTests
         {
             WebSocketInstance.Instance.wsShakeHandsAsync();
             Assert.True(Play.Until(() => wsProtoclHeartbeat.roundTrip > 0));
+
+            // The server goes and comes back: the request that opens the new socket goes out once.
+            server.Stop();
+            Assert.True(SpinWait.SpinUntil(() => WebSocketInstance.Instance.State == WebSocketInstance.WS_STATE.closed, 5000));
+            server = GameServer.Start(url);
+            int frame = DataCenter.State().serverFrameNum;
+            WebSocketInstance.Instance.Send(new wsProtoclHeartbeat().GetRequest());
+            Thread.Sleep(500);
+            Assert.Equal(frame + 1, DataCenter.State().serverFrameNum);
         }
         finally
         {

@@ -569,8 +569,8 @@ namespace OMH2
 
             Player player = GameLogic.Instance.player;
             m_joyFireMoveStart = true;
-            // The press position is taken from the melee stick's axes, also on the shoot stick.
-            m_lastPressPosition = new Vector2(meleeJoystick.axisX.axisValue, meleeJoystick.axisY.axisValue);
+            // The press position is recorded at touch start, as on the melee stick.
+            m_lastPressPosition = new Vector2(shootJoystick.axisX.axisValue, shootJoystick.axisY.axisValue);
 
             // The press state is recorded before this return, so the matching touch-up still
             // clears it even if no shot started.

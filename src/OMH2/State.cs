@@ -261,6 +261,7 @@ namespace OMH2
 			if (!m_character.isAiming)
 			{
 				m_character.ChangeAIState("Idle", true);
+				return;
 			}
 			// Only area-firing weapons, or snipers without a locked facing, allow walking while
 			// aiming, at half MoveSpeed.

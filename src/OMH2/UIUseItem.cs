@@ -114,11 +114,6 @@ namespace OMH2
 
             GameLogic.Instance.player.currentSelectItem = -1;
 
-            // The slot may have been emptied during the press. In that case only the selection is
-            // cleared and nothing is used, swapped or dropped.
-            if (GameLogic.Instance.player.currentItem[index] == null)
-                return;
-
 			GameLogic.Instance.putItemPreview.gameObject.SetActive (false);
             m_pressed = false;
             m_moved = false;
@@ -128,6 +123,11 @@ namespace OMH2
                 m_showTip = false;
                 tipsPanel.SetActive(false);
             }
+
+            // The slot may have been emptied during the press. In that case only the press is
+            // ended and nothing is used, swapped or dropped.
+            if (GameLogic.Instance.player.currentItem[index] == null)
+                return;
 
             // 使用物品和丢弃物品操作
             if (GameLogic.Instance.changeItem)

@@ -86,10 +86,10 @@ namespace OMH2
 			}
 			
 			Defined.HurtType type= (Defined.HurtType)res.deadType;
-			if (type==Defined.HurtType.Killed)
+			// A killer no longer known here, e.g. one who left, gets no announcement.
+			if (type==Defined.HurtType.Killed && GameLogic.Instance.allPlayer.ContainsKey(res.killerId))
 			{
 				string kId=res.killerId;
-				// The killer id is looked up without a ContainsKey check, unlike the target.
 				Character killer = GameLogic.Instance.allPlayer[kId];
 				UIGameLogManager.Instance.SetTextWithLcalization(
 					"bat_announce_0010",new string[]{killer.name,target.name}
