@@ -35,23 +35,19 @@ public static class Commands
         switch (words[0])
         {
             case "click":
-                handler = Handler(target);
-                if (handler == null)
-                    return words[1] + " does not take clicks";
-                data = new PointerEventData(EventSystem.current);
-                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
-                ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
-                return null;
             case "hold":
-                // Pressed for a while (what shows meanwhile is told), then let go.
+                // A hold is pressed for a while (what shows meanwhile is told), then let go.
                 handler = Handler(target);
                 if (handler == null)
-                    return words[1] + " does not take presses";
+                    return words[1] + (words[0] == "click" ? " does not take clicks" : " does not take presses");
                 data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerDownHandler);
-                run(words.Length > 2 ? Number(words[2]) : 1f);
-                string held = Show();
+                string held = null;
+                if (words[0] == "hold")
+                {
+                    run(words.Length > 2 ? Number(words[2]) : 1f);
+                    held = Show();
+                }
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.Execute(handler, data, ExecuteEvents.pointerClickHandler);
                 return held;
