@@ -175,7 +175,6 @@ namespace OMH2
             }
 
             Player player = GameLogic.Instance.player;
-            Vector3 aimDirection = player.FaceDirection;
             Weapon weapon = player.m_weaponManager.CurrentMeleeWeapon;
             if (weapon != null)
             {
@@ -431,7 +430,6 @@ namespace OMH2
                 return;
             }
 
-            Player player = GameLogic.Instance.player;
             // Ending a drag hides the cancel button but does not send a release. The release is
             // handled by the touch-up handler.
             GameLogic.Instance.shootCancleButton.SetActive(false);
@@ -899,21 +897,19 @@ namespace OMH2
         {
             Player player = GameLogic.Instance.player;
             float angle = Vector2.Angle(move, Vector2.right) * Mathf.Deg2Rad;
-            int signRight = (move.x > 0) ? 1 : -1;
             int signUp = (move.y > 0) ? 1 : -1;
-            float cosX = maxRange * Mathf.Cos(angle);
-            float fSignZ = maxRange * Mathf.Sin(angle) * signUp;
+            float offsetX = maxRange * Mathf.Cos(angle);
+            float offsetZ = maxRange * Mathf.Sin(angle) * signUp;
 
             // Vector2.Angle returns 0..180 degrees, so the cosine keeps the sign of x, but the
             // sine is always positive and needs signUp to get the sign of z. Scaling by the stick
             // magnitude puts the cursor at up to maxRange from the hero. Example: move (0.3, 0.4),
             // maxRange 10 gives angle ≈53.13°, magnitude 0.5 and offsets x = 10·0.6·0.5 = 3, z =
             // 10·0.8·0.5 = 4, so the cursor is 5 units away.
-            float x = player.GetTransform().position.x + cosX * Mathf.Sqrt(Mathf.Pow(move.x, 2) + Mathf.Pow(move.y, 2));
-            float z = player.GetTransform().position.z + fSignZ * Mathf.Sqrt(Mathf.Pow(move.x, 2) + Mathf.Pow(move.y, 2));
-            Vector3 index = new Vector3(x, player.GetTransform().position.y, z);
+            float x = player.GetTransform().position.x + offsetX * Mathf.Sqrt(Mathf.Pow(move.x, 2) + Mathf.Pow(move.y, 2));
+            float z = player.GetTransform().position.z + offsetZ * Mathf.Sqrt(Mathf.Pow(move.x, 2) + Mathf.Pow(move.y, 2));
 
-            player.skillPosition = index;
+            player.skillPosition = new Vector3(x, player.GetTransform().position.y, z);
             // 16 is 4 squared. A cursor closer than 4 units snaps to the default point 4 units
             // ahead, the same point the non-dragged area aim uses. In the example above the
             // distance squared is 25, so that cursor stays where it is.
@@ -928,7 +924,6 @@ namespace OMH2
         void UpdateSkillCursor(Vector3 position, float targetRange)
         {
             Player player = GameLogic.Instance.player;
-            Vector3 index = position;
             player.skillIndicateManager.ShowSkillIndicateCursor(player.skillPosition, targetRange);
         }
 
@@ -1016,20 +1011,19 @@ namespace OMH2
                     {
                         player.skillIndicateManager.ShowSkillIndicateCover(player, range);
                         player.skillDirection = player.FaceDirection;
-                        int layerMask = player.GetAllianLayerMask();
                         // The ally with the least HP within the skill range becomes both the
                         // locked target and the skill target. If there is none, the aim stays on
                         // the hero's facing.
-                        OMH2ActiveObject obj = player.GetLeastHpAllian(player.GetTransform().position, player.heroSkillManager.GetCurrentSkillData().range);
-                        player.lockedTarget = obj;
-                        player.skillTarget = obj;
-                        if (obj != null)
+                        OMH2ActiveObject ally = player.GetLeastHpAllian(player.GetTransform().position, player.heroSkillManager.GetCurrentSkillData().range);
+                        player.lockedTarget = ally;
+                        player.skillTarget = ally;
+                        if (ally != null)
                         {
-                            player.skillDirection = obj.GetTransform().position - player.GetTransform().position;
+                            player.skillDirection = ally.GetTransform().position - player.GetTransform().position;
                             player.skillDistance = player.heroSkillManager.GetCurrentSkillData().range;
-                            if (obj.objectType == OMH2ActiveObject.ObjectType.Player)
+                            if (ally.objectType == OMH2ActiveObject.ObjectType.Player)
                             {
-                                Player target = (Player)obj;
+                                Player target = (Player)ally;
                                 // The chosen ally, if it is a player, gets a 1.5-unit range
                                 // marker.
                                 target.skillIndicateManager.ShowSkillIndicateRange(player, 1.5f);
@@ -1068,8 +1062,7 @@ namespace OMH2
                         // is used and the area point is still placed at the given range.
                         if (face == Vector3.zero)
                             face = Vector3.right;
-                        Vector3 position = player.GetTransform().position + face.normalized * range;
-                        player.skillPosition = position;
+                        player.skillPosition = player.GetTransform().position + face.normalized * range;
 
                     }
                     break;

@@ -39,8 +39,7 @@ namespace OMH2
 			{
 				if (m_character.objectType == Character.ObjectType.Player)
 				{
-					// Two semicolons end this statement; the second is an empty statement.
-					m_character.SkeletonAnimUp.AnimationPlay("Move", true, false);;
+					m_character.SkeletonAnimUp.AnimationPlay("Move", true, false);
 				}
 			}
 
@@ -57,20 +56,16 @@ namespace OMH2
 					bool _isAttackAble = true;
 					// Targets are looked up on the opposite layer: a character on layer 8 searches
 					// layer 9, and every other layer searches layer 8.
-					int layer = m_character.Layer == 8 ? 1 << 9 : 1 << 8;
+					int layerMask = m_character.Layer == GameLayer.Player ? GameLayer.BitEnemy : GameLayer.BitPlayer;
 					// Only the first collider returned is examined; any alive bound object there
 					// cancels the attack fired on entry.
-					Collider[] _collider = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layer);
+					Collider[] _collider = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layerMask);
 					if (_collider.Length > 0)
 					{
-						OMH2BindObject
-							_bindObject = _collider[0].gameObject.GetComponent<OMH2BindObject>();
+						OMH2BindObject _bindObject = _collider[0].gameObject.GetComponent<OMH2BindObject>();
 						if (_bindObject != null)
 						{
-							OMH2ActiveObject
-							_activeObject = _bindObject.GetObject() as OMH2ActiveObject;
-							// The as cast gives null when the bound object is not an
-							// OMH2ActiveObject, and Alive() is called without a null check.
+							OMH2ActiveObject _activeObject = _bindObject.GetObject();
 							if (_activeObject.Alive())
 							{
 								_isAttackAble = false;

@@ -1,4 +1,3 @@
-using OMH2;
 using UnityEngine;
 
 namespace OMH2

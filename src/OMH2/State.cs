@@ -102,9 +102,9 @@ namespace OMH2
 			// Angle from +X in 0-180: at 90 or more the sprite is flipped. IdleBack is chosen only
 			// when facing away (z > 0) and more than 30 degrees off horizontal, e.g. 60 degrees
 			// with z = 1.
-			float num = Vector3.Angle(Vector3.right, m_character.FaceDirection);
-			m_character.FlipX = (num >= 90f);
-			if (num <= 30f || num >= 150f || m_character.FaceDirection.z <= 0f)
+			float angle = Vector3.Angle(Vector3.right, m_character.FaceDirection);
+			m_character.FlipX = (angle >= 90f);
+			if (angle <= 30f || angle >= 150f || m_character.FaceDirection.z <= 0f)
 			{
 				animName = "Idle";
 			}
@@ -126,9 +126,9 @@ namespace OMH2
 			// is playing.
 			if (!m_character.SkeletonAnimDown.AnimationPlaying("Under_fire") && !m_character.SkeletonAnimDown.AnimationPlaying(animName))
 			{
-				float num = Vector3.Angle(Vector3.right, m_character.FaceDirection);
-				m_character.FlipX = (num >= 90f);
-				if (num <= 30f || num >= 150f || m_character.FaceDirection.z <= 0f)
+				float angle = Vector3.Angle(Vector3.right, m_character.FaceDirection);
+				m_character.FlipX = (angle >= 90f);
+				if (angle <= 30f || angle >= 150f || m_character.FaceDirection.z <= 0f)
 				{
 					animName = "Idle";
 				}
@@ -160,9 +160,9 @@ namespace OMH2
 				{
 					// Searches the opposite layer: characters on layer 8 look for colliders on
 					// layer 9 (mask 512), all others on layer 8 (mask 256).
-					int layerMask = (m_character.Layer != 8) ? 256 : 512;
-					Collider[] array = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layerMask);
-					if (array.Length > 0)
+					int layerMask = (m_character.Layer != GameLayer.Player) ? GameLayer.BitPlayer : GameLayer.BitEnemy;
+					Collider[] colliders = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layerMask);
+					if (colliders.Length > 0)
 					{
 						m_character.ChangeAIState("Attack", true);
 						m_character.isFire = true;
@@ -226,7 +226,7 @@ namespace OMH2
 				m_character.FaceDirection = m_character.MoveDirection;
 			}
 			Defined.ANIM_DIR animDir = m_character.GetAnimDir();
-			bool flag = m_character.isAnimBack();
+			bool isBack = m_character.isAnimBack();
 			switch (animDir)
 			{
 			case Defined.ANIM_DIR.RIGHT:
@@ -267,7 +267,7 @@ namespace OMH2
 			// aiming, at half MoveSpeed.
 			if (m_character.isMove && (m_currentRangedWeapon.m_operationType == Defined.WeaponOperationType.AreaFiring || (m_currentRangedWeapon.m_operationType == Defined.WeaponOperationType.Snipe && !m_character.isLockFaceDirection)))
 			{
-				if (flag)
+				if (isBack)
 				{
 					m_character.SkeletonAnimDown.AnimationPlay("MoveBack", true, false, -1f);
 				}
@@ -277,7 +277,7 @@ namespace OMH2
 				}
 				m_character.Motion.Move(m_character.MoveDirection.normalized * m_character.MoveSpeed / 2f, deltaTime);
 			}
-			else if (flag)
+			else if (isBack)
 			{
 				m_character.SkeletonAnimDown.AnimationPlay("IdleBack", true, false, -1f);
 			}
@@ -321,11 +321,11 @@ namespace OMH2
 			m_character.needLerpingPos = false;
 			m_character.attackInMoveTime = 0.3f;
 			m_timer = 0f;
-			float num = Vector3.Angle(Vector3.right, m_character.FaceDirection);
-			m_character.FlipX = (num >= 90f);
+			float angle = Vector3.Angle(Vector3.right, m_character.FaceDirection);
+			m_character.FlipX = (angle >= 90f);
 			// Same facing rule as idle: back animation only when z > 0 and the angle is strictly
 			// between 30 and 150 degrees.
-			if (num > 30f && num < 150f && m_character.FaceDirection.z > 0f)
+			if (angle > 30f && angle < 150f && m_character.FaceDirection.z > 0f)
 			{
 				m_character.SkeletonAnimDown.AnimationPlay("IdleBack", true, true, -1f);
 			}
@@ -349,22 +349,22 @@ namespace OMH2
 			{
 				// Outside survival mode an attack is made on entry only if no living bound object
 				// is in lock range.
-				bool flag = true;
-				int layerMask = (m_character.Layer != 8) ? 256 : 512;
-				Collider[] array = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layerMask);
-				if (array.Length > 0)
+				bool attackAble = true;
+				int layerMask = (m_character.Layer != GameLayer.Player) ? GameLayer.BitPlayer : GameLayer.BitEnemy;
+				Collider[] colliders = Physics.OverlapSphere(m_character.GetTransform().position, m_character.lockTargetRange, layerMask);
+				if (colliders.Length > 0)
 				{
-					OMH2BindObject component = array[0].gameObject.GetComponent<OMH2BindObject>();
-					if (component != null)
+					OMH2BindObject bindObject = colliders[0].gameObject.GetComponent<OMH2BindObject>();
+					if (bindObject != null)
 					{
-						OMH2ActiveObject activeObject = component.GetObject() as OMH2ActiveObject;
+						OMH2ActiveObject activeObject = bindObject.GetObject();
 						if (activeObject.Alive())
 						{
-							flag = false;
+							attackAble = false;
 						}
 					}
 				}
-				if (flag)
+				if (attackAble)
 				{
 					m_bAttack = true;
 					m_character.SkeletonAnimUp.AnimationPlay("Attack", false, false, -1f);
@@ -415,7 +415,7 @@ namespace OMH2
 				m_character.FaceDirection = m_character.MoveDirection;
 			}
 			Defined.ANIM_DIR animDir = m_character.GetAnimDir();
-			bool flag = m_character.isAnimBack();
+			bool isBack = m_character.isAnimBack();
 			if (DataCenter.State().customConfig.gameMode == Defined.GameMode.Survival)
 			{
 				if (m_character.isMelee || (m_character.isMeleeOnce && m_thisIsAMeleeAttack))
@@ -425,7 +425,7 @@ namespace OMH2
 						Weapon currentMeleeWeapon = m_character.m_weaponManager.CurrentMeleeWeapon;
 						if (currentMeleeWeapon.AttackPermit())
 						{
-							if (flag)
+							if (isBack)
 							{
 								animName = "AttackBack";
 								m_character.SkeletonAnimUp.AnimationPlay("AttackBack", false, false, -1f);
@@ -439,7 +439,7 @@ namespace OMH2
 						}
 						else if (!m_character.SkeletonAnimUp.AnimationPlaying("Attack") && !m_character.SkeletonAnimUp.AnimationPlaying("AttackBack"))
 						{
-							if (flag)
+							if (isBack)
 							{
 								animName = "IdleBack";
 								m_character.SkeletonAnimUp.AnimationPlay("IdleBack", false, false, -1f);
@@ -458,7 +458,7 @@ namespace OMH2
 					else if (m_character.attackPermit())
 					{
 						m_character.doAttack();
-						if (flag)
+						if (isBack)
 						{
 							animName = "AttackBack";
 							m_character.SkeletonAnimUp.AnimationPlay("AttackBack", false, false, -1f);
@@ -475,7 +475,7 @@ namespace OMH2
 					}
 					else if (!m_character.SkeletonAnimUp.AnimationPlaying("Attack") && !m_character.SkeletonAnimUp.AnimationPlaying("AttackBack"))
 					{
-						if (flag)
+						if (isBack)
 						{
 							animName = "IdleBack";
 							m_character.SkeletonAnimUp.AnimationPlay("IdleBack", false, false, -1f);
@@ -493,8 +493,8 @@ namespace OMH2
 				}
 				if ((m_character.isShoot || m_character.isShootOnce) && !m_thisIsAMeleeAttack && m_character.m_weaponManager.CurrentRangedWeapon != null)
 				{
-					Weapon currentRangedWeapon2 = m_character.m_weaponManager.CurrentRangedWeapon;
-					if (currentRangedWeapon2.AttackPermit())
+					Weapon currentRangedWeapon = m_character.m_weaponManager.CurrentRangedWeapon;
+					if (currentRangedWeapon.AttackPermit())
 					{
 						switch (animDir)
 						{
@@ -534,8 +534,8 @@ namespace OMH2
 							}
 							break;
 						}
-						currentRangedWeapon2.StartAttack();
-						currentRangedWeapon2.Fire();
+						currentRangedWeapon.StartAttack();
+						currentRangedWeapon.Fire();
 					}
 					else if (lastAnimDir != animDir)
 					{
@@ -589,7 +589,7 @@ namespace OMH2
 				{
 					m_character.isShootOnce = false;
 				}
-				if (flag)
+				if (isBack)
 				{
 					m_character.SkeletonAnimDown.AnimationPlay("IdleBack", true, false, -1f);
 				}
@@ -612,12 +612,12 @@ namespace OMH2
 				if (m_character.lockedTarget != null && m_character.lockedTarget.Alive())
 				{
 					Vector3 meleePoint = m_character.lockedTarget.GetMeleePoint(m_character);
-					Vector3 vector = meleePoint - m_character.GetTransform().position;
-					float sqrMagnitude = vector.sqrMagnitude;
+					Vector3 toTarget = meleePoint - m_character.GetTransform().position;
+					float sqrMagnitude = toTarget.sqrMagnitude;
 					// Both branches give 0.5, so the target must be half a unit inside
 					// attackRange, e.g. range 2 needs squared distance under 2.25.
-					float num = (!m_character.shootAble) ? 0.5f : 0.5f;
-					if (sqrMagnitude < (m_character.attackRange - num) * (m_character.attackRange - num))
+					float offset = (!m_character.shootAble) ? 0.5f : 0.5f;
+					if (sqrMagnitude < (m_character.attackRange - offset) * (m_character.attackRange - offset))
 					{
 						m_character.FaceTo(m_character.lockedTarget);
 						if (m_character.attackPermit())
@@ -632,9 +632,9 @@ namespace OMH2
 						m_bAttack = false;
 						if (!m_character.SkeletonAnimUp.AnimationPlaying("Attack"))
 						{
-							m_character.MoveDirection = vector;
-							m_character.GetTransform().Translate(vector.normalized * m_character.MoveSpeed * deltaTime, Space.World);
-							if (flag)
+							m_character.MoveDirection = toTarget;
+							m_character.GetTransform().Translate(toTarget.normalized * m_character.MoveSpeed * deltaTime, Space.World);
+							if (isBack)
 							{
 								m_character.SkeletonAnimDown.AnimationPlay("MoveBack", true, false, -1f);
 							}
