@@ -58,10 +58,10 @@ public class UIAfficeMenu : UIPanelControl
         if (type == 0)
         {
             Notice data;
-            string str = NoticeState();
+            string savedVersion = NoticeState();
             // The type 1 notice is shown once per app version; the saved version stops it
             // reappearing until the version changes.
-            if (str != Application.version && UIhttpTools.GetServerNotice(1, LocalizationT.Instance.GetLanguageType(), out data))
+            if (savedVersion != Application.version && UIhttpTools.GetServerNotice(1, LocalizationT.Instance.GetLanguageType(), out data))
             {
                 UIAfficeMenu panel = UIEventManger.Instance["AfficheMenu"].GetComponent<UIAfficeMenu>();
                 panel.Open(-1);

@@ -146,9 +146,9 @@ public class UIChangeSkinMenuControl : UIPanelControl
     {
         int count = DataCenter.Conf().GetAvatarDataSize();
 
-        ScrollRect rect = GetComponentInChildren<ScrollRect>();
-        Vector2 pos = rect.content.anchoredPosition;
-        RectTransform viewPort = rect.viewport;
+        ScrollRect scroll = GetComponentInChildren<ScrollRect>();
+        Vector2 pos = scroll.content.anchoredPosition;
+        RectTransform viewPort = scroll.viewport;
         // Each item is taken as 250 wide plus spacing; subtracting 125, half an item, centers it.
         float imageWidth = 250 + layoutGroup.spacing;
 
@@ -165,7 +165,7 @@ public class UIChangeSkinMenuControl : UIPanelControl
         else if (pos.x < max)
             pos.x = max;
 
-        rect.content.anchoredPosition = pos;
+        scroll.content.anchoredPosition = pos;
     }
 
     void CloseMenu(GameObject obj)

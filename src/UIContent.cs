@@ -32,8 +32,7 @@ public class UIContent : MonoBehaviour {
         // or less still adds the template.
         prefabList.Add(obj);
         for (int i = 0; i < num - 1; ++i) {
-            GameObject _obj = GameObject.Instantiate(obj, gameObject.transform);
-            prefabList.Add(_obj);
+            prefabList.Add(GameObject.Instantiate(obj, gameObject.transform));
         }
     }
 
@@ -42,9 +41,9 @@ public class UIContent : MonoBehaviour {
     /// </summary>
     public void DestoryObj() {
         // The template stays for a later InstantiateNum; the list starts again empty.
-        foreach (GameObject obj in prefabList) {
-            if (obj != null && obj != this.obj)
-                GameObject.Destroy(obj);
+        foreach (GameObject row in prefabList) {
+            if (row != null && row != obj)
+                GameObject.Destroy(row);
         }
         prefabList.Clear();
     }

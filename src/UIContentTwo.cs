@@ -41,13 +41,13 @@ public class UIContentTwo : MonoBehaviour {
         // rows alternate 1,2,1,2.
         if (num > prefabList.Count) {
             for (int i = prefabList.Count; i < num; ++i) {
-                GameObject _obj = null;
+                GameObject row;
                 if (i % 2 == 0)
-                    _obj = GameObject.Instantiate(obj1, gameObject.transform);
+                    row = GameObject.Instantiate(obj1, gameObject.transform);
                 else
-                    _obj = GameObject.Instantiate(obj2, gameObject.transform);
-                _obj.SetActive(true);
-                prefabList.Add(_obj);
+                    row = GameObject.Instantiate(obj2, gameObject.transform);
+                row.SetActive(true);
+                prefabList.Add(row);
             }
         }
     }

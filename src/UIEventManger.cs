@@ -7,9 +7,9 @@ using System.Collections.Generic;
 public class UIEventManger : MonoBehaviour {
     private GameObject canvas = null;
     //索引器
-    public UIEventPanel this[string index] {
+    public UIEventPanel this[string name] {
         // Throws KeyNotFoundException for an unknown name; GetUIEventPanel returns null instead.
-        get { return m_panel[index]; }
+        get { return m_panel[name]; }
     }
     public string current_panel { get; set; }
     public string before_panel { get; set; }
@@ -23,10 +23,10 @@ public class UIEventManger : MonoBehaviour {
             // Lazily creates a host object kept alive across scene loads, so the registry survives
             // scene changes.
             if(m_instance == null) {
-                GameObject temp = new GameObject();
-                temp.name = "UIEventManger";
-                m_instance = temp.AddComponent<UIEventManger>();
-                DontDestroyOnLoad(temp);
+                GameObject host = new GameObject();
+                host.name = "UIEventManger";
+                m_instance = host.AddComponent<UIEventManger>();
+                DontDestroyOnLoad(host);
             }
             return m_instance;
         }
@@ -36,17 +36,17 @@ public class UIEventManger : MonoBehaviour {
     /// </summary>
     public void ResetPanel() {
         foreach (var panel in m_panel) {
-            CanvasGroup temp = panel.Value.GetComponent<CanvasGroup>();
-            temp.alpha = 0;
-            temp.interactable = false;
-            temp.blocksRaycasts = false;
+            CanvasGroup group = panel.Value.GetComponent<CanvasGroup>();
+            group.alpha = 0;
+            group.interactable = false;
+            group.blocksRaycasts = false;
         }
     }
     //注册
-    public void RegisterPanel(string key,UIEventPanel obj) {
+    public void RegisterPanel(string key,UIEventPanel panel) {
         // First registration wins; a later panel with the same name is ignored.
         if(!m_panel.ContainsKey(key)) {
-            m_panel.Add(key,obj);
+            m_panel.Add(key,panel);
         }
     }
     //注销

@@ -11,8 +11,8 @@ public class UIEventPanel : MonoBehaviour {
     /// </summary>
     public bool storeMark = false;
     private bool isInited = false;
-    public UIEventElement this[string index] {
-        get { return uiElements[index]; }
+    public UIEventElement this[string uiID] {
+        get { return uiElements[uiID]; }
     }
 
     private Dictionary<string, UIEventElement> uiElements = new Dictionary<string, UIEventElement>();

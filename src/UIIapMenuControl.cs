@@ -128,9 +128,9 @@ public class UIIapMenuControl : UIPanelControl
 
     void ClickButton(GameObject obj)
     {
-        var texcunt = obj.GetComponent<UIIapData>();
-        Debug.Log("iap ClickButton " + texcunt.index);
-        if (texcunt.index == 0)
+        var slot = obj.GetComponent<UIIapData>();
+        Debug.Log("iap ClickButton " + slot.index);
+        if (slot.index == 0)
         {
             TapjoyControl.Instance.ShowContent();
         }
@@ -138,7 +138,7 @@ public class UIIapMenuControl : UIPanelControl
         {
             // Slot index minus one gives the product index, e.g. slot 2 buys productIdList[1] at
             // productPriceList[1].
-            int number = texcunt.index - 1;
+            int number = slot.index - 1;
             OMH2.wsProtocalManager.Instance.StartBuyIap(DataCenter.State().productIdList[number], DataCenter.State().productPriceList[number]);
             // The ConcentOpen overlay stays up until the purchase answer arrives.
             UIGamePublicControl.Instance.ConcentOpen();

@@ -20,7 +20,7 @@ public class UIInputNameMenuControl : UIPanelControl
     string playerName;
     bool m_nameOk = false;
 
-    WordFilter iwords = new WordFilter();
+    WordFilter wordFilter = new WordFilter();
 
     /// <summary>
     /// Lengths are in width units: ASCII counts 1 and any other char counts 2.
@@ -33,7 +33,7 @@ public class UIInputNameMenuControl : UIPanelControl
         // One keyword per line; splitting on both CR and LN leaves empty entries that are also
         // passed to the filter.
         string words = Resources.Load("UI/sensitive_word").ToString();
-        iwords.SetKeywords(words.Split(new char[] {'\r', '\n'}));
+        wordFilter.SetKeywords(words.Split(new char[] {'\r', '\n'}));
         InputFieldError.SetActive(false);
 
         var btnOk = UIEventManger.Instance[panelName]["Button_Ok"].GetComponent<UIEventButton>();
@@ -71,22 +71,22 @@ public class UIInputNameMenuControl : UIPanelControl
     /// </summary>
     public void FiledClick(string text)
     {
-        int numCount = 0;
+        int width = 0;
         playerName = InputField.GetComponent<InputField>().text;
         for (int i = 0; i < playerName.Length; i++)
         {
             if (playerName[i] > 127)
             {
-                numCount = numCount + 2;
+                width = width + 2;
             }
             else
             {
-                numCount++;
+                width++;
             }
 
             // Cut before the char that pushed past the limit, e.g. seven wide chars make 14 and an
             // eighth would make 16, so it is dropped.
-            if (numCount > nameMax)
+            if (width > nameMax)
             {
                 playerName = playerName.Substring(0, i);
                 InputField.GetComponent<InputField>().text = playerName;
@@ -94,9 +94,9 @@ public class UIInputNameMenuControl : UIPanelControl
             }
         }
 
-        // After a cut numCount still holds the overflowing total, so a cut name never fails the
+        // After a cut width still holds the overflowing total, so a cut name never fails the
         // minimum.
-        if (numCount < nameMin)
+        if (width < nameMin)
         {
             InputFieldError.SetActive(true);
             InputFieldError.GetComponent<LocalizationControl>().SetText(errorShotKey);
@@ -109,9 +109,8 @@ public class UIInputNameMenuControl : UIPanelControl
             m_nameOk = true;
         }
 
-        string name = playerName;
         // The word check runs only after the length check passes, and its result decides m_nameOk.
-        if (iwords.FindFirst(name))
+        if (wordFilter.FindFirst(playerName))
         {
             InputFieldError.SetActive(true);
             InputFieldError.GetComponent<LocalizationControl>().SetText(errorSensitiveKey);

@@ -79,24 +79,24 @@ public class UILoginLoadingControl : UIPanelControl
         }
     }
 
-    public void AddLoading(float state)
+    public void AddLoading(float amount)
     {
-        Loading = Loading + state;
+        Loading = Loading + amount;
         loadingSlider.value = Loading;
     }
 
-    public void SetLoading(float state)
+    public void SetLoading(float value)
     {
-        Loading = state;
+        Loading = value;
         loadingSlider.value = Loading;
     }
 
     /// <summary>
     /// The Loading setter keeps the clamp in step with the slider's maxValue.
     /// </summary>
-    public void SetLoadingMax(float state)
+    public void SetLoadingMax(float max)
     {
-        m_loadingMax = state;
+        m_loadingMax = max;
         loadingSlider.maxValue = m_loadingMax;
     }
 
@@ -113,8 +113,8 @@ public class UILoginLoadingControl : UIPanelControl
         this.loadingText.GetComponent<LocalizationControl>().SetText(id);
     }
 
-    public void SetText(string id)
+    public void SetText(string text)
     {
-        this.loadingText.text = id;
+        this.loadingText.text = text;
     }
 }

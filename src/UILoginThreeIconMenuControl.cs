@@ -177,22 +177,21 @@ public class UILoginThreeIconMenuControl : UILoginMenuControl
     {
         Debug.Log("SetEvent start");
 
-        var btnclick1 = UIEventManger.Instance[panelName]["QuickGameButton"].GetComponent<UIEventButton>();
-        btnclick1.onButtonClick += ClickQuickGame;
+        var btnQuick = UIEventManger.Instance[panelName]["QuickGameButton"].GetComponent<UIEventButton>();
+        btnQuick.onButtonClick += ClickQuickGame;
 
-        var btnclick2 = UIEventManger.Instance[panelName]["QQGameButton"].GetComponent<UIEventButton>();
-        btnclick2.onButtonClick += ClickQQGame;
+        var btnQQ = UIEventManger.Instance[panelName]["QQGameButton"].GetComponent<UIEventButton>();
+        btnQQ.onButtonClick += ClickQQGame;
 
-        var btnclick3 = UIEventManger.Instance[panelName]["WeChatGameButton"].GetComponent<UIEventButton>();
-        btnclick3.onButtonClick += ClickWeChatGame;
+        var btnWeChat = UIEventManger.Instance[panelName]["WeChatGameButton"].GetComponent<UIEventButton>();
+        btnWeChat.onButtonClick += ClickWeChatGame;
 
         // ssdk is needed by the callbacks and by Update, so it is set here before any login.
         InitAccount();
         ssdk = this.gameObject.GetComponent<ShareSDK>();
         ssdk.authHandler = OnAuthResultHandler;
 
-        bool isWXClientValid = false;
-        isWXClientValid = ssdk.IsClientValid(PlatformType.WeChat);
+        bool isWXClientValid = ssdk.IsClientValid(PlatformType.WeChat);
         // With three buttons they sit at -180, 0 and 180; with two, at -90 and 90.
         if (isWXClientValid)
         {

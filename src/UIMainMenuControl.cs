@@ -19,7 +19,7 @@ public partial class UIMainMenuControl : UIPanelControl
 
     private bool adButtonActive = true;
 
-    private bool backMusic;
+    private bool musicStarted;
     public GameObject m_canvas;
 
     ShareSDK ssdk;
@@ -54,11 +54,11 @@ public partial class UIMainMenuControl : UIPanelControl
 
         ssdk = m_canvas.GetComponent<ShareSDK>();
         ssdk.shareHandler = ShareResultHandler;
-        // backMusic makes the music start only on the first SetEvent of this instance.
-        if (backMusic == false)
+        // musicStarted makes the music start only on the first SetEvent of this instance.
+        if (musicStarted == false)
         {
             PlayMusic();
-            backMusic = true;
+            musicStarted = true;
         }
     }
 
@@ -122,11 +122,11 @@ public partial class UIMainMenuControl : UIPanelControl
             skeleton.Skeleton.SetToSetupPose();
         }
 
-        string _select = DataCenter.Conf().GetAvatarData(model).iconFileName;
+        string iconFileName = DataCenter.Conf().GetAvatarData(model).iconFileName;
         // The icon sprite comes from Resources under UI/UIRes/PlayerIcon by the avatar's
         // iconFileName.
-        string _name = "UI/UIRes/PlayerIcon/" + _select;
-        icon.sprite = Resources.Load(_name, typeof(Sprite)) as Sprite;
+        string iconPath = "UI/UIRes/PlayerIcon/" + iconFileName;
+        icon.sprite = Resources.Load(iconPath, typeof(Sprite)) as Sprite;
 
         SetPlayerName(DataCenter.Save().userName);
         playerGold.text = DataCenter.Save().Money.ToString();
@@ -158,9 +158,9 @@ public partial class UIMainMenuControl : UIPanelControl
         mainPlayerInfo.Open();
 
         // Shown as "current/max", e.g. "120/500".
-        string str1 = DataCenter.Save().dailyGetGold.ToString() + "/" + DataCenter.Save().maxDailyGetGold.ToString();
-        string str2 = DataCenter.Save().dailyGetChicken.ToString() + "/" + DataCenter.Save().maxDailyGetChicken.ToString();
-        mainPlayerInfo.SetData(str1, str2);
+        string gold = DataCenter.Save().dailyGetGold.ToString() + "/" + DataCenter.Save().maxDailyGetGold.ToString();
+        string kill = DataCenter.Save().dailyGetChicken.ToString() + "/" + DataCenter.Save().maxDailyGetChicken.ToString();
+        mainPlayerInfo.SetData(gold, kill);
 
         Debug.Log("PlayerInfoOpen");
     }

@@ -10,10 +10,10 @@ public partial class UIToggleControl : MonoBehaviour {
     void Start() {
         m_toggle = GetComponent<Toggle>();
         m_pos = gameObject.GetComponent<RectTransform>().localPosition;
-        Vector3 temp = m_pos;
+        Vector3 lowered = m_pos;
         // Starts lowered 10 units as the off position.
-        temp.y -= 10;
-        gameObject.GetComponent<RectTransform>().localPosition = temp;
+        lowered.y -= 10;
+        gameObject.GetComponent<RectTransform>().localPosition = lowered;
     }
 
     void Update() {
@@ -25,9 +25,9 @@ public partial class UIToggleControl : MonoBehaviour {
             }
             else if (m_toggle.isOn == false && control.active == true) {
                 control.SetActive(false);
-                Vector3 temp = m_pos;
-                temp.y -= 10;
-                gameObject.GetComponent<RectTransform>().localPosition = temp;
+                Vector3 lowered = m_pos;
+                lowered.y -= 10;
+                gameObject.GetComponent<RectTransform>().localPosition = lowered;
             }
         }
     }

@@ -17,9 +17,9 @@ public partial class UIToggleItem : MonoBehaviour {
         UIContent content = itemContent.GetComponent<UIContent>();
         // Builds rows once; Update only refills them.
         content.InstantiateNum(len);
-        Vector3 temp = m_pos;
-        temp.y -= 10;
-        gameObject.GetComponent<RectTransform>().localPosition = temp;
+        Vector3 lowered = m_pos;
+        lowered.y -= 10;
+        gameObject.GetComponent<RectTransform>().localPosition = lowered;
     }
 
     void Update() {
@@ -38,9 +38,9 @@ public partial class UIToggleItem : MonoBehaviour {
             }
             else if(m_toggle.isOn == false && itemScroll.activeSelf == true) {
                 itemScroll.SetActive(false);
-                Vector3 temp = m_pos;
-                temp.y -= 10;
-                gameObject.GetComponent<RectTransform>().localPosition = temp;
+                Vector3 lowered = m_pos;
+                lowered.y -= 10;
+                gameObject.GetComponent<RectTransform>().localPosition = lowered;
             }
         }
     }

@@ -17,9 +17,9 @@ public partial class UIToggleWeapon : MonoBehaviour {
         UIContent content = weaponContent.GetComponent<UIContent>();
         // Row count fixed at start from the weapon list length.
         content.InstantiateNum(len);
-        Vector3 temp = m_pos;
-        temp.y -= 10;
-        gameObject.GetComponent<RectTransform>().localPosition = temp;
+        Vector3 lowered = m_pos;
+        lowered.y -= 10;
+        gameObject.GetComponent<RectTransform>().localPosition = lowered;
     }
 
     void Update() {
@@ -28,7 +28,6 @@ public partial class UIToggleWeapon : MonoBehaviour {
                 gameObject.GetComponent<RectTransform>().localPosition = m_pos;
                 weaponScroll.SetActive(true);
                 List<DataConf.WeaponData> datas = DataCenter.Conf().GetWeaponsData();
-                int len = datas.Count;
                 UIContent content = weaponContent.GetComponent<UIContent>();
                 // Loops over rows, so fewer weapons than rows would throw.
                 for(int i=0; i<content.Count; ++i) {
@@ -37,9 +36,9 @@ public partial class UIToggleWeapon : MonoBehaviour {
             }
             else if(!m_toggle.isOn && weaponScroll.activeSelf == true) {
                 weaponScroll.SetActive(false);
-                Vector3 temp = m_pos;
-                temp.y -= 10;
-                gameObject.GetComponent<RectTransform>().localPosition = temp;
+                Vector3 lowered = m_pos;
+                lowered.y -= 10;
+                gameObject.GetComponent<RectTransform>().localPosition = lowered;
             }
         }
     }
