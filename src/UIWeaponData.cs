@@ -1,8 +1,6 @@
 using DataConf;
-using ItemsData;
 using UnityEngine;
 using UnityEngine.UI;
-using stage2;
 
 
 /// <summary>
