@@ -8,8 +8,6 @@ namespace OMH2
 	/// fields, only when the hurt type is Killed.
 	/// </summary>
 	public  class wsProtoclGameAddHp :wsProtoclBase{
-		public wsProtoclGameAddHp(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameAddHp pro = new proGameAddHp();
@@ -27,9 +25,7 @@ namespace OMH2
 					pro.itemType=(int)args[4];
 				}
 			}
-			byte[] data = GetByteArray<proGameAddHp> (pro,(int)Command.Type.GameAddHp);
-			
-			return data;
+			return GetByteArray<proGameAddHp> (pro,(int)Command.Type.GameAddHp);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -44,27 +40,26 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameAddHp res = GetObject<proGameAddHp>(data);
 			
 			string targetId=res.targetId;
 			int Value=res.Value;
-			string tId=targetId;
 
-			if (GameLogic.Instance.allPlayer.ContainsKey(tId))
+			if (GameLogic.Instance.allPlayer.ContainsKey(targetId))
 			{
-				GameLogic.Instance.allPlayer[tId].hp+=Value;
+				GameLogic.Instance.allPlayer[targetId].hp+=Value;
 				if (DataCenter.State().customConfig.gameMode == Defined.GameMode.Flag
 				    && DataCenter.State().customConfig.interruptPickUp && Value < 0)
 				{
-					GameLogic.Instance.allPlayer[tId].castingInterrupt = true;
+					GameLogic.Instance.allPlayer[targetId].castingInterrupt = true;
 				}
 				if (Value < 0)
 				{
 					Defined.HurtType type= (Defined.HurtType)res.hurtType;
-					Character player = GameLogic.Instance.allPlayer[tId];
+					Character player = GameLogic.Instance.allPlayer[targetId];
 					player.deadInfo.deadType = type;
 					//--玩家死亡原因
 					if(type==Defined.HurtType.Killed){

@@ -7,8 +7,6 @@ namespace OMH2
 	/// 2.7 adds 2.
 	/// </summary>
 	public  class wsProtoclGameAddMp :wsProtoclBase{
-		public wsProtoclGameAddMp(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameAddMp pro = new proGameAddMp();
@@ -17,9 +15,7 @@ namespace OMH2
 			pro.targetId = args[0].ToString();
 			pro.Value = (float)args[1];
 			
-			byte[] data = GetByteArray<proGameAddMp> (pro,(int)Command.Type.GameAddMp);
-			
-			return data;
+			return GetByteArray<proGameAddMp> (pro,(int)Command.Type.GameAddMp);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -34,14 +30,13 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameAddMp res = GetObject<proGameAddMp>(data);
 			
-			string Uid=res.Uid;
+			string uid=res.Uid;
 			int Value=(int)res.Value;
-			string uid=Uid;
 
 			// The player is looked up by the sender's Uid, not by targetId.
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))

@@ -7,17 +7,13 @@ namespace OMH2
 	/// only the Uid.
 	/// </summary>
 	public  class wsProtoclGameChangeItem : wsProtoclBase{
-		public wsProtoclGameChangeItem(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameUseItem pro = new proGameUseItem();
 			
 			pro.Uid = DataCenter.Save().GetUUID();
 			
-			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameChangeItem);
-			
-			return data;
+			return GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameChangeItem);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -30,13 +26,12 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameUseItem res = GetObject<proGameUseItem>(data);
 			
-			string Uid=res.Uid;
-			string uid=Uid;
+			string uid=res.Uid;
 
 			// Unknown senders are ignored.
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))

@@ -7,8 +7,6 @@ namespace OMH2
 	/// the last two only for Killed.
 	/// </summary>
 	public  class wsProtoclGameDeadInfo : wsProtoclBase{
-		public wsProtoclGameDeadInfo(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameDeadInfo pro = new proGameDeadInfo();
@@ -24,9 +22,7 @@ namespace OMH2
 				pro.itemType=(int)args[3];
 			}
 			
-			byte[] data = GetByteArray<proGameDeadInfo> (pro,(int)Command.Type.GameDeadInfo);
-			
-			return data;
+			return GetByteArray<proGameDeadInfo> (pro,(int)Command.Type.GameDeadInfo);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -39,12 +35,11 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameDeadInfo res = GetObject<proGameDeadInfo>(data);
 			
-			string Uid=res.Uid;
 			string targetId=res.targetId;
 
 			// The alive count and the warning dialogs are updated even when the target is not
@@ -64,14 +59,13 @@ namespace OMH2
 				GameLogic.Instance.player.dialogManager.SetDialogEnable(Defined.DialogType.PlayerCount8);
 			}
 			
-			string tId=targetId;
-			if (!GameLogic.Instance.allPlayer.ContainsKey(tId))
+			if (!GameLogic.Instance.allPlayer.ContainsKey(targetId))
 			{
 				Debug.Log("---------DeadInfo error!!! : targetId : "+targetId);
 				return true;
 			}
 			
-			Character target = GameLogic.Instance.allPlayer[tId];
+			Character target = GameLogic.Instance.allPlayer[targetId];
 			
 			// Skips OnDeath if the target is already in the Death state, so a repeated notice does
 			// not kill the target twice. The announcement below still runs.
@@ -89,8 +83,7 @@ namespace OMH2
 			// A killer no longer known here, e.g. one who left, gets no announcement.
 			if (type==Defined.HurtType.Killed && GameLogic.Instance.allPlayer.ContainsKey(res.killerId))
 			{
-				string kId=res.killerId;
-				Character killer = GameLogic.Instance.allPlayer[kId];
+				Character killer = GameLogic.Instance.allPlayer[res.killerId];
 				UIGameLogManager.Instance.SetTextWithLcalization(
 					"bat_announce_0010",new string[]{killer.name,target.name}
 				                );

@@ -6,8 +6,6 @@ namespace OMH2
 	/// Drop the item at the given slot index on the sender's character.
 	/// </summary>
 	public  class wsProtoclGameDropItem : wsProtoclBase{
-		public wsProtoclGameDropItem(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameDropItem pro = new proGameDropItem();
@@ -15,9 +13,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Index = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameDropItem> (pro,(int)Command.Type.GameDropItem);
-			
-			return data;
+			return GetByteArray<proGameDropItem> (pro,(int)Command.Type.GameDropItem);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -32,14 +28,13 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameDropItem res = GetObject<proGameDropItem>(data);
 			
-			string Uid=res.Uid;
+			string uid=res.Uid;
 			int Index=res.Index;
-			string uid=Uid;
 
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
 			{

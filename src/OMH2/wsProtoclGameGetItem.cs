@@ -6,8 +6,6 @@ namespace OMH2
 	/// Item pickup by item id for the sender's character.
 	/// </summary>
 	public  class wsProtoclGameGetItem : wsProtoclBase{
-		public wsProtoclGameGetItem(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameGetItem pro = new proGameGetItem();
@@ -15,9 +13,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.itemId = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameGetItem> (pro,(int)Command.Type.GameGetItem);
-			
-			return data;
+			return GetByteArray<proGameGetItem> (pro,(int)Command.Type.GameGetItem);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -32,15 +28,13 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameGetItem res = GetObject<proGameGetItem>(data);
 			
-			string Uid=res.Uid;
+			string uid=res.Uid;
 			int itemId=res.itemId;
-
-            string uid = Uid;
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
 			{
 					Character c = GameLogic.Instance.allPlayer[uid];

@@ -6,8 +6,6 @@ namespace OMH2
 	/// Aiming state. The args are isAiming, direction as a Vector3, and the lock-direction flag.
 	/// </summary>
 	public  class wsProtoclGameIsAiming : wsProtoclBase{
-		public wsProtoclGameIsAiming(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsAiming pro = new proGameIsAiming();
@@ -20,9 +18,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsAiming> (pro,(int)Command.Type.GameIsAiming);
-			
-			return data;
+			return GetByteArray<proGameIsAiming> (pro,(int)Command.Type.GameIsAiming);
 		}
 		
 		public override bool SetRespone (byte[] data)

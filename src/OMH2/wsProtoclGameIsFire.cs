@@ -6,8 +6,6 @@ namespace OMH2
 	/// Fire on or off for the sender's character.
 	/// </summary>
 	public  class wsProtoclGameIsFire : wsProtoclBase{
-		public wsProtoclGameIsFire(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsFire pro = new proGameIsFire();
@@ -15,9 +13,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.isFire = (bool)args[0];
 			
-			byte[] data = GetByteArray<proGameIsFire> (pro,(int)Command.Type.GameIsFire);
-			
-			return data;
+			return GetByteArray<proGameIsFire> (pro,(int)Command.Type.GameIsFire);
 		}
 		
 		public override bool SetRespone (byte[] data)

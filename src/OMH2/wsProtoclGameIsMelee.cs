@@ -6,8 +6,6 @@ namespace OMH2
 	/// Melee on or off, with direction and lock flag.
 	/// </summary>
 	public  class wsProtoclGameIsMelee : wsProtoclBase{
-		public wsProtoclGameIsMelee(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsMelee pro = new proGameIsMelee();
@@ -20,9 +18,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsMelee> (pro,(int)Command.Type.GameIsMelee);
-			
-			return data;
+			return GetByteArray<proGameIsMelee> (pro,(int)Command.Type.GameIsMelee);
 		}
 		
 		public override bool SetRespone (byte[] data)

@@ -6,8 +6,6 @@ namespace OMH2
 	/// Single melee hit with direction.
 	/// </summary>
 	public  class wsProtoclGameIsMeleeOnce : wsProtoclBase{
-		public wsProtoclGameIsMeleeOnce(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsMeleeOnce pro = new proGameIsMeleeOnce();
@@ -19,9 +17,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameIsMeleeOnce> (pro,(int)Command.Type.GameIsMeleeOnce);
-			
-			return data;
+			return GetByteArray<proGameIsMeleeOnce> (pro,(int)Command.Type.GameIsMeleeOnce);
 		}
 		
 		public override bool SetRespone (byte[] data)

@@ -6,8 +6,6 @@ namespace OMH2
 	/// Continuous shooting on or off, with direction and lock flag.
 	/// </summary>
 	public  class wsProtoclGameIsShoot : wsProtoclBase{
-		public wsProtoclGameIsShoot(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsShoot pro = new proGameIsShoot();
@@ -20,9 +18,7 @@ namespace OMH2
 			pro.dirZ = dir.z;
 			pro.isLockDir = (bool)args[2];
 			
-			byte[] data = GetByteArray<proGameIsShoot> (pro,(int)Command.Type.GameIsShoot);
-			
-			return data;
+			return GetByteArray<proGameIsShoot> (pro,(int)Command.Type.GameIsShoot);
 		}
 		
 		public override bool SetRespone (byte[] data)

@@ -6,8 +6,6 @@ namespace OMH2
 	/// Single shot. For area weapons the vector is a target position, not a direction.
 	/// </summary>
 	public  class wsProtoclGameIsShootOnce : wsProtoclBase{
-		public wsProtoclGameIsShootOnce(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameIsShootOnce pro = new proGameIsShootOnce();
@@ -19,9 +17,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameIsShootOnce> (pro,(int)Command.Type.GameIsShootOnce);
-			
-			return data;
+			return GetByteArray<proGameIsShootOnce> (pro,(int)Command.Type.GameIsShootOnce);
 		}
 		
 		public override bool SetRespone (byte[] data)

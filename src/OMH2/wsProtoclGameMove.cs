@@ -6,8 +6,6 @@ namespace OMH2
 	/// Movement flag and direction for the sender.
 	/// </summary>
 	public  class wsProtoclGameMove : wsProtoclBase{
-		public wsProtoclGameMove(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameMove pro = new proGameMove();
@@ -19,9 +17,7 @@ namespace OMH2
 			pro.dirY = dir.y;
 			pro.dirZ = dir.z;
 			
-			byte[] data = GetByteArray<proGameMove> (pro,(int)Command.Type.GameMove);
-			
-			return data;
+			return GetByteArray<proGameMove> (pro,(int)Command.Type.GameMove);
 		}
 		
 		public override bool SetRespone (byte[] data)

@@ -6,17 +6,13 @@ namespace OMH2
 	/// Revival. Hp and Mp come from the server; Mp goes into shieldValue.
 	/// </summary>
 	public  class wsProtoclGameResurge : wsProtoclBase{
-		public wsProtoclGameResurge(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameResurge pro = new proGameResurge();
 			
 			pro.Uid = DataCenter.Save().GetUUID();
 			
-			byte[] data = GetByteArray<proGameResurge> (pro,(int)Command.Type.GameResurge);
-			
-			return data;
+			return GetByteArray<proGameResurge> (pro,(int)Command.Type.GameResurge);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -31,15 +27,14 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameResurge res = GetObject<proGameResurge>(data);
 			
-			string Uid=res.Uid;
+			string uid=res.Uid;
             int Hp= res.Hp;
 			int Mp=res.Mp;
-			string uid=Uid;
 
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
 			{

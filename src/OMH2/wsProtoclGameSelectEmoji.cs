@@ -6,8 +6,6 @@ namespace OMH2
 	/// Emote selection by emote number.
 	/// </summary>
 	public  class wsProtoclGameSelectEmoji : wsProtoclBase{
-		public wsProtoclGameSelectEmoji(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameSelectEmoji pro = new proGameSelectEmoji();
@@ -15,9 +13,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Emoji = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameSelectEmoji> (pro,(int)Command.Type.GameSelectEmoji);
-			
-			return data;
+			return GetByteArray<proGameSelectEmoji> (pro,(int)Command.Type.GameSelectEmoji);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -29,11 +25,7 @@ namespace OMH2
 			
 			proGameSelectEmoji res = GetObject<proGameSelectEmoji>(data);
 			
-			string Uid= res.Uid;
-
-
-			
-			string uid = Uid;
+			string uid=res.Uid;
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
 			{
 				int Emoji = res.Emoji;

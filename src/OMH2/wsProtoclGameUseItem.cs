@@ -6,8 +6,6 @@ namespace OMH2
 	/// Use the item at the given slot index.
 	/// </summary>
 	public  class wsProtoclGameUseItem : wsProtoclBase{
-		public wsProtoclGameUseItem(){;}
-		
 		public override byte[] GetRequest (params object[] args)
 		{
 			proGameUseItem pro = new proGameUseItem();
@@ -15,9 +13,7 @@ namespace OMH2
 			pro.Uid = DataCenter.Save().GetUUID();
 			pro.Index = (int)args[0];
 			
-			byte[] data = GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameUseItem);
-			
-			return data;
+			return GetByteArray<proGameUseItem> (pro,(int)Command.Type.GameUseItem);
 		}
 		
 		public override bool SetRespone (byte[] data)
@@ -32,14 +28,13 @@ namespace OMH2
 				}else
 				{  
 					return true;
-				};
+				}
 			}
 			
 			proGameUseItem res = GetObject<proGameUseItem>(data);
 			
-			string Uid=res.Uid;
+			string uid=res.Uid;
 			int Index=res.Index;
-			string uid=Uid;
 
 			if (GameLogic.Instance.allPlayer.ContainsKey(uid))
 			{
