@@ -355,7 +355,7 @@ namespace OMH2
         {
             OMH2ActiveObject nearest = null;
             float best = float.MaxValue;
-            foreach (OMH2ActiveObject obj in ObjectsAround(position, range, 1 << GameLayer.Player))
+            foreach (OMH2ActiveObject obj in ObjectsAround(position, range, GameLayer.BitPlayer))
             {
                 float distance = (obj.GetTransform().position - position).sqrMagnitude;
                 if (distance < best)
@@ -426,7 +426,7 @@ namespace OMH2
                 SetStartGod(false);
             }
             Vector3 position = m_transform.position;
-            foreach (OMH2ActiveObject obj in ObjectsAround(position, attackRange, 1 << GameLayer.Player))
+            foreach (OMH2ActiveObject obj in ObjectsAround(position, attackRange, GameLayer.BitPlayer))
             {
                 Vector3 toTarget = obj.GetTransform().position - position;
                 toTarget.y = 0;

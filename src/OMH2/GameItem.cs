@@ -1,5 +1,4 @@
 using UnityEngine;
-using OMH2;
 
 namespace OMH2
 {
@@ -33,7 +32,7 @@ namespace OMH2
             {
                 m_sprite = renderer.sprite;
             }
-            GameObject2DLookAtCamera gameObject2DLookAtCamera = model.AddComponent<GameObject2DLookAtCamera>();
+            model.AddComponent<GameObject2DLookAtCamera>();
         }
 
         public GameObject GetGameObject
@@ -167,10 +166,10 @@ namespace OMH2
                     {
                         Buff telescopeBuff = new Buff(Defined.BuffType.GuardRange, tempValue, tempDuration, tempDuration, false);
                         telescopeBuff.icon = Sprite;
-                        var buff = character.GetBuffManager();
-                        if (buff != null)
+                        var telescopeManager = character.GetBuffManager();
+                        if (telescopeManager != null)
                         {
-                            buff.AddBuff(telescopeBuff);
+                            telescopeManager.AddBuff(telescopeBuff);
                         }
                         character.PlayerEffect("LightWhite");
                     }

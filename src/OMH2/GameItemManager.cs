@@ -106,14 +106,14 @@ namespace OMH2
 
                 if (type != Defined.ItemType.Box) // 非箱子
                 {
-                    GameObject temp = GameObject.Instantiate(FileManager.loadBattleItemFroemAB(data.fileName));
+                    GameObject itemObject = GameObject.Instantiate(FileManager.loadBattleItemFroemAB(data.fileName));
                     GameItem gameItem = new GameItem(id);
-                    temp.name = gameItem.name = data.name;
+                    itemObject.name = gameItem.name = data.name;
                     gameItem.type = type;
                     gameItem.value = data.value;
                     gameItem.duration = data.duration;
                     gameItem.weight = data.weight;
-                    gameItem.Initialize(temp);
+                    gameItem.Initialize(itemObject);
                     gameItem.GetTransform.position = position;
                     gameItem.GetTransform.SetParent(BattleBufferManager.s_itemRoot.transform);
                     Minimap.Instance.CreateItemIndicate(gameItem);
@@ -123,9 +123,9 @@ namespace OMH2
                     // negative id.
                     if (type == Defined.ItemType.HealPoint)
                     {
-                        var sphereCollider = temp.GetComponent<SphereCollider>();
+                        var sphereCollider = itemObject.GetComponent<SphereCollider>();
                         sphereCollider.radius = gameItem.value;
-                        var light = temp.transform.Find("light");
+                        var light = itemObject.transform.Find("light");
                         light.localScale = new Vector3(gameItem.value * 2, 1, gameItem.value * 2);
                     }
                     else if (id < 0 || !isShowOnMinimap)

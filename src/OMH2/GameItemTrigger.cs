@@ -33,8 +33,8 @@ namespace OMH2
 
             // Assumes every collider reaching this trigger carries an OMH2BindObject bound to an
             // OMH2ActiveObject; any other collider throws here.
-            var obj = other.gameObject.GetComponent<OMH2BindObject>();
-            var activeObj = obj.GetObject() as OMH2ActiveObject;
+            var bindObject = other.gameObject.GetComponent<OMH2BindObject>();
+            var activeObj = bindObject.GetObject();
             if (!activeObj.Alive())
                 return;
 
@@ -86,8 +86,8 @@ namespace OMH2
 
             if (gameItem.type == Defined.ItemType.HealPoint)
             {
-                var obj = other.gameObject.GetComponent<OMH2BindObject>();
-                var character = obj.GetObject() as Character;
+                var bindObject = other.gameObject.GetComponent<OMH2BindObject>();
+                var character = bindObject.GetObject() as Character;
                 if (!character.isLocalPlayer || !character.Alive())
                     return;
                 m_timer += Time.deltaTime;
@@ -124,8 +124,8 @@ namespace OMH2
                 return;
             if (gameItem.type == Defined.ItemType.HealPoint)
             {
-                var obj = other.gameObject.GetComponent<OMH2BindObject>();
-                var characterObj = obj.GetObject() as OMH2ActiveObject;
+                var bindObject = other.gameObject.GetComponent<OMH2BindObject>();
+                var characterObj = bindObject.GetObject();
                 if (characterObj.objectType == Character.ObjectType.Player)
                 {
                     Player player = (Player)characterObj;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using UnityEngine.EventSystems;
 
 namespace OMH2
@@ -40,7 +39,7 @@ namespace OMH2
             {
                 m_energy.text = GameLogic.Instance.player.energy + "%";
                 // Maps energy 0..100 onto the slider's 0..1 range, for example 45 gives 0.45.
-                m_slider.value = (float)GameLogic.Instance.player.energy / 100.0f;
+                m_slider.value = GameLogic.Instance.player.energy / 100.0f;
             }
         }
     }

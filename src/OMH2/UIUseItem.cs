@@ -61,8 +61,7 @@ namespace OMH2
                     m_showTip = true;
                     tipsPanel.SetActive(true);
 
-                    DataConf.ItemData itemData;
-                    itemData = DataCenter.Conf().GetItemData((int)GameLogic.Instance.player.currentItem[index].type);
+                    DataConf.ItemData itemData = DataCenter.Conf().GetItemData((int)GameLogic.Instance.player.currentItem[index].type);
 
                     // A value of 1 or less is treated as a fraction and shown as a percent. For
                     // example, 0.25 shows as 25.

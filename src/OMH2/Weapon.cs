@@ -44,9 +44,9 @@ namespace OMH2
             m_operationType = data.m_operationType;
 
             // Like an item's file name, the weapon's icon name also names its prefab.
-            GameObject temp = GameObject.Instantiate(FileManager.loadBattleItemFroemAB(data.m_iconFileName));
-            temp.name = data.m_weaponName;
-            Initialize(temp);
+            GameObject weaponObject = GameObject.Instantiate(FileManager.loadBattleItemFroemAB(data.m_iconFileName));
+            weaponObject.name = data.m_weaponName;
+            Initialize(weaponObject);
         }
 
         /// <summary>

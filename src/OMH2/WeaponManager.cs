@@ -182,10 +182,10 @@ namespace OMH2
                     targets.Add(target);
                 }
             }
-            foreach (Collider collider in Physics.OverlapSphere(center, reach + BodyRadius, 1 << GameLayer.Player))
+            foreach (Collider collider in Physics.OverlapSphere(center, reach + BodyRadius, GameLayer.BitPlayer))
             {
                 OMH2BindObject bind = collider.GetComponent<OMH2BindObject>();
-                OMH2ActiveObject target = bind != null ? bind.GetObject() as OMH2ActiveObject : null;
+                OMH2ActiveObject target = bind != null ? bind.GetObject() : null;
                 if (target != null && target != m_character && !uids.ContainsKey(target) && !targets.Contains(target)
                     && target.Alive() && inside(target.GetTransform().position))
                 {

@@ -1,7 +1,6 @@
 // Stand-ins for the plug-ins the scripts compile against: Spine's skeleton components (run the
 // animations' time, draw nothing), DOTween (only the namespace the scripts import),
-// EasyTouch's ETCJoystick (axes and the events the battle scene wires), Tapjoy ads (no ad to show),
-// and UnityEngine.Networking (only the namespace one script imports).
+// EasyTouch's ETCJoystick (axes and the events the battle scene wires) and Tapjoy ads (no ad to show).
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -74,11 +73,6 @@ namespace Spine.Unity
 namespace DG.Tweening
 {
     internal static class DOTween { }
-}
-
-namespace UnityEngine.Networking
-{
-    internal static class NetworkAnchor { }
 }
 
 public class ETCAxis
