@@ -21,7 +21,7 @@ public class AWCameraCapture
 	{
 		// Viewport rect is normalised 0..1; e.g. x 0.5 on a 1920-wide screen starts at 1920*0.5 =
 		// 960 pixels.
-		return AWCameraCapture.CaptureCamera(camera, new Rect((float)Screen.width * camera.rect.x, (float)Screen.height * camera.rect.y, (float)Screen.width * camera.rect.width, (float)Screen.height * camera.rect.height));
+		return AWCameraCapture.CaptureCamera(camera, new Rect(Screen.width * camera.rect.x, Screen.height * camera.rect.y, Screen.width * camera.rect.width, Screen.height * camera.rect.height));
 	}
 
 	/// <summary>

@@ -9,13 +9,13 @@ public class AWCameraCaptureMono : MonoBehaviour
 	private void OnRenderImage(RenderTexture src, RenderTexture dest)
 	{
 		Graphics.Blit(src, dest);
-		RenderTexture active = RenderTexture.active;
+		RenderTexture previous = RenderTexture.active;
 		// ReadPixels reads from the active render texture, so swap it in and restore it
 		// afterwards.
 		RenderTexture.active = dest;
 		this.texture2D.ReadPixels(this.rect, 0, 0);
 		this.texture2D.Apply();
-		RenderTexture.active = active;
+		RenderTexture.active = previous;
 		// Removing itself makes each capture read a single frame only.
 		UnityEngine.Object.Destroy(this);
 	}

@@ -6,19 +6,18 @@ using System.Collections.Generic;
 public class CreatPlayerIcon : MonoBehaviour
 {
 	public GameObject player;
-	List<GameObject> prefabList = new List<GameObject>();
+	List<GameObject> playerIcons = new List<GameObject>();
 
 	// Use this for initialization
 	void Start () {
 		// Slot 0 uses the original player object; copies fill slots from 1.
-		IconRenderCamera cIRC =	gameObject.GetComponent<IconRenderCamera>();
-		cIRC.Set(0,player);
+		IconRenderCamera iconCamera =	gameObject.GetComponent<IconRenderCamera>();
+		iconCamera.Set(0,player);
 
-		int i = 0;
-		int j = DataCenter.Conf().GetAvatarDataSize();
+		int avatarCount = DataCenter.Conf().GetAvatarDataSize();
 
 		// Starts at 1 because avatar 0 is the template already registered.
-		for (i = 1; i < j; i++) {
+		for (int i = 1; i < avatarCount; i++) {
 			GameObject _playerIcon = Instantiate (player,gameObject.transform);
 			SkeletonAnimation _ske = _playerIcon.GetComponentInChildren<SkeletonAnimation> ();
 			_ske.Skeleton.SetSkin (DataCenter.Conf().GetAvatarData(i).skinName);
@@ -27,9 +26,9 @@ public class CreatPlayerIcon : MonoBehaviour
 			_ske.skeleton.SetToSetupPose ();
 
 
-			cIRC.Set(i,_playerIcon);
+			iconCamera.Set(i,_playerIcon);
 
-			prefabList.Add (_playerIcon);
+			playerIcons.Add (_playerIcon);
 		}
 	}
 	

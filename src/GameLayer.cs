@@ -44,9 +44,5 @@ public class GameLayer
     public const int BitScene = 1 << Scene;
 
 
-    /// <summary>
-    /// Written as literals: the BitPlayer value 256 ORed with the BitScene value 65536, for 65792;
-    /// changing Player or Scene will not update it.
-    /// </summary>
-    public const int BitPlayerAndScene = 256  | 65536;
+    public const int BitPlayerAndScene = BitPlayer | BitScene;
 }

@@ -18,13 +18,13 @@ public class IapGetGoldMenuControl : UIPanelControl
     }
 
     /// <summary>
-    /// goolImage true shows the gold icon, false shows the kill icon; the amount is prefixed with
+    /// showGold true shows the gold icon, false shows the kill icon; the amount is prefixed with
     /// "X".
     /// </summary>
-    public void SetData(string gold,bool goolImage = true)
+    public void SetData(string gold,bool showGold = true)
     {
         m_goldText.GetComponent<Text>().text = "X" + gold;
-        if (goolImage)
+        if (showGold)
         {
             m_goldImage.SetActive(true);
             m_killImage.SetActive(false);

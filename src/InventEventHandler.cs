@@ -10,7 +10,7 @@ public class InventEventHandler : BaseEventHandler
 
     public InventEventHandler()
     {
-        socketInstance.InventMessageReceived += new MessageReceivedHandler(OnResponseMessage);
+        socketInstance.InventMessageReceived += OnResponseMessage;
     }
 
     public delegate void OnLoginCallback(int success);
@@ -27,14 +27,13 @@ public class InventEventHandler : BaseEventHandler
     public event OnGetFriendsListCallback Callback_GetFriedsLists;
     public event OnReciveFromServerCallback Callback_ReciveFromServer;
 
-    void OnResponseMessage(System.Object source, String args)
+    void OnResponseMessage(System.Object source, String message)
     {
-        logMgr.Log("OnResponseMessage ------------- " + args);
+        logMgr.Log("OnResponseMessage ------------- " + message);
         if(isDebug)
         {
-            Callback_ReciveFromServer(args);
+            Callback_ReciveFromServer(message);
         }
-        String message = args;
         JsonData jsonData = JsonMapper.ToObject(message);
         String moduleId = WebSocketUtils.getJsonString(jsonData, "moduleId");
         MessageType msgType = (MessageType)WebSocketUtils.getJsonInt(jsonData, "msgType");

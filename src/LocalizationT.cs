@@ -87,8 +87,7 @@ public class LocalizationT
             if (LanguageConfigsName.Length > i)
             {
                 string name = LanguageConfigsName[i];
-                TextAsset text_asset = null;
-                text_asset = Resources.Load<TextAsset>("Configs/Language/" + name + "_small");
+                TextAsset text_asset = Resources.Load<TextAsset>("Configs/Language/" + name + "_small");
                 LoadConfig(text_asset, (GameLanguages)i);
             }
             else
@@ -108,9 +107,8 @@ public class LocalizationT
             if (LanguageConfigsName.Length > i)
             {
                 string name = LanguageConfigsName[i];
-                TextAsset text_asset = null;
                 Debug.Log("11111111111 " + name);
-                text_asset = Resources.Load<TextAsset>("Configs/Language/" + name);
+                TextAsset text_asset = Resources.Load<TextAsset>("Configs/Language/" + name);
                 LoadConfig(text_asset, (GameLanguages)i);
             }
             else
@@ -139,12 +137,12 @@ public class LocalizationT
 
         // A missing TextAsset makes textAsset.text throw here.
         JsonData jsonData = JsonMapper.ToObject(textAsset.text);
-        JsonData array = jsonData["header"];
+        JsonData header = jsonData["header"];
         Dictionary<string, int> key_index = new Dictionary<string, int>();
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < header.Count; i++)
         {
             // A duplicate header name throws on Add.
-            key_index.Add((string)array[i], i);
+            key_index.Add((string)header[i], i);
         }
 
         JsonData data_array = jsonData["data"];

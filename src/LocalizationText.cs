@@ -40,8 +40,7 @@ public class LocalizationText
             info.FontSize = "36";
         }
 
-        Font f = Resources.Load<Font>("Font/" + info.FontStyle);
-        text.font = f;
+        text.font = Resources.Load<Font>("Font/" + info.FontStyle);
         int font_size = 0;
         // A non-numeric FontSize falls back to 36.
         if (!Int32.TryParse(info.FontSize, out font_size))

@@ -5,9 +5,7 @@ public class StringFormat
 
     public static string Format(string formatString, params object[] args)
     {
-        string value = formatString;
-        value = string.Format(formatString, args);
-        return value;
+        return string.Format(formatString, args);
     }
     /// <summary>
     /// With null args the text is returned unformatted; braces in a translation must match args or

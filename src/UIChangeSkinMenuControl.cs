@@ -104,7 +104,7 @@ public class UIChangeSkinMenuControl : UIPanelControl
 
             m_skinData[i].avatarData.costGold = save.GetSellInfo(i).costGold.ToString();
             m_skinData[i].avatarData.costChicken = save.GetSellInfo(i).costChicken.ToString();
-            m_skinData[i].have = System.Convert.ToBoolean(save.AvatarInfo(i));
+            m_skinData[i].have = save.AvatarInfo(i);
             m_skinData[i].gold = save.GetSellInfo(i).costGold;
             m_skinData[i].kill = save.GetSellInfo(i).costChicken;
 

@@ -72,13 +72,13 @@ public class WebSocketInstance
 		if(OMH2.wsProtocalManager.Instance!=null)
 		{
 			byte[] dataBuff = args.RawData;
-			byte type = dataBuff[0];
+			byte status = dataBuff[0];
 			
 			// A nonzero status byte is stored as the error code, and nothing else in the frame is
 			// parsed.
-			if(type != 0x00)
+			if(status != 0x00)
 			{
-				OMH2.wsProtocalManager.Instance.errorCode = type;
+				OMH2.wsProtocalManager.Instance.errorCode = status;
 				return;
 			}
 			
@@ -178,7 +178,7 @@ public class WebSocketInstance
 	}
 	
 	public void Send(string action,LitJson.JsonData request)
-	{;}
+	{}
 	
 	
 	public static WebSocketInstance Instance
@@ -198,7 +198,6 @@ public class WebSocketInstance
 	public void wsShakeHandsAsync()
 	{
 		nextId = 0;
-		string[] param_0 = new string[2]{String.Empty,String.Empty};
 		
 		socket = new WebSocketSharp.WebSocket(url);
 		socket.OnOpen    += OnOpen;

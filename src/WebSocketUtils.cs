@@ -22,33 +22,33 @@ public class WebSocketUtils
 
     public static int getJsonInt(JsonData data, String name)
     {
-		int size = 0;
+		int value = 0;
 		if (data != null && data.Keys.Contains(name))
 		{
-			size = Convert.ToInt32(data[name].ToString());
+			value = Convert.ToInt32(data[name].ToString());
 		}
-		return size;
+		return value;
 	}
 
     public static Int64 getJsonLong(JsonData data, String name)
     {
-        Int64 size = 0;
+        Int64 value = 0;
         if (data != null && data.Keys.Contains(name))
         {
-            size = Convert.ToInt64(data[name].ToString());
+            value = Convert.ToInt64(data[name].ToString());
         }
-        return size;
+        return value;
     }
 
 
 	public static bool getJsonBool(JsonData data, String name)
 	{
-		bool temp = false;
+		bool value = false;
 		if (data != null && data.Keys.Contains(name))
 		{
-			temp = "1".Equals(data[name].ToString());
+			value = "1".Equals(data[name].ToString());
 		}
-		return temp;
+		return value;
 	}
 
     public static String jsonToString(JsonData data)

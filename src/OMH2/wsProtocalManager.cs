@@ -19,9 +19,9 @@ namespace OMH2
             {
                 if (m_instance == null)
                 {
-                    GameObject temp = new GameObject("wsProtocalManager");
-                    m_instance = temp.AddComponent<wsProtocalManager>();
-                    DontDestroyOnLoad(temp);
+                    GameObject host = new GameObject("wsProtocalManager");
+                    m_instance = host.AddComponent<wsProtocalManager>();
+                    DontDestroyOnLoad(host);
                 }
                 return m_instance;
             }

@@ -22,11 +22,11 @@ public class BaseEventHandler
         logMgr.Log("Send: " + WebSocketUtils.jsonToString(data));
     }
 
-    protected void CallResopnseEvent(ResopnseHandler e, JsonData respose)
+    protected void CallResopnseEvent(ResopnseHandler handler, JsonData respose)
     {
-        if (e != null)
+        if (handler != null)
         {
-            e(respose);
+            handler(respose);
         }
     }
 

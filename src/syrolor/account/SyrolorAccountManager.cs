@@ -34,9 +34,9 @@ public class SyrolorAccountManager : MonoBehaviour
     {
         if (s_instance == null)
         {
-            GameObject temp = new GameObject("SyrolorAccountManager");
-            s_instance = temp.AddComponent<SyrolorAccountManager>();
-            DontDestroyOnLoad(temp);
+            GameObject host = new GameObject("SyrolorAccountManager");
+            s_instance = host.AddComponent<SyrolorAccountManager>();
+            DontDestroyOnLoad(host);
         }
         return s_instance;
     }
