@@ -62,8 +62,8 @@ public static class BattleScene
         // Item slots: a tap uses, a hold shows the tip, a drag swaps or drops.
         GameObject tips = Build.Node("ItemTip", hud.transform);
         Build.Label("Tip", tips.transform, "");
-        GameObject[] slots = new GameObject[2];
-        Image[] icons = new Image[2];
+        GameObject[] slots = new GameObject[Player.ItemSlotCount];
+        Image[] icons = new Image[Player.ItemSlotCount];
         for (int i = 0; i < slots.Length; i++)
         {
             slots[i] = Build.Node("ItemSlot" + (i + 1), hud.transform, typeof(Image));
@@ -177,12 +177,12 @@ public static class BattleScene
         shoot.onTouchUp.AddListener(input.DoJoystickTouchUpShoot);
         Set(input, "meleeJoystick", melee);
         Set(input, "shootJoystick", shoot);
-        Set(UISurvivalModeManager(canvas), "shootObject", shootObject);
+        Set(SurvivalManager(canvas), "shootObject", shootObject);
         logic.shootCancleButton = Build.SceneButton("Button_CancelShot", canvas, "bat_cancel_0001", input.DoButtonEndSkillCancle).gameObject;
         logic.shootCancleButton.SetActive(false);
     }
 
-    static UISurvivalModeManager UISurvivalModeManager(Transform canvas)
+    static UISurvivalModeManager SurvivalManager(Transform canvas)
     {
         return canvas.Find("HUD").GetComponent<UISurvivalModeManager>();
     }
@@ -265,7 +265,7 @@ public static class BattleScene
     /// </summary>
     static void ItemPoints()
     {
-        System.Type point = typeof(GameItemTrigger).Assembly.GetType("OMH2.ItemPoint");
+        System.Type pointType = typeof(GameItemTrigger).Assembly.GetType("OMH2.ItemPoint");
         object[,] items =
         {
             { Defined.ItemType.BloodBag, 1, new Vector3(3, 0, 0) }, { Defined.ItemType.Armor, 2, new Vector3(-3, 0, 0) },
@@ -283,9 +283,9 @@ public static class BattleScene
         {
             GameObject go = new GameObject("ItemPoint" + items[i, 1]);
             go.transform.position = (Vector3)items[i, 2];
-            Component c = go.AddComponent(point);
-            point.GetField("type").SetValue(c, items[i, 0]);
-            point.GetField("id").SetValue(c, items[i, 1]);
+            Component c = go.AddComponent(pointType);
+            pointType.GetField("type").SetValue(c, items[i, 0]);
+            pointType.GetField("id").SetValue(c, items[i, 1]);
         }
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The UIGameLogin scene's menus: loading, login, nickname, main menu, skin shop, coin shop,
+/// The UIGameLogin scene's menus: loading, login, nickname, main menu, skin shop,
 /// notices and rewards.
 /// </summary>
 public static class LoginMenus

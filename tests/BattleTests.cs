@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using OMH2;
 using UnityEngine;
@@ -210,7 +209,7 @@ public class BattleTests
         Play.Seconds(3);
         Assert.False(Play.Shown("GasMask"));
         Assert.True(Play.Until(() => player.hp == 100));
-        Assert.Null(GameLogic.Instance.GameItemManager.GetItem(51) != null && GameLogic.Instance.GameItemManager.GetItem(51).GetGameObject.activeSelf ? "still there" : null);
+        Assert.False(GameLogic.Instance.GameItemManager.GetItem(51) != null && GameLogic.Instance.GameItemManager.GetItem(51).GetGameObject.activeSelf, "still there");
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for Unity's renderer and devices: Camera (main, allCameras, depth, rect, screen to world
 // point), textures and render textures that keep their sizes and draw nothing, Graphics.Blit,
-// Sprite, Font, Material, Renderer (MeshRenderer, SpriteRenderer) keeping enabled, CanvasGroup,
+// Sprite, Font, Renderer (MeshRenderer, SpriteRenderer) keeping enabled, CanvasGroup,
 // AudioSource, AudioListener, and AndroidJavaClass/Object as a device that
 // is not there (calls do nothing, Call<T> answers default).
 using System.Linq;
@@ -77,8 +77,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        internal Texture2D() { }
-
         public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipChain = true)
         {
             this.width = width;
@@ -109,10 +107,6 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     public class Font : Object { }
-
-    public class Material : Object { }
-
-    public class AudioClip : Object { }
 
     public class Renderer : Component
     {

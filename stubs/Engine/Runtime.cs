@@ -199,10 +199,9 @@ namespace UnityEngine
                     return new TextAsset(File.ReadAllText(file)) { name = name };
             }
             // Art is not part of the project: a blank placeholder of the asked kind.
-            if (typeof(Sprite).IsAssignableFrom(type) || typeof(Font).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type)
-                || typeof(AudioClip).IsAssignableFrom(type) || typeof(Material).IsAssignableFrom(type))
+            if (typeof(Sprite).IsAssignableFrom(type) || typeof(Font).IsAssignableFrom(type))
             {
-                Object art = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type, true);
+                Object art = (Object)Activator.CreateInstance(type, true);
                 art.name = Path.GetFileName(path);
                 return art;
             }
