@@ -217,7 +217,9 @@ public class BattleTests
     {
         Player player = StartMatch();
         Play.Do("joy MoveStick -0.857 -0.514");
-        Play.Seconds(1);
+        // The stop carries the direction the server last answered, so the stick is held until
+        // that answer has come.
+        Assert.True(Play.Until(() => player.isMove && player.MoveDirection.x < 0));
         Play.Do("release MoveStick");
         Assert.True(Play.Until(() => !player.isMove));
 
