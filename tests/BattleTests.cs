@@ -237,6 +237,10 @@ public class BattleTests
         ETCJoystick shoot = Commands.Find("ShootStick").GetComponent<ETCJoystick>();
         shoot.Release();
         shoot.Move(0.1f, 0.1f);
+        // The press unlocks the face at once, but the last drag's answer may still come after it
+        // and turn the face back; an emoji sent now is answered after both.
+        wsProtocalManager.Instance.SendRequest(Command.Type.GameSelectEmoji, 2);
+        Assert.True(Play.Until(() => player.GetTransform().Find("Emoji/2").gameObject.activeInHierarchy));
         Assert.True(Play.Until(() => player.FaceDirection.x < 0));
         Assert.False(Play.Until(() => player.FaceDirection.x >= 0, 1));
         Play.Do("release ShootStick");

@@ -16,14 +16,15 @@ public static class Play
     /// </summary>
     public static void Load(string scene = "UIGameLogin", LocalizationT.GameLanguages language = LocalizationT.GameLanguages.GameLanguages_eng, bool newDevice = true)
     {
+        // A new game socket for each test, as at the game's start. The old one closes first: its
+        // messages would otherwise make a new manager on the socket's thread while the world resets.
+        FieldInfo socket = typeof(WebSocketInstance).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+        ((WebSocketInstance)socket.GetValue(null))?.Close();
+        socket.SetValue(null, null);
         EngineLoop.Reset();
         LocalizationT.Instance.Init(language);
         UIMenuState.m_islogin = false;
         UIAfficeMenu.type = 0;
-        // A new game socket for each test, as at the game's start.
-        FieldInfo socket = typeof(WebSocketInstance).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
-        ((WebSocketInstance)socket.GetValue(null))?.Close();
-        socket.SetValue(null, null);
         if (newDevice)
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
         Program.Setup();
